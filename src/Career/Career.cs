@@ -1,0 +1,146 @@
+namespace MisaZa.Views.Career
+{
+	public partial class Career : global::Xamarin.Forms.ContentPage
+	{
+		private sealed partial class SessionRowTemplate
+		{
+			/// <summary>
+			/// Builds one row cell. The row is a single 35-unit-high row split into four equal star
+			/// columns: date, session number, hands and balance.
+			/// </summary>
+			internal object LoadDataTemplate() {
+				var nativeViewCell = new global::MisaZa.NativeControls.NativeViewCell();
+				var nameScope = new global::Xamarin.Forms.Internals.NameScope();
+				// The name scope is attached to the cell before any child is created, so resource
+				// lookups made while building the children can use it.
+				global::Xamarin.Forms.Internals.NameScope.SetNameScope(nativeViewCell, nameScope);
+				var global_Grid = new global::Xamarin.Forms.Grid {
+					RowSpacing = ((global::System.Double)(double)0),
+					ColumnSpacing = ((global::System.Double)(double)0),
+					Padding = new global::Xamarin.Forms.Thickness(0d)
+				};
+				var column = new global::Xamarin.Forms.ColumnDefinition();
+				// Each column is 25*, so all four take the same share of the width. With a row 400
+				// wide, each column is 100. Only the ratios count, not that they add up to 100.
+				column.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
+				((global::System.Collections.Generic.IList<global::Xamarin.Forms.ColumnDefinition>)global_Grid.ColumnDefinitions).Add(column);
+				var column1 = new global::Xamarin.Forms.ColumnDefinition();
+				column1.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
+				((global::System.Collections.Generic.IList<global::Xamarin.Forms.ColumnDefinition>)global_Grid.ColumnDefinitions).Add(column1);
+				var column2 = new global::Xamarin.Forms.ColumnDefinition();
+				column2.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
+				((global::System.Collections.Generic.IList<global::Xamarin.Forms.ColumnDefinition>)global_Grid.ColumnDefinitions).Add(column2);
+				var column3 = new global::Xamarin.Forms.ColumnDefinition();
+				column3.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
+				((global::System.Collections.Generic.IList<global::Xamarin.Forms.ColumnDefinition>)global_Grid.ColumnDefinitions).Add(column3);
+				var row = new global::Xamarin.Forms.RowDefinition();
+				row.SetValue(global::Xamarin.Forms.RowDefinition.HeightProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("35"));
+				((global::System.Collections.Generic.IList<global::Xamarin.Forms.RowDefinition>)global_Grid.RowDefinitions).Add(row);
+				var label = new global::Xamarin.Forms.Label();
+				var xbinding = new global::Xamarin.Forms.Binding();
+				// The converter is set before Path, and before the binding is applied with
+				// SetBinding. That way the binding is complete when it is attached to the label.
+				xbinding.Converter = (global::Xamarin.Forms.IValueConverter)ProvideStaticResource("ReportDateAndTime", new object[] {
+					xbinding,
+					label,
+					global_Grid,
+					nativeViewCell
+				}, nameScope, 330, 56);
+				// The converter receives "Date" as its parameter. What it does with that value is
+				// decided by the ReportDateAndTime resource.
+				xbinding.ConverterParameter = "Date";
+				xbinding.Path = "StartDate";
+				label.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding);
+				// Alpha, red, green and blue are all 1, which gives opaque white. The balance
+				// label is the only one that does not get this fixed colour.
+				label.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1d, 1d, 1d, 1d));
+				label.SetValue(global::Xamarin.Forms.Grid.RowProperty, ((global::System.Int32)0));
+				label.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, ((global::System.Int32)0));
+				label.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				label.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				label.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
+				((global::System.Collections.Generic.IList<global::Xamarin.Forms.View>)global_Grid.Children).Add(label);
+				var label1 = new global::Xamarin.Forms.Label();
+				var xbinding2 = new global::Xamarin.Forms.Binding {
+					// The path is case-sensitive and must match the property name on the row's
+					// binding context. If it does not match, the label stays empty.
+					Path = "Sessionid"
+				};
+				label1.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding2);
+				label1.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1d, 1d, 1d, 1d));
+				label1.SetValue(global::Xamarin.Forms.Grid.RowProperty, ((global::System.Int32)0));
+				label1.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, ((global::System.Int32)1));
+				label1.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				label1.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				label1.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
+				((global::System.Collections.Generic.IList<global::Xamarin.Forms.View>)global_Grid.Children).Add(label1);
+				var label2 = new global::Xamarin.Forms.Label();
+				var xbinding4 = new global::Xamarin.Forms.Binding {
+					Path = "HandsCount"
+				};
+				label2.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding4);
+				label2.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1d, 1d, 1d, 1d));
+				label2.SetValue(global::Xamarin.Forms.Grid.RowProperty, ((global::System.Int32)0));
+				label2.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, ((global::System.Int32)2));
+				label2.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				label2.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				// The hands count uses font size 14. The other three columns use 12.
+				label2.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("14"));
+				((global::System.Collections.Generic.IList<global::Xamarin.Forms.View>)global_Grid.Children).Add(label2);
+				var label3 = new global::Xamarin.Forms.Label();
+				var xbinding6 = new global::Xamarin.Forms.Binding {
+					// The balance is shown with two decimals. For example, 1234.5 is shown as
+					// "1234.50" and -3 as "-3.00". The decimal separator follows the current
+					// culture.
+					StringFormat = "{0:0.00}",
+					Path = "Balance"
+				};
+				label3.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding6);
+				// A second binding to the same Balance property drives the text colour. Text and
+				// colour are set by separate bindings, so they update independently.
+				var xbinding8 = new global::Xamarin.Forms.Binding();
+				xbinding8.Converter = (global::Xamarin.Forms.IValueConverter)ProvideStaticResource("ReportChipsColor", new object[] {
+					xbinding8,
+					label3,
+					global_Grid,
+					nativeViewCell
+				}, nameScope, 336, 107);
+				xbinding8.Path = "Balance";
+				label3.SetBinding(global::Xamarin.Forms.Label.TextColorProperty, xbinding8);
+				label3.SetValue(global::Xamarin.Forms.Grid.RowProperty, ((global::System.Int32)0));
+				label3.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, ((global::System.Int32)3));
+				label3.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				label3.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				label3.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
+				((global::System.Collections.Generic.IList<global::Xamarin.Forms.View>)global_Grid.Children).Add(label3);
+				// The grid becomes the cell's content only after all four labels have been added.
+				nativeViewCell.View = global_Grid;
+				return nativeViewCell;
+			}
+
+			/// <summary>
+			/// Looks up a converter by resource key the way a StaticResource markup extension
+			/// would. The targets (binding, label, grid, cell) come first and parentValues after,
+			/// so the lookup walks from the nearest element outward and the first matching key
+			/// wins. The line and position go only into error reporting, so a missing key is
+			/// reported against that place.
+			/// </summary>
+			private object ProvideStaticResource(string key, object[] targets, global::Xamarin.Forms.Internals.INameScope nameScope, int line, int position) {
+				// Sized to hold both arrays. With four targets and two parent values, the array
+				// has six slots, and parent values start at index 4.
+				var values = new object[targets.Length + parentValues.Length];
+				global::System.Array.Copy(targets, 0, values, 0, targets.Length);
+				global::System.Array.Copy(parentValues, 0, values, targets.Length, parentValues.Length);
+				var serviceProvider = new global::Xamarin.Forms.Xaml.Internals.XamlServiceProvider();
+				// The target property is BindingExtension.Converter for both lookups, because each
+				// result is assigned to a binding's Converter.
+				serviceProvider.Add(typeof(global::Xamarin.Forms.Xaml.IProvideValueTarget), new global::Xamarin.Forms.Xaml.Internals.SimpleValueTargetProvider(values, global::System.Reflection.RuntimeReflectionExtensions.GetRuntimeProperty(typeof(global::Xamarin.Forms.Xaml.BindingExtension), "Converter"), nameScope));
+				serviceProvider.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new global::Xamarin.Forms.Xaml.XmlLineInfo(line, position)));
+				var staticResource = new global::Xamarin.Forms.Xaml.StaticResourceExtension {
+					Key = key
+				};
+				return ((global::Xamarin.Forms.Xaml.IMarkupExtension)staticResource).ProvideValue(serviceProvider);
+			}
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
+{
+	public partial class PlayerHandHistory : global::Rg.Plugins.Popup.Pages.PopupPage, global::System.IDisposable
+	{
+	}
+}
