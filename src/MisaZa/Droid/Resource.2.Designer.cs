@@ -1,6 +1,5 @@
 #pragma warning disable 1591
 namespace MisaZa.Droid {
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.1.111")]
 	public partial class Resource {
 		public Resource() {
 		}

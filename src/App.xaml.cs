@@ -1,0 +1,52 @@
+using MisaZa.UtilityClasses;
+using MisaZa.ViewModels;
+using MisaZa.Views.Lobby;
+using MisaZa.Views.LOGIN;
+using MisaZa.Views.Profile;
+using Plugin.Multilingual;
+using System;
+using System.Globalization;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MisaZa
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class App : Application
+    {
+        #region Public Variable
+        public static MainUserViewModel objMainUserViewModel = new MainUserViewModel();
+        public static App CurrentApp;
+        public static double DisplayScaleX = 1;
+        public static double DisplayScaleY = 1;
+        public static double DisplayScreenWidth = 360;
+        public static double DisplayScreenHeight = 640;
+        public static double DSF = 1;
+        public static double BarHeight = 0;
+        #endregion
+
+        public App()
+        {
+            InitializeComponent();
+            CurrentApp = this;
+            objMainUserViewModel = new MainUserViewModel();
+            try
+            {
+                // The first start asks for the language; a later one applies the stored language and signs in.
+                if (SettingsImplementationChanges.ShowLangPopup == "")
+                {
+                    MainPage = new LanguagePageIOS("App");
+                }
+                else
+                {
+                    CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo(SettingsImplementationChanges.Lang);
+                    MainPage = new LoginPage(new MainTabPage());
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error App-App " + ex.Message);
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace MisaZa.UtilityClasses
+{
+    public static class AnimationCLS
+    {
+        public static string Icon_PopupBackground = "PopupBG";
+        public static string Icon_PopupHeader = "PopupHeader";
+        public static string Icon_PopupFooter = "PopupFooter";
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Diagnostics;
+
+namespace MisaZa.UtilityClasses
+{
+    public static class ModCommon
+    {
+        /// <summary>The web server's address; the pages and the web API are under it.</summary>
+        public static string BaseURL => Environment.GetEnvironmentVariable("MISAZA_BASE_URL") ?? "";
+
+        /// <summary>The game server's socket address, "host:port".</summary>
+        public static string SocketAddress => Environment.GetEnvironmentVariable("MISAZA_SOCKET") ?? "";
+
+        /// <summary>
+        /// Writes an error or trace line to the log.
+        /// </summary>
+        public static void TraceLog(string message)
+        {
+            Trace.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + message);
+        }
+    }
+}

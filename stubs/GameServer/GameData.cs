@@ -1,0 +1,30 @@
+// Stand-in of the game's server: the state it starts from (GameData.json) and changes as commands arrive.
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+
+namespace GameServerStandIn
+{
+    public class Player
+    {
+        public string userId;
+        public string email;
+        public string password;
+        public int skinId;
+        public bool emailVerified;
+        public string profileImage;
+        public double chips;
+        public double tourneyChips;
+        public double vipChips;
+        [JsonIgnore] public bool loggedIn;
+    }
+
+    public class GameData
+    {
+        public List<Player> players = new List<Player>();
+
+        public static GameData Load(string path) => JsonConvert.DeserializeObject<GameData>(File.ReadAllText(path));
+
+        public Player FindByEmail(string email) => players.Find(p => string.Equals(p.email, email, System.StringComparison.OrdinalIgnoreCase));
+    }
+}

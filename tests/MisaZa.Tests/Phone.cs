@@ -1,0 +1,70 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using DeviceStandIn;
+using GameServerStandIn;
+using MisaZa;
+using MisaZa.UtilityClasses;
+using Xamarin.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MisaZa.Tests
+{
+    /// <summary>
+    /// A fresh phone for one test: its own settings folder and game server, the app launched as Device launches it.
+    /// </summary>
+    public sealed class Phone : IDisposable
+    {
+        public GameServer Server { get; }
+
+        readonly SynchronizationContext runnersContext = SynchronizationContext.Current;
+
+        public Phone(bool languageChosen = true)
+        {
+            var data = Path.Combine(Path.GetTempPath(), "misaza-tests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = null;
+            Server = GameServer.Start();
+            Environment.SetEnvironmentVariable("MISAZA_SOCKET", Server.SocketAddress);
+            if (languageChosen)
+            {
+                SettingsImplementationChanges.Lang = "en";
+                SettingsImplementationChanges.ShowLangPopup = "NO";
+            }
+            Android.App.Activity.Launch(typeof(MainActivity));
+            Program.Settle();
+        }
+
+        public Page Page => Xamarin.Forms.Platform.Android.FormsAppCompatActivity.VisiblePage;
+
+        public T Find<T>(string name) where T : Element => (T)Screen.Find(name);
+
+        /// <summary>Runs a typed touch as Device does and waits until the app is idle.</summary>
+        public void Run(string touch)
+        {
+            Assert.Null(Screen.Run(touch));
+            Program.Settle();
+        }
+
+        public void Until(Func<bool> condition) => Assert.True(Forms.RunUntil(condition), "timed out");
+
+        /// <summary>Signs in as the first player of the data file and waits for the home page.</summary>
+        public void SignIn(string email = "player1@misaza.test", string password = "secret1")
+        {
+            Run("type txtEmail " + email);
+            Run("type txtPassword " + password);
+            Run("tap lblSignIn");
+            Until(() => App.objMainUserViewModel.PlayerChip > 0);
+        }
+
+        public void Dispose()
+        {
+            App.objMainUserViewModel.CloseSocketConnection();
+            Server.Dispose();
+            SynchronizationContext.SetSynchronizationContext(runnersContext);
+        }
+    }
+}
