@@ -27,6 +27,7 @@ namespace DeviceStandIn
             using (var server = GameServer.Start())
             {
                 Environment.SetEnvironmentVariable("MISAZA_SOCKET", server.SocketAddress);
+                Environment.SetEnvironmentVariable("MISAZA_BASE_URL", server.BaseUrl);
                 var log = Path.Combine(Path.GetTempPath(), "misaza-device.log");
                 Trace.Listeners.Add(new TextWriterTraceListener(log));
                 Trace.AutoFlush = true;

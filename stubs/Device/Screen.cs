@@ -6,6 +6,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using DLToolkit.Forms.Controls;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using TouchEffect;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
@@ -19,6 +23,7 @@ namespace DeviceStandIn
         {
             var layers = new List<Page>();
             if (FormsAppCompatActivity.VisiblePage != null) layers.Add(FormsAppCompatActivity.VisiblePage);
+            layers.AddRange(PopupNavigation.Instance.PopupStack);
             return layers;
         }
 
@@ -85,7 +90,8 @@ namespace DeviceStandIn
             if (element is VisualElement ve && (!ve.IsVisible)) return;
             string line = Describe(element, names);
             if (line != null) sb.AppendLine(line);
-            if (element is ListView list) RenderRows(sb, list);
+            if (element is FlowListView flow) RenderItems(sb, flow.FlowItemsSource, flow.FlowColumnTemplate, flow);
+            else if (element is ListView list) RenderItems(sb, list.ItemsSource, list.ItemTemplate, list);
             foreach (var child in Children(element)) Render(sb, child, names);
         }
 
@@ -124,12 +130,12 @@ namespace DeviceStandIn
             }
         }
 
-        static void RenderRows(StringBuilder sb, ListView list)
+        static void RenderItems(StringBuilder sb, IEnumerable items, DataTemplate template, BindableObject list)
         {
-            if (list.ItemsSource == null) return;
+            if (items == null) return;
             int row = 0;
-            foreach (var item in list.ItemsSource)
-                sb.AppendLine("  row " + row++ + ": " + RowText(list.ItemTemplate, list, item));
+            foreach (var item in items)
+                sb.AppendLine("  row " + row++ + ": " + RowText(template, list, item));
         }
 
         /// <summary>The texts of one row, made from its template as the list makes it.</summary>
@@ -148,7 +154,7 @@ namespace DeviceStandIn
             return string.Join(" | ", texts);
         }
 
-        static bool HasTap(Element e) => e is Button || (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+        static bool HasTap(Element e) => e is Button || e is TouchView || (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
 
         /// <summary>Fires what a finger fires on the element: a button's Clicked, the tap recognizers' Tapped.</summary>
         static bool Fire(Element e)
@@ -159,6 +165,11 @@ namespace DeviceStandIn
                 ((IButtonController)b).SendPressed();
                 ((IButtonController)b).SendReleased();
                 ((IButtonController)b).SendClicked();
+                fired = true;
+            }
+            if (e is TouchView touch && touch.IsEnabled)
+            {
+                touch.HandleTouch();
                 fired = true;
             }
             if (e is View v)
@@ -205,10 +216,14 @@ namespace DeviceStandIn
             if (element == null) return "nothing named " + name + " on the screen";
             if (row != null)
             {
+                if (element is FlowListView flow) { flow.FlowPerformTap(flow, flow.FlowItemsSource[row.Value]); return null; }
                 if (element is ListView list) { list.NotifyRowTapped(row.Value, null); return null; }
                 return name + " has no rows";
             }
-            for (var e = element; e != null && !(e is Page); e = e.Parent)
+            // The finger lands on the element's topmost part that takes touches, else on what holds it.
+            foreach (var e in All(element).Reverse())
+                if ((!(e is VisualElement v) || v.IsVisible) && Fire(e)) return null;
+            for (var e = element.Parent; e != null && !(e is Page); e = e.Parent)
                 if (Fire(e)) return null;
             return name + " does nothing when tapped";
         }
@@ -218,6 +233,12 @@ namespace DeviceStandIn
             var app = FormsAppCompatActivity.CurrentApplication;
             var main = app?.MainPage;
             if (main == null) return;
+            var popups = PopupNavigation.Instance.PopupStack;
+            if (popups.Count > 0)
+            {
+                if (!popups[popups.Count - 1].SendBackButtonPressed()) PopupNavigation.Instance.PopAsync();
+                return;
+            }
             var modals = main.Navigation.ModalStack;
             if (modals.Count > 0)
             {

@@ -1,19 +1,55 @@
 // Stand-in of the game's server, on loopback only: the tab-separated text protocol that the app's socket client
-// speaks, one command a line, answered from GameData.
+// speaks (one command a line) and HTTP for the web API and pages, both answered from GameData. Each area of the
+// game adds its commands and HTTP routes in a file of its own ([Command] and [Http] methods of this partial class).
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 
 namespace GameServerStandIn
 {
-    public class GameServer : IDisposable
+    /// <summary>Marks a method that answers a socket command: string Method(Session session, string[] fields).</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class CommandAttribute : Attribute
+    {
+        public CommandAttribute(string name) => Name = name;
+        public string Name { get; }
+    }
+
+    /// <summary>Marks a method that answers an HTTP path: string Method(HttpListenerRequest request, string body).</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class HttpAttribute : Attribute
+    {
+        public HttpAttribute(string path) => Path = path;
+        public string Path { get; }
+    }
+
+    /// <summary>One client connection; Player is set once signed in.</summary>
+    public class Session
+    {
+        internal StreamWriter Writer;
+        public Player Player;
+
+        /// <summary>Sends a line that the client did not ask for.</summary>
+        public void Send(string line)
+        {
+            lock (this) Writer.WriteLine(line);
+        }
+    }
+
+    public partial class GameServer : IDisposable
     {
         readonly TcpListener socketListener;
+        readonly HttpListener httpListener = new HttpListener();
+        readonly Dictionary<string, MethodInfo> commands = new Dictionary<string, MethodInfo>();
+        readonly Dictionary<string, MethodInfo> routes = new Dictionary<string, MethodInfo>(StringComparer.OrdinalIgnoreCase);
+        readonly List<Session> sessions = new List<Session>();
 
         public GameData Data { get; }
 
@@ -22,12 +58,26 @@ namespace GameServerStandIn
 
         public string SocketAddress => "127.0.0.1:" + ((IPEndPoint)socketListener.LocalEndpoint).Port;
 
-        public static string DefaultDataFile => Path.Combine(AppContext.BaseDirectory, "GameData.json");
+        public string BaseUrl { get; }
+
+        public static string DefaultDataFile => System.IO.Path.Combine(AppContext.BaseDirectory, "GameData.json");
 
         GameServer(GameData data)
         {
             Data = data;
             socketListener = new TcpListener(IPAddress.Loopback, 0);
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            BaseUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            httpListener.Prefixes.Add(BaseUrl + "/");
+            foreach (var method in GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                var command = method.GetCustomAttribute<CommandAttribute>();
+                if (command != null) commands[command.Name] = method;
+                var http = method.GetCustomAttribute<HttpAttribute>();
+                if (http != null) routes[http.Path.Trim('/')] = method;
+            }
         }
 
         /// <summary>Starts the server on free loopback ports with the state of the data file.</summary>
@@ -35,7 +85,9 @@ namespace GameServerStandIn
         {
             var server = new GameServer(GameData.Load(dataFile ?? DefaultDataFile));
             server.socketListener.Start();
+            server.httpListener.Start();
             _ = server.AcceptLoop();
+            _ = server.HttpLoop();
             return server;
         }
 
@@ -52,61 +104,100 @@ namespace GameServerStandIn
 
         async Task Serve(TcpClient client)
         {
-            var session = new Session();
+            var stream = client.GetStream();
+            var session = new Session { Writer = new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = true, NewLine = "\n" } };
+            lock (sessions) sessions.Add(session);
             using (client)
             {
-                var stream = client.GetStream();
                 var reader = new StreamReader(stream, Encoding.UTF8);
-                var writer = new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = true, NewLine = "\n" };
                 try
                 {
                     string line;
                     while ((line = await reader.ReadLineAsync()) != null)
                     {
                         Received.Enqueue((session.Player?.email ?? "") + ">" + line);
+                        var fields = line.Split('\t');
+                        if (!commands.TryGetValue(fields[0], out var method)) continue;
                         string reply;
-                        lock (Data) reply = Handle(session, line.Split('\t'));
-                        if (reply != null) await writer.WriteLineAsync(reply);
+                        lock (Data) reply = (string)method.Invoke(this, new object[] { session, fields });
+                        if (reply != null) session.Send(reply);
                     }
                 }
                 catch (IOException) { }
-                if (session.Player != null) lock (Data) session.Player.loggedIn = false;
+                catch (ObjectDisposedException) { }
+            }
+            lock (sessions) sessions.Remove(session);
+            if (session.Player != null) lock (Data) session.Player.loggedIn = false;
+        }
+
+        /// <summary>Sends a line to every signed-in client.</summary>
+        public void Broadcast(string line)
+        {
+            lock (sessions)
+                foreach (var s in sessions)
+                    if (s.Player != null) s.Send(line);
+        }
+
+        async Task HttpLoop()
+        {
+            while (true)
+            {
+                HttpListenerContext context;
+                try { context = await httpListener.GetContextAsync(); }
+                catch (Exception) { return; }
+                _ = Task.Run(() => Answer(context));
             }
         }
 
-        class Session
+        void Answer(HttpListenerContext context)
         {
-            public Player Player;
+            var request = context.Request;
+            string body;
+            using (var reader = new StreamReader(request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
+            string answer = null;
+            if (routes.TryGetValue(request.Url.AbsolutePath.Trim('/'), out var method))
+                lock (Data) answer = (string)method.Invoke(this, new object[] { request, body });
+            var response = context.Response;
+            response.StatusCode = answer == null ? 404 : 200;
+            var bytes = Encoding.UTF8.GetBytes(answer ?? "not found");
+            response.ContentType = answer != null && answer.StartsWith("<") ? "text/html; charset=utf-8" : "application/json; charset=utf-8";
+            response.OutputStream.Write(bytes, 0, bytes.Length);
+            response.Close();
         }
 
         static string Num(double value) => value.ToString(CultureInfo.InvariantCulture);
 
-        string Handle(Session session, string[] f)
+        [Command("LOGIN")]
+        string Login(Session session, string[] f)
         {
-            switch (f[0])
-            {
-                case "LOGIN":
-                    {
-                        var player = f.Length > 2 ? Data.FindByEmail(f[1]) : null;
-                        if (player == null || player.password != f[2])
-                            return "LOGIN\tFAIL\tWrong e-mail or password.";
-                        session.Player = player;
-                        player.loggedIn = true;
-                        return string.Join("\t", "LOGIN", "OK", player.userId, player.email, player.skinId, player.emailVerified ? "1" : "0", player.profileImage ?? "");
-                    }
-                case "CREDITINFO":
-                    if (session.Player == null) return null;
-                    return string.Join("\t", "CREDITINFO", Num(session.Player.chips), Num(session.Player.tourneyChips), Num(session.Player.vipChips));
-                case "LOGOUT":
-                    if (session.Player == null) return null;
-                    session.Player.loggedIn = false;
-                    session.Player = null;
-                    return "LOGOUT\tOK";
-                default:
-                    return null;
-            }
+            var player = f.Length > 2 ? Data.FindByEmail(f[1]) : null;
+            if (player == null || player.password != f[2])
+                return "LOGIN\tFAIL\tWrong e-mail or password.";
+            session.Player = player;
+            player.loggedIn = true;
+            return string.Join("\t", "LOGIN", "OK", player.userId, player.email, player.skinId, player.emailVerified ? "1" : "0", player.profileImage ?? "");
         }
 
-        public void Dispose() => socketListener.Stop();
+        [Command("CREDITINFO")]
+        string CreditInfo(Session session, string[] f)
+        {
+            if (session.Player == null) return null;
+            return string.Join("\t", "CREDITINFO", Num(session.Player.chips), Num(session.Player.tourneyChips), Num(session.Player.vipChips));
+        }
+
+        [Command("LOGOUT")]
+        string Logout(Session session, string[] f)
+        {
+            if (session.Player == null) return null;
+            session.Player.loggedIn = false;
+            session.Player = null;
+            return "LOGOUT\tOK";
+        }
+
+        public void Dispose()
+        {
+            socketListener.Stop();
+            httpListener.Close();
+        }
     }
 }

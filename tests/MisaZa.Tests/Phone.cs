@@ -29,6 +29,7 @@ namespace MisaZa.Tests
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = null;
             Server = GameServer.Start();
             Environment.SetEnvironmentVariable("MISAZA_SOCKET", Server.SocketAddress);
+            Environment.SetEnvironmentVariable("MISAZA_BASE_URL", Server.BaseUrl);
             if (languageChosen)
             {
                 SettingsImplementationChanges.Lang = "en";

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace MisaZa.NativeControls
+{
+    /// <summary>
+    /// A label that the platform draws with the app's font.
+    /// </summary>
+    public class NativeLabel : Label
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace MisaZa.NativeControls
+{
+    /// <summary>
+    /// A list cell that the platform draws without the selection highlight.
+    /// </summary>
+    public class NativeViewCell : ViewCell
+    {
+    }
+}

@@ -1,0 +1,119 @@
+// Stand-in of the Rg.Plugins.Popup package: popup pages shown above the app's page, one stack of them.
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Contracts;
+using Rg.Plugins.Popup.Enums;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Enums
+{
+    public enum MoveAnimationOptions { Center, Left, Right, Top, Bottom }
+}
+
+namespace Rg.Plugins.Popup.Contracts
+{
+    public interface IPopupAnimation { }
+
+    public interface IPopupNavigation
+    {
+        IReadOnlyList<PopupPage> PopupStack { get; }
+        Task PushAsync(PopupPage page, bool animate = true);
+        Task PopAsync(bool animate = true);
+        Task PopAllAsync(bool animate = true);
+        Task RemovePageAsync(PopupPage page, bool animate = true);
+    }
+}
+
+namespace Rg.Plugins.Popup.Animations
+{
+    public class ScaleAnimation : IPopupAnimation
+    {
+        public uint DurationIn { get; set; } = 200;
+        public uint DurationOut { get; set; } = 200;
+        public Easing EasingIn { get; set; } = Easing.Linear;
+        public Easing EasingOut { get; set; } = Easing.Linear;
+        public bool HasBackgroundAnimation { get; set; } = true;
+        public double ScaleIn { get; set; } = 0.8;
+        public double ScaleOut { get; set; } = 0.8;
+        public MoveAnimationOptions PositionIn { get; set; }
+        public MoveAnimationOptions PositionOut { get; set; }
+    }
+}
+
+namespace Rg.Plugins.Popup.Pages
+{
+    public class PopupPage : ContentPage
+    {
+        public IPopupAnimation Animation { get; set; }
+        public bool CloseWhenBackgroundIsClicked { get; set; } = true;
+        public bool HasKeyboardOffset { get; set; } = true;
+        public bool HasSystemPadding { get; set; } = true;
+
+        /// <summary>A tap beside the popup's content: it closes when OnBackgroundClicked says so.</summary>
+        public void SendBackgroundClick()
+        {
+            if (OnBackgroundClicked())
+                PopupNavigation.Instance.RemovePageAsync(this);
+        }
+
+        protected virtual bool OnBackgroundClicked() => CloseWhenBackgroundIsClicked;
+    }
+}
+
+namespace Rg.Plugins.Popup.Services
+{
+    public static class PopupNavigation
+    {
+        public static IPopupNavigation Instance { get; } = new Navigation();
+
+        sealed class Navigation : IPopupNavigation
+        {
+            readonly List<PopupPage> stack = new List<PopupPage>();
+
+            public IReadOnlyList<PopupPage> PopupStack => stack.AsReadOnly();
+
+            public Task PushAsync(PopupPage page, bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
+            {
+                stack.Add(page);
+                page.Parent = Application.Current;
+                page.Layout(new Rectangle(0, 0, 360, 640));
+                page.SendAppearing();
+            });
+
+            public Task PopAsync(bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
+            {
+                if (stack.Count > 0) Remove(stack[stack.Count - 1]);
+            });
+
+            public Task PopAllAsync(bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
+            {
+                while (stack.Count > 0) Remove(stack[stack.Count - 1]);
+            });
+
+            public Task RemovePageAsync(PopupPage page, bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
+            {
+                if (stack.Contains(page)) Remove(page);
+            });
+
+            void Remove(PopupPage page)
+            {
+                stack.Remove(page);
+                page.SendDisappearing();
+                page.Parent = null;
+            }
+        }
+    }
+}
+
+namespace Rg.Plugins.Popup.Extensions
+{
+    public static class NavigationExtensions
+    {
+        public static Task PushPopupAsync(this INavigation navigation, PopupPage page, bool animate = true) => PopupNavigation.Instance.PushAsync(page, animate);
+        public static Task PopPopupAsync(this INavigation navigation, bool animate = true) => PopupNavigation.Instance.PopAsync(animate);
+        public static Task PopAllPopupAsync(this INavigation navigation, bool animate = true) => PopupNavigation.Instance.PopAllAsync(animate);
+        public static Task RemovePopupPageAsync(this INavigation navigation, PopupPage page, bool animate = true) => PopupNavigation.Instance.RemovePageAsync(page, animate);
+    }
+}
