@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 
 namespace GameServerStandIn
 {
-    public class Player
+    public partial class Player
     {
         public string userId;
         public string email;
@@ -19,7 +19,7 @@ namespace GameServerStandIn
         [JsonIgnore] public bool loggedIn;
     }
 
-    public class GameData
+    public partial class GameData
     {
         public List<Player> players = new List<Player>();
 
