@@ -11,6 +11,12 @@ namespace MisaZa.UtilityClasses
         /// <summary>The game server's socket address, "host:port".</summary>
         public static string SocketAddress => Environment.GetEnvironmentVariable("MISAZA_SOCKET") ?? "";
 
+        /// <summary>The game table screen's control of the open tables.</summary>
+        public static IMultiGameTable ImplemultiTable;
+
+        /// <summary>Whether the game table page is on the screen.</summary>
+        public static bool IsGameTableOpen;
+
         /// <summary>
         /// Writes an error or trace line to the log.
         /// </summary>
