@@ -8,7 +8,6 @@ using Rg.Plugins.Popup.Services;
 
 using MisaZa.UtilityClasses;
 using MisaZa.WebConnection;
-using MisaZa.Views.BaseCS;
 using MisaZa.Models;
 using MisaZa.ViewModels;
 

@@ -1,3 +1,7 @@
+using MisaZa.UtilityClasses;
+using MisaZa.Views.CommanPages;
+using Rg.Plugins.Popup.Services;
+using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -13,6 +17,85 @@ namespace MisaZa.Views.Lobby
         {
             NavigationPage.SetHasNavigationBar(this, false);
             InitializeComponent();
+        }
+
+        private CloseApplicationPopup objCloseApplicationPopup;
+
+        /// <summary>
+        /// The back key asks whether to close the app.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            try
+            {
+                if (objCloseApplicationPopup == null || !objCloseApplicationPopup.IsPageOpen)
+                {
+                    objCloseApplicationPopup = new CloseApplicationPopup();
+                    objCloseApplicationPopup.IsPageOpen = true;
+                    PopupNavigation.Instance.PushAsync(objCloseApplicationPopup);
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainTabPage-OnBackButtonPressed " + ex.Message);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Shows the update or maintenance notice that the sign-in reply asked for.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            try
+            {
+                string status = App.objMainUserViewModel.AppVersionStatus;
+                if (status != "")
+                {
+                    App.objMainUserViewModel.AppVersionStatus = "";
+                    PopupNavigation.Instance.PushAsync(new UpdateAppVersion(status));
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainTabPage-OnAppearing " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Opens the notifications.
+        /// </summary>
+        private void OnNotificationsTapped(object sender, EventArgs args)
+        {
+            try
+            {
+                PopupNavigation.Instance.PushAsync(new NotificationBaners());
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainTabPage-OnNotificationsTapped " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Opens the web page the tapped link names (the sponsor's page by its address).
+        /// </summary>
+        private void OnWebPageTapped(object sender, EventArgs args)
+        {
+            try
+            {
+                string callFrom = (string)((TappedEventArgs)args).Parameter;
+                if (callFrom == "PrivacyPolicy" && Device.RuntimePlatform == Device.iOS)
+                    callFrom = "IOSPrivacyPolicy";
+                else if (callFrom == "Sponsor")
+                    callFrom = ModCommon.BaseURL + "/app/sponsor.asp";
+                PopupNavigation.Instance.PushAsync(new ProfileWebView(callFrom));
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainTabPage-OnWebPageTapped " + ex.Message);
+            }
         }
     }
 }

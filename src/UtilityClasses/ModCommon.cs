@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using Xamarin.Forms;
 
 namespace MisaZa.UtilityClasses
 {
@@ -16,6 +17,48 @@ namespace MisaZa.UtilityClasses
 
         /// <summary>Whether the game table page is on the screen.</summary>
         public static bool IsGameTableOpen;
+
+        /// <summary>The version of this app.</summary>
+        public static string CurrentVersion = "1.0.0";
+
+        /// <summary>Whether the store has approved the iOS build, so the update can be offered there.</summary>
+        public static bool IsIOSApproved;
+
+        /// <summary>Where the Android package of the app is downloaded from, no trailing slash.</summary>
+        public static string UpdateURL => BaseURL + "/app";
+
+        /// <summary>The store page of the iOS app.</summary>
+        public static string IOSDownloadLink => BaseURL + "/app/ios.asp";
+
+        private static readonly Random random = new Random();
+
+        /// <summary>
+        /// Gives a random text of letters and digits, so that each session text differs.
+        /// </summary>
+        public static string GetRandomString()
+        {
+            const string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
+            char[] text = new char[10];
+            lock (random)
+                for (int i = 0; i < text.Length; i++)
+                    text[i] = chars[random.Next(chars.Length)];
+            return new string(text);
+        }
+
+        /// <summary>
+        /// Stops the app's own message subscriptions before the app closes.
+        /// </summary>
+        public static void UnsubscribeMessage()
+        {
+            try
+            {
+                MessagingCenter.Unsubscribe<App, bool>(App.CurrentApp, "ShowTableGameTable");
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error ModCommon-UnsubscribeMessage " + ex.Message);
+            }
+        }
 
         /// <summary>
         /// Writes an error or trace line to the log.

@@ -46,6 +46,38 @@ namespace MisaZa.ViewModels
 
         internal TaskCompletionSource<bool> LogoutReply;
 
+        /// <summary>"UPDATE" or "MAINTANANCE" when the sign-in reply asks for it, else empty.</summary>
+        public string AppVersionStatus { get; set; } = "";
+
+        /// <summary>
+        /// Connects again after the connection dropped (once a second, a minute at most) and signs the user in
+        /// again; gives up when the app closes the connection itself. Tells whether the connection is back.
+        /// </summary>
+        public async Task<bool> Reconnect()
+        {
+            try
+            {
+                int closes = objAsyncSocketClient.CloseCount;
+                for (int i = 0; i < 60; i++)
+                {
+                    await Task.Delay(1000);
+                    if (objAsyncSocketClient.CloseCount != closes)
+                        return false;
+                    if (await objAsyncSocketClient.ConnectAsync())
+                    {
+                        if (UserEmail != "")
+                            objAsyncSocketClient.SendCommand.Execute("LOGIN\t" + UserEmail + "\t" + Password + "\n");
+                        return true;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainUserViewModel-Reconnect " + ex.Message);
+            }
+            return false;
+        }
+
         /// <summary>
         /// Logs the user out on the server and waits for its answer (three seconds at most).
         /// </summary>

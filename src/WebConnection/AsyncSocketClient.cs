@@ -23,6 +23,9 @@ namespace MisaZa.WebConnection
 
         public bool IsConnected => client != null && client.Connected;
 
+        /// <summary>How many times the app has closed the connection itself.</summary>
+        public int CloseCount { get; private set; }
+
         public AsyncSocketClient()
         {
             SendCommand = new Command<string>(Send);
@@ -92,6 +95,7 @@ namespace MisaZa.WebConnection
         public void Close()
         {
             var tcp = client;
+            CloseCount++;
             client = null;
             writer = null;
             tcp?.Close();

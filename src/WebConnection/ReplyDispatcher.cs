@@ -1,4 +1,8 @@
 using MisaZa.UtilityClasses;
+using MisaZa.ViewModels;
+using MisaZa.Views.CommanPages;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 using System;
 using System.Globalization;
 using Xamarin.Forms;
@@ -29,6 +33,9 @@ namespace MisaZa.WebConnection
                             user.SkinID = int.Parse(f[4], CultureInfo.InvariantCulture);
                             user.IsEmailVerified = f[5] == "1";
                             user.ProfileImageSource = f[6];
+                            if (f.Length > 8)
+                                user.AppVersionStatus = f[8] == "1" ? "MAINTANANCE"
+                                    : new Version(f[7]) > new Version(ModCommon.CurrentVersion) ? "UPDATE" : "";
                             user.objAsyncSocketClient.SendCommand.Execute("CREDITINFO\n");
                             MessagingCenter.Send(App.CurrentApp, "LoginSuccess");
                         }
@@ -45,11 +52,57 @@ namespace MisaZa.WebConnection
                     case "LOGOUT":
                         user.LogoutReply?.TrySetResult(true);
                         break;
+                    case "DISCONNECTED":
+                        ShowNoInternetView(true);
+                        ReconnectSocket(user);
+                        break;
                 }
             }
             catch (Exception ex)
             {
                 ModCommon.TraceLog("Error ReplyDispatcher-Dispatch " + ex.Message);
+            }
+        }
+    
+        private static PopupPage noInternetPage;
+
+        /// <summary>
+        /// Shows NoInternetView above the screen while the connection is down, and takes it away.
+        /// </summary>
+        private static void ShowNoInternetView(bool show)
+        {
+            try
+            {
+                if (show && (noInternetPage == null || noInternetPage.Parent != Application.Current))
+                {
+                    noInternetPage = new PopupPage { Content = new NoInternetView(), CloseWhenBackgroundIsClicked = false };
+                    PopupNavigation.Instance.PushAsync(noInternetPage);
+                }
+                else if (!show && noInternetPage != null)
+                {
+                    PopupNavigation.Instance.RemovePageAsync(noInternetPage);
+                    noInternetPage = null;
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error ReplyDispatcher-ShowNoInternetView " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Connects again and takes NoInternetView away once the connection is back.
+        /// </summary>
+        private static async void ReconnectSocket(MainUserViewModel user)
+        {
+            try
+            {
+                if (await user.Reconnect())
+                    ShowNoInternetView(false);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error ReplyDispatcher-ReconnectSocket " + ex.Message);
             }
         }
     }

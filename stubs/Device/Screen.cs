@@ -110,6 +110,7 @@ namespace DeviceStandIn
                 case CheckBox c: what = c.IsChecked ? "checked" : "unchecked"; break;
                 case Slider sl: what = sl.Value.ToString(); break;
                 case ListView _: what = "list"; break;
+                case WebView w: what = "<" + (w.Source is UrlWebViewSource u ? u.Url : "html") + "> \"" + WebViewRenderer.TextOf(w) + "\""; break;
                 default:
                     if (name == null && !HasTap(e)) return null;
                     what = "";

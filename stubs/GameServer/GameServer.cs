@@ -175,7 +175,8 @@ namespace GameServerStandIn
                 return "LOGIN\tFAIL\tWrong e-mail or password.";
             session.Player = player;
             player.loggedIn = true;
-            return string.Join("\t", "LOGIN", "OK", player.userId, player.email, player.skinId, player.emailVerified ? "1" : "0", player.profileImage ?? "");
+            return string.Join("\t", "LOGIN", "OK", player.userId, player.email, player.skinId, player.emailVerified ? "1" : "0", player.profileImage ?? "",
+                Data.appRelease.latestVersion, Data.appRelease.maintenance ? "1" : "0");
         }
 
         [Command("CREDITINFO")]

@@ -72,11 +72,20 @@ namespace Rg.Plugins.Popup.Services
         {
             readonly List<PopupPage> stack = new List<PopupPage>();
 
-            public IReadOnlyList<PopupPage> PopupStack => stack.AsReadOnly();
+            /// <summary>The popups of the app on the screen; those of an app that has been replaced are gone with it.</summary>
+            public IReadOnlyList<PopupPage> PopupStack
+            {
+                get
+                {
+                    stack.RemoveAll(p => p.Parent != Application.Current);
+                    return stack.AsReadOnly();
+                }
+            }
 
             public Task PushAsync(PopupPage page, bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
             {
                 stack.Add(page);
+                Xamarin.Forms.Platform.Android.FormsAppCompatActivity.Overlays.Add(page);
                 page.Parent = Application.Current;
                 page.Layout(new Rectangle(0, 0, 360, 640));
                 page.SendAppearing();
@@ -84,12 +93,12 @@ namespace Rg.Plugins.Popup.Services
 
             public Task PopAsync(bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
             {
-                if (stack.Count > 0) Remove(stack[stack.Count - 1]);
+                if (PopupStack.Count > 0) Remove(stack[stack.Count - 1]);
             });
 
             public Task PopAllAsync(bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
             {
-                while (stack.Count > 0) Remove(stack[stack.Count - 1]);
+                while (PopupStack.Count > 0) Remove(stack[stack.Count - 1]);
             });
 
             public Task RemovePageAsync(PopupPage page, bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
@@ -100,10 +109,26 @@ namespace Rg.Plugins.Popup.Services
             void Remove(PopupPage page)
             {
                 stack.Remove(page);
+                Xamarin.Forms.Platform.Android.FormsAppCompatActivity.Overlays.Remove(page);
                 page.SendDisappearing();
                 page.Parent = null;
             }
         }
+    }
+}
+
+namespace Rg.Plugins.Popup.Converters.TypeConverters
+{
+    /// <summary>Reads a duration in milliseconds.</summary>
+    public class UintTypeConverter : TypeConverter
+    {
+        public override object ConvertFromInvariantString(string value) => uint.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>Reads an easing by its name (Linear, SinIn, CubicOut, ...).</summary>
+    public class EasingTypeConverter : TypeConverter
+    {
+        public override object ConvertFromInvariantString(string value) => new Xamarin.Forms.EasingTypeConverter().ConvertFromInvariantString(value);
     }
 }
 

@@ -17,6 +17,9 @@ namespace Xamarin.Forms
 
         public static bool IsInitialized { get; private set; }
 
+        /// <summary>The activity that initialized Forms (the one that shows the app).</summary>
+        public static Context Context { get; private set; }
+
         /// <summary>Uris the app asked the phone to open, newest last.</summary>
         public static readonly ConcurrentQueue<Uri> OpenedUris = new ConcurrentQueue<Uri>();
 
@@ -27,6 +30,7 @@ namespace Xamarin.Forms
         public static void Init(Context activity, Bundle bundle)
         {
             mainThreadId = Thread.CurrentThread.ManagedThreadId;
+            Context = activity;
             while (queue.TryTake(out _)) { }
             SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
             Device.PlatformServices = new PlatformServices();

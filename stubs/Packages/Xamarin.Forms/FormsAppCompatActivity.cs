@@ -11,11 +11,25 @@ namespace Xamarin.Forms.Platform.Android
 
         static Page shown;
 
+        /// <summary>The pages a package shows above the app's page (popups), bottom first.</summary>
+        public static readonly System.Collections.Generic.List<Page> Overlays = new System.Collections.Generic.List<Page>();
+
         /// <summary>The phone's screen size in device-independent units.</summary>
         public static readonly Size ScreenSize = new Size(360, 640);
 
+        /// <summary>The activity that shows the app: when it finishes, the app has closed.</summary>
+        static FormsAppCompatActivity showing;
+
+        public override void Finish()
+        {
+            base.Finish();
+            if (showing == this) Forms.QuitRequested = true;
+        }
+
         public void LoadApplication(Application application)
         {
+            showing = this;
+            Overlays.Clear();
             CurrentApplication = application;
             shown = null;
             application.SendStart();
@@ -45,6 +59,8 @@ namespace Xamarin.Forms.Platform.Android
         public static void Refresh()
         {
             var top = VisiblePage;
+            WebViewRenderer.Update(top);
+            foreach (var overlay in Overlays.ToArray()) WebViewRenderer.Update(overlay);
             if (top == shown) return;
             var old = shown;
             shown = top;

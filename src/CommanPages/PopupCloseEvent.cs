@@ -1,0 +1,4 @@
+namespace MisaZa.Views.CommanPages
+{
+    public delegate void PopupCloseEvent();
+}

@@ -1,0 +1,9 @@
+namespace MisaZa.Models
+{
+    /// <summary>
+    /// The platform service that downloads a file.
+    /// </summary>
+    public interface IDownloader
+    {
+    }
+}

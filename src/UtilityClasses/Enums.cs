@@ -1,0 +1,6 @@
+namespace MisaZa.UtilityClasses
+{
+    public static class Enums
+    {
+    }
+}
