@@ -86,7 +86,13 @@ namespace MisaZa.WebConnection
                 ModCommon.TraceLog("Error AsyncSocketClient-ReadLoop " + ex.Message);
             }
             if (client == tcp)
+            {
+                // The server has gone: the connection is down until ConnectAsync makes a new one.
+                client = null;
+                writer = null;
+                tcp.Close();
                 Device.BeginInvokeOnMainThread(() => ReplyDispatcher.Dispatch("DISCONNECTED"));
+            }
         }
 
         /// <summary>

@@ -40,6 +40,13 @@ namespace GameServerStandIn
                 "</p><p>Chips " + Num(player.chips) + "</p><p>Tournament chips " + Num(player.tourneyChips) + "</p><p>VIP points " + Num(player.vipChips) + "</p>");
         }
 
+        /// <summary>Drops every client connection, as a network failure does.</summary>
+        public void DropConnections()
+        {
+            lock (sessions)
+                foreach (var s in sessions) s.Writer.Dispose();
+        }
+
         /// <summary>Decrypts the app's session text: URL-safe Base64 of the IV and the AES-CBC cipher text.</summary>
         string DecryptSession(string sid)
         {
