@@ -37,3 +37,12 @@ namespace TouchEffect
         }
     }
 }
+
+namespace TouchEffect.Effect
+{
+    /// <summary>The package's effect form of the touch (the pages import its namespace; TouchView carries the touch here).</summary>
+    public class TouchEff : RoutingEffect
+    {
+        public TouchEff() : base("TouchEffect.TouchEff") { }
+    }
+}
