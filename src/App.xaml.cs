@@ -48,5 +48,36 @@ namespace MisaZa
                 ModCommon.TraceLog("Error App-App " + ex.Message);
             }
         }
+
+        /// <summary>
+        /// The navigation bar's back icon: goes back to the page before.
+        /// </summary>
+        private async void OnNavBackTapped(object sender, EventArgs e)
+        {
+            try
+            {
+                if (MainPage.Navigation.NavigationStack.Count > 1)
+                    await MainPage.Navigation.PopAsync();
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error App-OnNavBackTapped " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The navigation bar's menu icon: opens or closes the page's menu.
+        /// </summary>
+        private void OnNavMenuTapped(object sender, EventArgs e)
+        {
+            try
+            {
+                MessagingCenter.Send(this, "SetMenuOptionTabActive");
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error App-OnNavMenuTapped " + ex.Message);
+            }
+        }
     }
 }

@@ -162,9 +162,9 @@ namespace MisaZa.Views.GlobalTournaments
             try
             {
 
-                // Uses >=, so the sum must stay strictly below the limit. With 2 tables already
-                // open, 3 selected and a limit of 5, 2 + 3 = 5 and the join is refused.
-                if ((ModCommon.ActiveGameList.Count + tableCount) >= ModCommon.MaxTableOpenCount)
+                // The sum may reach the limit but not pass it. With 2 tables already open, 3
+                // selected and a limit of 5, 2 + 3 = 5 and the join goes ahead.
+                if ((ModCommon.ActiveGameList.Count + tableCount) > ModCommon.MaxTableOpenCount)
                 {
                     return false;
                 }

@@ -11,9 +11,13 @@ using Xamarin.Forms.Xaml;
 
 namespace MisaZa.Views.GlobalTournaments
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BountyTournamentInfo : PopupPage
     {
+        private Label LblBountyInfo, LblBountyType, LblBountyTypeTxt, LblBountyFees, LblBountyFeesTxt, LblBountyPlayer, LblBountyPlayerTxt,
+            LblBountyPool, LblBountyPoolTxt, LblBountyDescription, LblBountyDescriptionTxt;
+        private Image ImgClosePopup, ImgFooterBG;
+        private SubmitImage lblOK;
+
         public BountyTournamentInfo()
         {
             // The value labels bind by path with no source, so they stay empty until a caller sets
@@ -39,14 +43,6 @@ namespace MisaZa.Views.GlobalTournaments
                 EasingOut = Easing.SpringOut,
                 HasBackgroundAnimation = true
             };
-        }
-        /// <summary>
-        /// Wired to the close icon's tap. The OK button closes through Handle_TouchCompleted
-        /// instead.
-        /// </summary>
-        public void OnBtnClosePopup(object sender, EventArgs e)
-        {
-            PopupNavigation.Instance.PopAsync();
         }
         private async void Handle_TouchCompleted(object sender, EventArgs e)
         {

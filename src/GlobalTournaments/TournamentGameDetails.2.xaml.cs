@@ -1,11 +1,7 @@
 using System.Net.Http;
-using MisaZa.API;
 using MisaZa.LanguageHelpers;
 using MisaZa.NativeControls;
-using MisaZa.Services;
-using MisaZa.Services.Interface;
 using MisaZa.UtilityClasses;
-using MisaZa.ViewModel;
 using MisaZa.Views.ActionButton;
 using Newtonsoft.Json;
 using Plugin.CurrentActivity;
@@ -13,7 +9,6 @@ using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Android.OS;
 using Java.Util;
-using Static = MisaZa.UtilityClasses.Statics;
 
 namespace MisaZa.Views.GlobalTournaments
 {

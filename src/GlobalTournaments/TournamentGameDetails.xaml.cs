@@ -13,6 +13,8 @@ namespace MisaZa.Views.GlobalTournaments
         public TournamentGameDetails()
         {
             InitializeComponent();
+            TableList.ItemTemplate = new DataTemplate(new iz().LoadDataTemplate);
+            PlayerList.ItemTemplate = new DataTemplate(new PlayerItemTemplate(this).LoadDataTemplate);
         }
 
         /// <summary>

@@ -1,17 +1,9 @@
 using System;
 using MisaZa.LanguageHelpers;
-using MisaZa.Models.ServerModels.Lobby;
-using MisaZa.Models.ServerModels.Global;
-using MisaZa.Models.ServerModels.Player;
-using MisaZa.Models.ServerModels.Store;
-using MisaZa.Models.ServerModels.Tournament;
-using MisaZa.Services;
 using MisaZa.UtilityClasses;
 using MisaZa.ViewModels;
 using MisaZa.ViewModels.Lobby;
 using MisaZa.Views.ActionButton;
-using MisaZa.Views.PowerPoints;
-using MisaZa.Views.RemovedAds;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
@@ -271,7 +263,7 @@ namespace MisaZa.Views.GlobalTournaments
             contentGrid.Children.Add(LblAvailableTicket);
 
             outerGrid.Children.Add(contentGrid);
-            rootLayout.Children.Add(outerGrid);
+            ((System.Collections.Generic.ICollection<View>)rootLayout.Children).Add(outerGrid);
             Content = rootLayout;
         }
 

@@ -4,9 +4,7 @@ namespace MisaZa.Views.Lobby
     using System;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
-    using MisaZa.DataServices;
     using MisaZa.UtilityClasses;
-    using MisaZa.Models.Request;
     using Plugin.Settings;
     using Plugin.Settings.Abstractions;
     using Newtonsoft.Json;
@@ -15,10 +13,8 @@ namespace MisaZa.Views.Lobby
     using System.Timers;
     using Rg.Plugins.Popup.Extensions;
     using MisaZa.Views.Menu;
-    using MisaZa.CustomControls;
     using MisaZa.LanguageHelpers;
     using Plugin.Multilingual;
-    using static MisaZa.UtilityClasses.PushNotificationCls;
     using MisaZa.NativeControls;
     #endregion
     [XamlCompilation(XamlCompilationOptions.Compile)]
@@ -248,21 +244,6 @@ namespace MisaZa.Views.Lobby
             };
             label.SetBinding(Label.TextProperty, textPath);
             return label;
-        }
-
-        /// <summary>
-        /// Looks up the converter in the page's resources first, then in the application's. It
-        /// returns null if the key is missing in both places or the resource is not an
-        /// IValueConverter.
-        /// </summary>
-        private IValueConverter FindConverter(string key)
-        {
-            object value;
-            if (Resources != null && Resources.TryGetValue(key, out value))
-                return value as IValueConverter;
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value as IValueConverter;
-            return null;
         }
         #endregion
     }

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MisaZa.Views.Lobby
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewTourneyLobby : ContentPage, IDisposable
     {
         /// <summary>

@@ -1,8 +1,6 @@
 using DLToolkit.Forms.Controls;
 using Plugin.CurrentActivity;
-using MisaZa.API;
 using MisaZa.LanguageHelpers;
-using MisaZa.MLTableFiles;
 using MisaZa.NativeControls;
 using MisaZa.UtilityClasses;
 using System;

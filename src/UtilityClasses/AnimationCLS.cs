@@ -5,5 +5,27 @@ namespace MisaZa.UtilityClasses
         public static string Icon_PopupBackground = "PopupBG";
         public static string Icon_PopupHeader = "PopupHeader";
         public static string Icon_PopupFooter = "PopupFooter";
+        public static string Icon_PopupPageClose = "PopupClose";
+        public static string HomeLobbyBG = "HomeLobbyBG";
+        public static string newrowbg = "newrowbg";
+        public static string Image_RowBg = "Image_RowBg";
+        public static string Image_Badbeat = "Icon_IsBadbeat";
+        public static string Image_Private = "Icon_IsPrivate";
+        public static string Image_Anonymous = "Icon_IsAnonymous";
+        public static string Image_Runittwice = "Icon_Runittwice";
+        public static string Image_Fast = "Icon_Fast";
+        public static string Image_Turbo = "Icon_Turbo";
+        public static string Image_Waiting = "Icon_Waiting";
+        public static string Image_SNG = "Icon_SNG";
+        public static string Image_LateReg = "icon_late_reg";
+        public static string Image_Reentry = "Icon_Reentry";
+        public static string Image_Bounty = "Icon_Bounty";
+        public static string Image_DoubleUp = "Icon_Doubleup";
+        public static string Image_Cup = "Icon_Cup";
+        public static string Image_Clock = "IconClock";
+        public static string Image_User = "IconUser";
+        public static string Image_User1 = "IconUser";
+        public static string Image_TourneyR = "label_r";
+        public static string Image_TourneyA = "label_a";
     }
 }

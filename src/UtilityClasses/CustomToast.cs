@@ -11,5 +11,13 @@ namespace MisaZa.UtilityClasses
         {
             Toast.MakeText(Android.App.Application.Context, message, ToastLength.Short).Show();
         }
+
+        /// <summary>
+        /// Shows a long toast message.
+        /// </summary>
+        public static void LongMessage(string message)
+        {
+            Toast.MakeText(Android.App.Application.Context, message, ToastLength.Long).Show();
+        }
     }
 }

@@ -1,5 +1,11 @@
+using MisaZa.Models;
+using Rg.Plugins.Popup.Services;
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Diagnostics;
+using System.Threading.Tasks;
+using Xamarin.Forms;
 
 namespace MisaZa.UtilityClasses
 {
@@ -16,6 +22,35 @@ namespace MisaZa.UtilityClasses
 
         /// <summary>Whether the game table page is on the screen.</summary>
         public static bool IsGameTableOpen;
+
+        /// <summary>The running tournaments the "Tournaments" popup offers to open.</summary>
+        public static ObservableCollection<RunningTourneyData> RunningTourneyList = new ObservableCollection<RunningTourneyData>();
+
+        /// <summary>The player's open tables, as the server last told them.</summary>
+        public static List<object> ActiveGameList = new List<object>();
+
+        /// <summary>How many tables the player may have open at a time (the server tells it).</summary>
+        public static int MaxTableOpenCount = 3;
+
+        /// <summary>Whether the player plays for play money only.</summary>
+        public static bool IsPlayMoneyUser;
+
+        /// <summary>
+        /// Shows the page that tells the game table is opening.
+        /// </summary>
+        public static Task ShowGamePageLoading()
+        {
+            MessagingCenter.Send(App.CurrentApp, "AddGameLoadingPage");
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Closes every open popup.
+        /// </summary>
+        public static Task ClosePopupPage()
+        {
+            return PopupNavigation.Instance.PopAllAsync();
+        }
 
         /// <summary>
         /// Writes an error or trace line to the log.

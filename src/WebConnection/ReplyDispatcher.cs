@@ -42,6 +42,29 @@ namespace MisaZa.WebConnection
                         user.PlayerTourneyChips = f[2];
                         user.VIPChips = f[3];
                         break;
+                    case "REGISTERPLAYER":
+                        if (f[1] == "OK")
+                        {
+                            user.objAsyncSocketClient.SendCommand.Execute("CREDITINFO\n");
+                            MessagingCenter.Send<App, string>(App.CurrentApp, "TourneyRegistrationChanged", f[2]);
+                            MessagingCenter.Send(App.CurrentApp, "ActiveTableList");
+                        }
+                        else
+                        {
+                            MessagingCenter.Send<App, string>(App.CurrentApp, "TourneyRegisterFailed", f[3]);
+                        }
+                        break;
+                    case "UNREGISTERPLAYER":
+                        if (f[1] == "OK")
+                        {
+                            MessagingCenter.Send<App, string>(App.CurrentApp, "TourneyRegistrationChanged", f[2]);
+                            MessagingCenter.Send(App.CurrentApp, "ActiveTableList");
+                        }
+                        else
+                        {
+                            CustomToast.ShortMessage(f[3]);
+                        }
+                        break;
                     case "LOGOUT":
                         user.LogoutReply?.TrySetResult(true);
                         break;

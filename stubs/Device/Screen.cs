@@ -42,14 +42,14 @@ namespace DeviceStandIn
         {
             var names = new Dictionary<Element, string>();
             var namesField = typeof(NameScope).GetField("_names", BindingFlags.Instance | BindingFlags.NonPublic);
-            foreach (var e in All(page))
-                if (NameScope.GetNameScope(e) is NameScope scope && namesField?.GetValue(scope) is IDictionary dict)
-                    foreach (DictionaryEntry entry in dict)
-                        if (entry.Value is Element named && !names.ContainsKey(named)) names[named] = (string)entry.Key;
             for (var type = page.GetType(); type != null && type.Assembly != typeof(Page).Assembly; type = type.BaseType)
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (typeof(Element).IsAssignableFrom(field.FieldType) && field.GetValue(page) is Element e && !names.ContainsKey(e))
                         names[e] = field.Name;
+            foreach (var e in All(page))
+                if (NameScope.GetNameScope(e) is NameScope scope && namesField?.GetValue(scope) is IDictionary dict)
+                    foreach (DictionaryEntry entry in dict)
+                        if (entry.Value is Element named && !names.ContainsKey(named)) names[named] = (string)entry.Key;
             return names;
         }
 
