@@ -20,6 +20,9 @@ namespace MisaZa.Views.Menu
             var tap = new TapGestureRecognizer();
             tap.Tapped += OnResetTapped;
             lblFilterReset.GestureRecognizers.Add(tap);
+            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("lblFilterReset", lblFilterReset);
             Content = new StackLayout
             {
                 BackgroundColor = Color.FromHex("#191919"),

@@ -1,0 +1,243 @@
+using System.Collections.Generic;
+using System.Linq;
+using DeviceStandIn;
+using DLToolkit.Forms.Controls;
+using MisaZa.UtilityClasses;
+using MisaZa.ViewModels.Lobby;
+using MisaZa.Views.GlobalTournaments;
+using MisaZa.Views.Lobby;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xunit;
+
+namespace MisaZa.Tests
+{
+    /// <summary>The game table's side of the join, as issue 7 gives it: it records the tables it is told to show.</summary>
+    class TableControl : IMultiGameTable
+    {
+        public readonly List<GameLobbyViewModel.ActiveTableTabModel> Shown = new List<GameLobbyViewModel.ActiveTableTabModel>();
+        public void NotifyMultiGameTableControl(object tableItem) => Shown.Add((GameLobbyViewModel.ActiveTableTabModel)tableItem);
+    }
+
+    public class LobbyTests
+    {
+        static bool Sent(Phone phone, string line) => phone.Server.Received.Contains("player1@misaza.test>" + line);
+
+        static string Toast() => Android.Widget.Toast.LastShown;
+
+        static string Row(Phone phone, string list, int row)
+        {
+            var view = phone.Find<ListView>(list);
+            var items = view is FlowListView flow ? flow.FlowItemsSource : (System.Collections.IList)view.ItemsSource;
+            return Screen.RowText(view is FlowListView f ? f.FlowColumnTemplate : view.ItemTemplate, view, items[row]);
+        }
+
+        static int Rows(Phone phone, string list)
+        {
+            var view = phone.Find<ListView>(list);
+            var items = view is FlowListView flow ? flow.FlowItemsSource : (System.Collections.IList)view?.ItemsSource;
+            return items?.Count ?? -1;
+        }
+
+        /// <summary>A new phone, with no popup left over from an earlier test.</summary>
+        static Phone NewPhone()
+        {
+            var phone = new Phone();
+            PopupNavigation.Instance.PopAllAsync();
+            Program.Settle();
+            return phone;
+        }
+
+        static Phone GameLobby(string seatAt = null)
+        {
+            var phone = NewPhone();
+            if (seatAt != null)
+                phone.Server.Data.tables.Find(t => t.tableId == seatAt).seated[0] = "player1@misaza.test";
+            phone.SignIn();
+            phone.Run("tap lblGameLobby");
+            phone.Until(() => Rows(phone, "TableList1") == 2);
+            return phone;
+        }
+
+        static Phone TourneyLobby(string email = "player1@misaza.test", string password = "secret1")
+        {
+            var phone = NewPhone();
+            phone.SignIn(email, password);
+            phone.Run("tap lblTourneyLobby");
+            phone.Until(() => Rows(phone, "TourneyList1") == 3);
+            return phone;
+        }
+
+        static void OpenDetails(Phone phone, int row)
+        {
+            if (PopupNavigation.Instance.PopupStack.Count > 0) phone.Run("tap ImgCancel");
+            phone.Run("tap TourneyList1 " + row);
+            phone.Until(() => phone.Page is TournamentGameDetails && phone.Find<Label>("lblTourName").Text != null);
+        }
+
+        [Fact]
+        public void GameLobby_ListsTheServersTablesWithFlagsAndGameIcons()
+        {
+            using (var phone = GameLobby())
+            {
+                Assert.Equal("<newrowbg> | Mumbai | <Icon_Holdem> | <Icon_Fast> | <Icon_Waiting> | 0 | 10/20 | 400/2K | 0/6", Row(phone, "TableList1", 0));
+                Assert.Equal("<newrowbg> | Delhi | <Icon_Omaha> | <Icon_IsBadbeat> | <Icon_IsPrivate> | <Icon_IsAnonymous> | <Icon_Runittwice> | <Icon_Waiting> | 2 | 25/50 | 1K/5K | 0/9",
+                    Row(phone, "TableList1", 1));
+                phone.Run("tap BtnOmaha");
+                phone.Until(() => Rows(phone, "TableList1") == 1);
+            }
+        }
+
+        [Fact]
+        public void GameLobby_TapATable_SendsJoinTable()
+        {
+            using (var phone = GameLobby())
+            {
+                phone.Run("tap TableList1 0");
+                phone.Until(() => Sent(phone, "JOINTABLE\t101\t"));
+            }
+        }
+
+        [Fact]
+        public void GameLobby_PasswordTable_RefusesEmptyAndWrongThenJoinsWithTheRightOne()
+        {
+            using (var phone = GameLobby())
+            {
+                phone.Run("tap TableList1 1");
+                phone.Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is PasswordProtectedPanel);
+                CustomToast.ShortMessage("");
+                phone.Run("tap ImgOK");
+                Assert.Equal("Invalid Password !!!", Toast());
+                CustomToast.ShortMessage("");
+                phone.Run("type Password deuce");
+                phone.Run("tap ImgOK");
+                Assert.Equal("Invalid Password !!!", Toast());
+                Assert.DoesNotContain(phone.Server.Received, l => l.Contains("JOINTABLE"));
+                phone.Run("type Password ace");
+                phone.Run("tap ImgOK");
+                phone.Until(() => Sent(phone, "JOINTABLE\t102\tace"));
+                Assert.Empty(PopupNavigation.Instance.PopupStack);
+            }
+        }
+
+        [Fact]
+        public void GameLobby_OneTableOverTheLimit_IsRefused()
+        {
+            // Two running tournament tables and a seat at Mumbai: the limit of 3 is reached.
+            using (var phone = GameLobby(seatAt: "101"))
+            {
+                CustomToast.ShortMessage("");
+                phone.Run("tap TableList1 1");
+                phone.Until(() => Toast() == "You can play 3 tables at a time!!!");
+                Assert.Empty(PopupNavigation.Instance.PopupStack);
+                Assert.DoesNotContain(phone.Server.Received, l => l.Contains("JOINTABLE"));
+            }
+        }
+
+        [Fact]
+        public void TourneyLobby_Details_ShowTablesAndPlayers()
+        {
+            using (var phone = TourneyLobby())
+            {
+                OpenDetails(phone, 1);
+                phone.Until(() => Rows(phone, "PlayerList") == 2);
+                Assert.Equal("Omaha Hunt", phone.Find<Label>("lblTourName").Text);
+                Assert.Equal(1, Rows(phone, "TableList"));
+                Assert.Contains("player1 | Payout : 20000 | Ranking: 1 | Table ID : 1 | Chips: 3400", Row(phone, "PlayerList", 0));
+                Assert.Contains("player2 | Payout : 0 | Ranking: 2 | Table ID : 1 | Chips: 2600", Row(phone, "PlayerList", 1));
+            }
+        }
+
+        [Fact]
+        public void Register_WithEachPayment_TakesTheFee_AndUnregisterGivesItBack()
+        {
+            using (var phone = TourneyLobby())
+            {
+                OpenDetails(phone, 0);
+                var user = App.objMainUserViewModel;
+                var payments = new[] { ("LblPayCash", "CASH\t", 24000d, "1500"), ("LblTournyChips", "TCHIPS\t", 25000d, "1000"), ("LblUseTickets", "TICKET\tSunday Ticket", 25000d, "1500") };
+                foreach (var (option, line, chips, tourneyChips) in payments)
+                {
+                    phone.Run("tap lblRegister");
+                    phone.Until(() => phone.Find<Label>(option)?.IsEnabled == true);
+                    phone.Run("tap " + option);
+                    phone.Run("tap BtnOk");
+                    phone.Until(() => phone.Find<Label>("lblUnregister").IsVisible && Sent(phone, "CREDITINFO"));
+                    phone.Until(() => user.PlayerChip == chips && user.PlayerTourneyChips == tourneyChips);
+                    Assert.True(Sent(phone, "REGISTERPLAYER\t501\t" + line));
+                    Assert.Empty(PopupNavigation.Instance.PopupStack);
+                    phone.Run("tap lblUnregister");
+                    phone.Run("tap lblBtnConfirm");
+                    phone.Until(() => phone.Find<Label>("lblRegister").IsVisible && user.PlayerChip == 25000 && user.PlayerTourneyChips == "1500");
+                    Assert.True(Sent(phone, "UNREGISTERPLAYER\t501\tM"));
+                    Assert.Equal("25,000", phone.Page.Navigation.NavigationStack[0].FindByName<Label>("lblPlayerChip").Text);
+                    while (phone.Server.Received.TryDequeue(out _)) { }
+                }
+                Assert.Contains("Sunday Ticket", phone.Server.Data.playerTickets["player1@misaza.test"]);
+            }
+        }
+
+        [Fact]
+        public void Register_WithPointsThePlayerHasNot_IsRefused()
+        {
+            using (var phone = TourneyLobby())
+            {
+                OpenDetails(phone, 0);
+                phone.Run("tap lblRegister");
+                phone.Until(() => phone.Find<Label>("LblVIPPoints")?.IsEnabled == true);
+                phone.Run("tap LblVIPPoints");
+                phone.Run("tap BtnOk");
+                phone.Until(() => Toast() == "Not enough VIP points.");
+                Assert.Equal("120", App.objMainUserViewModel.VIPChips);
+                Assert.IsType<TournamentRegistration>(PopupNavigation.Instance.PopupStack.Last());
+                Assert.DoesNotContain(phone.Server.Data.tournaments[0].registered, e => e.email == "player1@misaza.test");
+            }
+        }
+
+        [Fact]
+        public void Unregister_AfterTheStart_IsRefused()
+        {
+            using (var phone = TourneyLobby())
+            {
+                OpenDetails(phone, 1);
+                phone.Until(() => phone.Find<Label>("lblUnregister").IsVisible);
+                phone.Run("tap lblUnregister");
+                phone.Run("tap lblBtnConfirm");
+                phone.Until(() => Toast() == "The tournament has started.");
+                Assert.Contains(phone.Server.Data.tournaments[1].registered, e => e.email == "player1@misaza.test");
+                Assert.Equal(25000, App.objMainUserViewModel.PlayerChip);
+            }
+        }
+
+        [Theory]
+        [InlineData(0, "KNOCKOUT", "LblBountyPoolTxt", "5000", "LblBountyPlayerTxt")]
+        [InlineData(1, "FIXED", "LblBountyPlayerTxt", "100", "LblBountyPoolTxt")]
+        public void BountyInfo_ShowsThePoolForAKnockoutAndThePlayerBountyForAnother(int row, string type, string shown, string value, string hidden)
+        {
+            using (var phone = TourneyLobby())
+            {
+                OpenDetails(phone, row);
+                phone.Run("tap ImgBountyInfo");
+                phone.Until(() => phone.Find<Label>("LblBountyTypeTxt")?.Text == type);
+                Assert.Equal(value, phone.Find<Label>(shown).Text);
+                Assert.True(phone.Find<Label>(shown).IsVisible);
+                Assert.False(phone.Find<Label>(hidden).IsVisible);
+            }
+        }
+
+        [Fact]
+        public void Filter_ShowsTheIconLegend_AndResetClosesIt()
+        {
+            using (var phone = TourneyLobby())
+            {
+                phone.Run("tap ImgCancel");
+                phone.Run("tap BtnFilter");
+                var filters = phone.Find<View>("TourneyFilterOption");
+                Assert.True(filters.IsVisible);
+                Assert.NotNull(phone.Find<Grid>("MainLobbyAllFilters"));
+                phone.Run("tap lblFilterReset");
+                Assert.False(filters.IsVisible);
+            }
+        }
+    }
+}
