@@ -241,3 +241,103 @@ namespace MisaZa.Tests
         }
     }
 }
+
+namespace MisaZa.Tests
+{
+    public class ActiveTableTests
+    {
+        static int Rows(Phone phone) => phone.Find<FlowListView>("ActiveTableList").FlowItemsSource?.Count ?? -1;
+
+        static GameLobbyViewModel.ActiveTableTabModel Item(Phone phone, int row) =>
+            (GameLobbyViewModel.ActiveTableTabModel)phone.Find<FlowListView>("ActiveTableList").FlowItemsSource[row];
+
+        static Phone ActiveTables(string email, string password, TableControl control, bool seatAtMumbai = true)
+        {
+            var phone = new Phone();
+            PopupNavigation.Instance.PopAllAsync();
+            ModCommon.ImplemultiTable = control;
+            ModCommon.IsGameTableOpen = false;
+            if (seatAtMumbai)
+                phone.Server.Data.tables[0].seated[2] = email;
+            phone.SignIn(email, password);
+            return phone;
+        }
+
+        [Fact]
+        public void ActiveTab_ListsThePlayersTables_AndATapOpensOne()
+        {
+            var control = new TableControl();
+            bool shown = false;
+            MessagingCenter.Subscribe<App, bool>(this, "ShowTableGameTable", (app, show) => shown = show);
+            using (var phone = ActiveTables("player1@misaza.test", "secret1", control))
+            {
+                phone.Run("tap lblActiveTables");
+                phone.Until(() => Rows(phone) == 3);
+                Assert.Equal(new[] { "101", "1", "1" }, Enumerable.Range(0, 3).Select(i => Item(phone, i).tableid));
+                Assert.Contains("Mumbai | Blinds : 10/20", Screen.RowText(phone.Find<FlowListView>("ActiveTableList").FlowColumnTemplate, phone.Page, Item(phone, 0)));
+                phone.Run("tap ActiveTableList 1");
+                phone.Until(() => shown);
+                Assert.Equal("502", control.Shown.Single().Tournamentid);
+            }
+            MessagingCenter.Unsubscribe<App, bool>(this, "ShowTableGameTable");
+        }
+
+        [Fact]
+        public void WatcherTab_ListsAWatchedTable_AndItsCloseTakesItOff()
+        {
+            var control = new TableControl();
+            using (var phone = ActiveTables("player2@misaza.test", "secret2", control))
+            {
+                phone.Run("tap lblTourneyLobby");
+                phone.Until(() => PopupNavigation.Instance.PopupStack.Count == 1);
+                phone.Run("tap ImgCancel");
+                phone.Run("tap TourneyList1 2");
+                phone.Until(() => (phone.Find<ListView>("TableList").ItemsSource as System.Collections.IList)?.Count == 1);
+                phone.Run("tap TableList 0");
+                Assert.True(control.Shown.Single().IsWatcher);
+                phone.Run("back");
+                phone.Run("back");
+                phone.Run("tap lblActiveTables");
+                phone.Run("tap lblWatcherTab");
+                phone.Until(() => Rows(phone) == 1 && Item(phone, 0).Tournamentid == "503");
+                Assert.False(phone.Find<Label>("lblActiveTable").IsVisible);
+
+                // The finger lands on the close box of the card.
+                var list = phone.Find<FlowListView>("ActiveTableList");
+                var card = (View)list.FlowColumnTemplate.CreateContent();
+                card.BindingContext = Item(phone, 0);
+                var close = ((Grid)card).Children.OfType<BoxView>().Single(b => b.GestureRecognizers.Count > 0);
+                ((TapGestureRecognizer)close.GestureRecognizers[0]).SendTapped(close);
+                phone.Until(() => Rows(phone) == 0 && phone.Find<Label>("lblActiveTable").IsVisible);
+            }
+        }
+
+        [Fact]
+        public void RunningTourneys_JoinNoneOverTheLimitAndSome()
+        {
+            var control = new TableControl();
+            using (var phone = ActiveTables("player1@misaza.test", "secret1", control, seatAtMumbai: false))
+            {
+                phone.Run("tap lblTourneyLobby");
+                phone.Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is AutoPopupTournament);
+                Assert.Equal(2, ModCommon.RunningTourneyList.Count);
+                CustomToast.ShortMessage("");
+                phone.Run("tap ImgJoin");
+                Assert.Equal("Please select tournament to join!", Android.Widget.Toast.LastShown);
+                phone.Run("tap ActiveTourneyList 0");
+                phone.Run("tap ActiveTourneyList 1");
+                phone.Run("tap ActiveTourneyList 1");
+                phone.Run("tap ActiveTourneyList 1");
+                Assert.Equal(new[] { "Tourney_TickOn", "Tourney_TickOn" }, ModCommon.RunningTourneyList.Select(t => t.TournamentCheckBoxImage));
+                // Two tables open already; two more would make four of three.
+                phone.Run("tap ImgJoin");
+                Assert.Equal("You can play 3 tables at a time!!!", Android.Widget.Toast.LastShown);
+                phone.Run("tap ActiveTourneyList 1");
+                phone.Run("tap ImgJoin");
+                phone.Until(() => control.Shown.Count == 1);
+                Assert.Equal(("502", "1"), (control.Shown[0].Tournamentid, control.Shown[0].tableid));
+                Assert.Empty(PopupNavigation.Instance.PopupStack);
+            }
+        }
+    }
+}
