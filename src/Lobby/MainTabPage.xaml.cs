@@ -42,6 +42,10 @@ namespace MisaZa.Views.Lobby
             return true;
         }
 
+        /// <summary>The player's open tables; one page for the whole session, as its subscriptions last as long.</summary>
+        private ActiveTablePage activeTablePage;
+        private bool IsLoaded;
+
         /// <summary>
         /// Shows the update or maintenance notice that the sign-in reply asked for.
         /// </summary>
@@ -50,6 +54,12 @@ namespace MisaZa.Views.Lobby
             base.OnAppearing();
             try
             {
+                if (!IsLoaded)
+                {
+                    IsLoaded = true;
+                    activeTablePage = new ActiveTablePage();
+                    MessagingCenter.Send(App.CurrentApp, "LoadValuesAfterLogin");
+                }
                 string status = App.objMainUserViewModel.AppVersionStatus;
                 if (status != "")
                 {
@@ -79,6 +89,21 @@ namespace MisaZa.Views.Lobby
         }
 
         /// <summary>
+        /// Opens the cash game lobby.
+        /// </summary>
+        async void OnGameLobbyTapped(object sender, EventArgs e)
+        {
+            try
+            {
+                await Navigation.PushAsync(new NewGameLobby());
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainTabPage-OnGameLobbyTapped " + ex.Message);
+            }
+        }
+
+        /// <summary>
         /// Opens the web page the tapped link names (the sponsor's page by its address).
         /// </summary>
         private void OnWebPageTapped(object sender, EventArgs args)
@@ -95,6 +120,36 @@ namespace MisaZa.Views.Lobby
             catch (Exception ex)
             {
                 ModCommon.TraceLog("Error MainTabPage-OnWebPageTapped " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Opens the tournament lobby.
+        /// </summary>
+        async void OnTourneyLobbyTapped(object sender, EventArgs e)
+        {
+            try
+            {
+                await Navigation.PushAsync(new NewTourneyLobby());
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainTabPage-OnTourneyLobbyTapped " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Opens the player's active tables.
+        /// </summary>
+        async void OnActiveTablesTapped(object sender, EventArgs e)
+        {
+            try
+            {
+                await Navigation.PushAsync(activeTablePage);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainTabPage-OnActiveTablesTapped " + ex.Message);
             }
         }
     }
