@@ -1,5 +1,3 @@
-using MisaZa.Services;
-using MisaZa.Views.Bronze;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

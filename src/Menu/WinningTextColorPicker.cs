@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Android.Media;
 using Android.OS;
 using Android.Runtime;
 using DLToolkit.Forms.Controls;

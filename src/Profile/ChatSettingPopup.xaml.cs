@@ -292,7 +292,7 @@ namespace MisaZa.Views.Profile
             layoutGrid.Children.Add(popupGrid);
 
             var mainLayout = new RelativeLayout();
-            mainLayout.Children.Add(layoutGrid);
+            ((Layout<View>)mainLayout).Children.Add(layoutGrid);
 
             Content = mainLayout;
         }

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 
 namespace MisaZa.Views.Profile {
 
-	[global::Xamarin.Forms.Xaml.XamlCompilationAttribute (global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 	[global::Xamarin.Forms.Xaml.XamlFilePathAttribute ("D:\\Xamarin\\MISAZA\\MisaZa\\MisaZa\\Views\\Profile\\ThemeSettingPopupPage.xaml")]
     public partial class ThemeSettingPopupPage : global::Rg.Plugins.Popup.Pages.PopupPage {
 
@@ -58,6 +57,8 @@ namespace MisaZa.Views.Profile {
 		[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
 		global::MisaZa.Views.ActionButton.SubmitImage lblSaveButton;
+
+		global::Xamarin.Forms.Image resetAllImage, tableResetImage, faceCardResetImage, backCardResetImage;
 		
 		#pragma warning restore 1591
 

@@ -147,7 +147,7 @@ namespace MisaZa.Views.Profile
                 }
             };
 
-            var resetAllImage = new Image
+            resetAllImage = new Image
             {
                 Source = "IconResetAll",
                 WidthRequest = 40,
@@ -188,7 +188,7 @@ namespace MisaZa.Views.Profile
             Grid.SetColumnSpan(lbltable, 2);
             contentGrid.Children.Add(lbltable);
 
-            var tableResetImage = new Image
+            tableResetImage = new Image
             {
                 Source = "IconReset",
                 WidthRequest = 25,
@@ -247,7 +247,7 @@ namespace MisaZa.Views.Profile
             Grid.SetColumnSpan(lblFacecard, 2);
             contentGrid.Children.Add(lblFacecard);
 
-            var faceCardResetImage = new Image
+            faceCardResetImage = new Image
             {
                 Source = "IconReset",
                 WidthRequest = 25,
@@ -306,7 +306,7 @@ namespace MisaZa.Views.Profile
             Grid.SetColumnSpan(lblBackcard, 2);
             contentGrid.Children.Add(lblBackcard);
 
-            var backCardResetImage = new Image
+            backCardResetImage = new Image
             {
                 Source = "IconReset",
                 VerticalOptions = LayoutOptions.Center,

@@ -20,5 +20,37 @@ namespace MisaZa.UtilityClasses
             get => AppSettings.GetValueOrDefault(nameof(ShowLangPopup), "");
             set => AppSettings.AddOrUpdateValue(nameof(ShowLangPopup), value);
         }
+        /// <summary>The sound volume, "0" to "1".</summary>
+        public static string MaxVolume
+        {
+            get => AppSettings.GetValueOrDefault(nameof(MaxVolume), "1");
+            set => AppSettings.AddOrUpdateValue(nameof(MaxVolume), value);
+        }
+
+        /// <summary>Every game sound is off.</summary>
+        public static bool IsMuteAll { get => AppSettings.GetValueOrDefault(nameof(IsMuteAll), false); set => AppSettings.AddOrUpdateValue(nameof(IsMuteAll), value); }
+        /// <summary>The sound of each game event is off.</summary>
+        public static bool IsTurnEnd { get => AppSettings.GetValueOrDefault(nameof(IsTurnEnd), false); set => AppSettings.AddOrUpdateValue(nameof(IsTurnEnd), value); }
+        public static bool IsCardShuffle { get => AppSettings.GetValueOrDefault(nameof(IsCardShuffle), false); set => AppSettings.AddOrUpdateValue(nameof(IsCardShuffle), value); }
+        public static bool IsYourTurn { get => AppSettings.GetValueOrDefault(nameof(IsYourTurn), false); set => AppSettings.AddOrUpdateValue(nameof(IsYourTurn), value); }
+        public static bool IsPlayerFold { get => AppSettings.GetValueOrDefault(nameof(IsPlayerFold), false); set => AppSettings.AddOrUpdateValue(nameof(IsPlayerFold), value); }
+        public static bool IsPlayerBet { get => AppSettings.GetValueOrDefault(nameof(IsPlayerBet), false); set => AppSettings.AddOrUpdateValue(nameof(IsPlayerBet), value); }
+        public static bool IsPlayerCheck { get => AppSettings.GetValueOrDefault(nameof(IsPlayerCheck), false); set => AppSettings.AddOrUpdateValue(nameof(IsPlayerCheck), value); }
+        public static bool IsPlayerAllIn { get => AppSettings.GetValueOrDefault(nameof(IsPlayerAllIn), false); set => AppSettings.AddOrUpdateValue(nameof(IsPlayerAllIn), value); }
+        public static bool IsPlayerRaise { get => AppSettings.GetValueOrDefault(nameof(IsPlayerRaise), false); set => AppSettings.AddOrUpdateValue(nameof(IsPlayerRaise), value); }
+        public static bool IsCardDeal { get => AppSettings.GetValueOrDefault(nameof(IsCardDeal), false); set => AppSettings.AddOrUpdateValue(nameof(IsCardDeal), value); }
+        public static bool IsChipMove { get => AppSettings.GetValueOrDefault(nameof(IsChipMove), false); set => AppSettings.AddOrUpdateValue(nameof(IsChipMove), value); }
+
+        /// <summary>The table design, face-card deck and card back of the game table.</summary>
+        public static string TABLENAME { get => AppSettings.GetValueOrDefault(nameof(TABLENAME), "GameTable1"); set => AppSettings.AddOrUpdateValue(nameof(TABLENAME), value); }
+        public static string CARDDECK { get => AppSettings.GetValueOrDefault(nameof(CARDDECK), "facecards1"); set => AppSettings.AddOrUpdateValue(nameof(CARDDECK), value); }
+        public static string BACKCARDNAME { get => AppSettings.GetValueOrDefault(nameof(BACKCARDNAME), "backcard3"); set => AppSettings.AddOrUpdateValue(nameof(BACKCARDNAME), value); }
+
+        /// <summary>The chat's colours ("#RRGGBB"), font size ("Small", "Medium", "Large") and whether emoticons are off.</summary>
+        public static string DealerChatColor { get => AppSettings.GetValueOrDefault(nameof(DealerChatColor), "#FFFFFF"); set => AppSettings.AddOrUpdateValue(nameof(DealerChatColor), value); }
+        public static string PlayerChatColor { get => AppSettings.GetValueOrDefault(nameof(PlayerChatColor), "#F7C639"); set => AppSettings.AddOrUpdateValue(nameof(PlayerChatColor), value); }
+        public static string WinningTextColor { get => AppSettings.GetValueOrDefault(nameof(WinningTextColor), "#4CAF50"); set => AppSettings.AddOrUpdateValue(nameof(WinningTextColor), value); }
+        public static string ChatFontSize { get => AppSettings.GetValueOrDefault(nameof(ChatFontSize), "Medium"); set => AppSettings.AddOrUpdateValue(nameof(ChatFontSize), value); }
+        public static bool IsDisableEmoticons { get => AppSettings.GetValueOrDefault(nameof(IsDisableEmoticons), false); set => AppSettings.AddOrUpdateValue(nameof(IsDisableEmoticons), value); }
     }
 }

@@ -1,5 +1,14 @@
+using MisaZa.Models;
+using MisaZa.UtilityClasses;
+using MisaZa.WebCall;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 
 namespace MisaZa.ViewModels.Profile
 {
@@ -15,12 +24,241 @@ namespace MisaZa.ViewModels.Profile
             set { _SelectedLang = value; OnPropertyChanged(); }
         }
 
+        #region Settings menu
+        public List<SettingsMenu> SettingsMenuList { get; private set; }
+
+        /// <summary>
+        /// Builds the rows of the settings menu.
+        /// </summary>
+        public Task ShowSettingList()
+        {
+            SettingsMenuList = new List<SettingsMenu>
+            {
+                new SettingsMenu("General", "General"), new SettingsMenu("Sound", "Sound"), new SettingsMenu("Theme", "Theme"),
+                new SettingsMenu("Password", "Change Password"), new SettingsMenu("Game", "Game"), new SettingsMenu("Language", "Language"),
+                new SettingsMenu("SwitchAccount", "Switch Account"), new SettingsMenu("Chat", "Chat"), new SettingsMenu("BINDEMAIL", "Bind E-mail")
+            };
+            return Task.CompletedTask;
+        }
+        #endregion
+
+        #region Sound
+        public ObservableCollection<AllSoundType> SoundList { get; private set; }
+        public string lblVolume { get; set; }
+        public bool IsMuteAll { get; set; }
+        public bool IsTurnEnd { get; set; }
+        public bool IsCardShuffle { get; set; }
+        public bool IsYourTurn { get; set; }
+        public bool IsPlayerFold { get; set; }
+        public bool IsPlayerBet { get; set; }
+        public bool IsPlayerCheck { get; set; }
+        public bool IsPlayerAllIn { get; set; }
+        public bool IsPlayerRaise { get; set; }
+        public bool IsCardDeal { get; set; }
+        public bool IsChipMove { get; set; }
+
+        /// <summary>
+        /// Shows each game sound with its saved state: ImageOpacity2 = 1 when the sound is off (or all are muted).
+        /// The rows are made once and then updated in place, so the page's reference to the list stays current.
+        /// </summary>
+        public Task ShowSoundList()
+        {
+            var saved = new (string id, string name, bool off)[]
+            {
+                ("ENDTURN", "Turn End", SettingsImplementationChanges.IsTurnEnd), ("CARDSHUFF", "Card Shuffle", SettingsImplementationChanges.IsCardShuffle),
+                ("YOURTURN", "Your Turn", SettingsImplementationChanges.IsYourTurn), ("POT", "Chip Move", SettingsImplementationChanges.IsChipMove),
+                ("DEALCARD", "Card Deal", SettingsImplementationChanges.IsCardDeal), ("CHECK", "Check", SettingsImplementationChanges.IsPlayerCheck),
+                ("BET", "Bet", SettingsImplementationChanges.IsPlayerBet), ("RAISE", "Raise", SettingsImplementationChanges.IsPlayerRaise),
+                ("FOLD", "Fold", SettingsImplementationChanges.IsPlayerFold), ("ALLIN", "All In", SettingsImplementationChanges.IsPlayerAllIn)
+            };
+            if (SoundList == null)
+                SoundList = new ObservableCollection<AllSoundType>(saved.Select(s => new AllSoundType { SoundID = s.id, SoundName = s.name }));
+            foreach (var row in SoundList)
+            {
+                bool off = SettingsImplementationChanges.IsMuteAll || saved.First(s => s.id == row.SoundID).off;
+                row.ImageOpacity2 = off ? 1 : 0;
+                row.ImageOpacity1 = off ? 0 : 1;
+            }
+            return Task.CompletedTask;
+        }
+        #endregion
+
+        #region Theme
+        public List<TableItem> TableList { get; private set; }
+        public List<FaceCardItem> CardList { get; private set; }
+        public List<BackCardItem> BackCardList { get; private set; }
+        public string SelectedTable { get; set; }
+        public string SelectedFaceCard { get; set; }
+        public string SelectedBackCard { get; set; }
+
+        /// <summary>
+        /// Lists the table designs with the saved one ticked.
+        /// </summary>
+        public Task ShowTableList()
+        {
+            SelectedTable = SettingsImplementationChanges.TABLENAME;
+            TableList = Enumerable.Range(1, 4).Select(i => new TableItem { TableName = "GameTable" + i, TableImage = "GameTable" + i, TableDisplayName = "Table " + i }).ToList();
+            TableList.ForEach(t => t.ImageOpacity2 = t.TableName == SelectedTable ? 1 : 0);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Lists the face-card decks with the saved one ticked.
+        /// </summary>
+        public Task ShowFaceCardList()
+        {
+            SelectedFaceCard = SettingsImplementationChanges.CARDDECK;
+            CardList = Enumerable.Range(1, 4).Select(i => new FaceCardItem { CardName = "facecards" + i, CardImage = "facecards" + i }).ToList();
+            CardList.ForEach(c => c.ImageOpacity2 = c.CardName == SelectedFaceCard ? 1 : 0);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Lists the card backs with the saved one ticked.
+        /// </summary>
+        public Task ShowBackCardList()
+        {
+            SelectedBackCard = SettingsImplementationChanges.BACKCARDNAME;
+            BackCardList = Enumerable.Range(1, 4).Select(i => new BackCardItem { BackCardName = "backcard" + i, BackCardImage = "backcard" + i }).ToList();
+            BackCardList.ForEach(b => b.ImageOpacity2 = b.BackCardName == SelectedBackCard ? 1 : 0);
+            return Task.CompletedTask;
+        }
+        #endregion
+
+        #region Chat colours and font
+        static readonly string[] ChatColors = { "#FFFFFF", "#F7C639", "#4CAF50", "#03A9F4", "#E91E63", "#FF5722", "#9C27B0", "#9E9E9E", "#00BCD4" };
+
+        public List<ChooseColor> _ChooseDealerColor { get; private set; }
+        public List<ChooseColor> _ChoosePlayerColor { get; private set; }
+        public List<ChooseColor> _ChooseWinningTextColor { get; private set; }
+
+        private string _SelectedDealerColor;
+        public string SelectedDealerColor { get => _SelectedDealerColor; set { _SelectedDealerColor = value; OnPropertyChanged(); } }
+        private string _SelectedPlayerColor;
+        public string SelectedPlayerColor { get => _SelectedPlayerColor; set { _SelectedPlayerColor = value; OnPropertyChanged(); } }
+        private string _SelectedWinningTextColor;
+        public string SelectedWinningTextColor { get => _SelectedWinningTextColor; set { _SelectedWinningTextColor = value; OnPropertyChanged(); } }
+        /// <summary>The winning-text colour picked in the winning-text picker.</summary>
+        public string SelectedThemeColor { get; set; }
+        private string _ChatFontSizeText;
+        public string ChatFontSizeText { get => _ChatFontSizeText; set { _ChatFontSizeText = value; OnPropertyChanged(); } }
+
+        static List<ChooseColor> ColorList(string saved) =>
+            ChatColors.Select((c, i) => new ChooseColor { SoundID = (i + 1).ToString(), BackColor = c, ImageOpacity2 = c == saved ? 1 : 0 }).ToList();
+
+        /// <summary>
+        /// Lists the dealer-chat colours with the saved one ticked.
+        /// </summary>
+        public Task ShowDealerColorList()
+        {
+            _ChooseDealerColor = ColorList(SelectedDealerColor = SettingsImplementationChanges.DealerChatColor);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Lists the player-chat colours with the saved one ticked.
+        /// </summary>
+        public Task ShowPlayerColorList()
+        {
+            _ChoosePlayerColor = ColorList(SelectedPlayerColor = SettingsImplementationChanges.PlayerChatColor);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Lists the winning-text colours with the saved one ticked.
+        /// </summary>
+        public Task ShowWinningTextColorList()
+        {
+            _ChooseWinningTextColor = ColorList(SelectedThemeColor = SettingsImplementationChanges.WinningTextColor);
+            return Task.CompletedTask;
+        }
+        #endregion
+
+        #region Feedback
+        private string _FeedbackType;
+        public string FeedbackType { get => _FeedbackType; set { _FeedbackType = value; OnPropertyChanged(); } }
+        private string _FeedbackMessage;
+        public string FeedbackMessage { get => _FeedbackMessage; set { _FeedbackMessage = value; OnPropertyChanged(); } }
+
+        /// <summary>
+        /// Fetches the signed-in user's feedback records from the server (null when it cannot be reached).
+        /// </summary>
+        public async Task<FeedBackData> BindFeedBackList()
+        {
+            try
+            {
+                string reply = await WebServiceCall.GetDataFromAPI("FeedBackList", new { UserEmail = App.objMainUserViewModel.UserEmail });
+                return JsonConvert.DeserializeObject<FeedBackData>(reply);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error ProfilePageViewModel-BindFeedBackList " + ex.Message);
+                return null;
+            }
+        }
+        #endregion
+
         /// <summary>
         /// Tells the bindings that a property has changed.
         /// </summary>
         protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>A row of the settings menu.</summary>
+        public class SettingsMenu
+        {
+            public SettingsMenu(string key, string name) { SMenuName = key; SettingMenuName = name; }
+            public string SMenuName { get; }
+            public string SettingMenuName { get; }
+            public string ImageUrl => "iconmore";
+        }
+
+        /// <summary>A row that can be ticked; ImageOpacity2 = 1 shows the tick.</summary>
+        public class TickItem : INotifyPropertyChanged
+        {
+            public event PropertyChangedEventHandler PropertyChanged;
+            private int _ImageOpacity1;
+            public int ImageOpacity1 { get => _ImageOpacity1; set { _ImageOpacity1 = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ImageOpacity1))); } }
+            private int _ImageOpacity2;
+            public int ImageOpacity2 { get => _ImageOpacity2; set { _ImageOpacity2 = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ImageOpacity2))); } }
+        }
+
+        /// <summary>A game sound.</summary>
+        public class AllSoundType : TickItem
+        {
+            public string SoundID { get; set; }
+            public string SoundName { get; set; }
+        }
+
+        /// <summary>A table design.</summary>
+        public class TableItem : TickItem
+        {
+            public string TableName { get; set; }
+            public string TableImage { get; set; }
+            public string TableDisplayName { get; set; }
+        }
+
+        /// <summary>A face-card deck.</summary>
+        public class FaceCardItem : TickItem
+        {
+            public string CardName { get; set; }
+            public string CardImage { get; set; }
+        }
+
+        /// <summary>A card back.</summary>
+        public class BackCardItem : TickItem
+        {
+            public string BackCardName { get; set; }
+            public string BackCardImage { get; set; }
+        }
+
+        /// <summary>A colour swatch ("#RRGGBB").</summary>
+        public class ChooseColor : TickItem
+        {
+            public string SoundID { get; set; }
+            public string BackColor { get; set; }
         }
     }
 }

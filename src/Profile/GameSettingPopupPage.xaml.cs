@@ -1,0 +1,44 @@
+using System;
+using MisaZa.UtilityClasses;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms.Xaml;
+
+namespace MisaZa.Views.Profile
+{
+    /// <summary>
+    /// The Game Settings popup of the settings menu.
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GameSettingPopupPage : PopupPage
+    {
+        public bool IsPageOpen;
+
+        public GameSettingPopupPage()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Closes the popup.
+        /// </summary>
+        void OnBtnClosePopup(object sender, EventArgs args)
+        {
+            try
+            {
+                if (PopupNavigation.Instance.PopupStack.Count > 0)
+                    PopupNavigation.Instance.PopAsync();
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error GameSettingPopupPage-OnBtnClosePopup " + ex.Message);
+            }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            IsPageOpen = false;
+        }
+    }
+}
