@@ -14,7 +14,7 @@ namespace MisaZa.Views.Profile
     {
         #region Fields
         Label lblchatheader, lblDealerchat, lblPlayerchat, lblWinText, lblfontsize, lblDisableEmo;
-        Image ImgClosePopup, ImgFooterBG, Check, Uncheck;
+        Image ImgClosePopup, ImgFooterBG, Check, Uncheck, resetImage;
         RoundedBox DealerChatPicker, PlayerChatPicker, WinningTextPicker, FontSizePicker;
         DealerColorPicker ColorPickerSlide1;
         PlayerColorPicker ColorPickerSlide2;

@@ -135,7 +135,7 @@ namespace MisaZa.Views.Profile
             };
             AddTap(settingsGrid, HideAllSlides);
 
-            var resetImage = new Image
+            resetImage = new Image
             {
                 Source = "IconReset",
                 WidthRequest = 30,

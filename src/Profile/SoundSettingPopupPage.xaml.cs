@@ -324,11 +324,13 @@ namespace MisaZa.Views.Profile
                 // Reset values: volume "1" and mute on, saved immediately without the Save button.
                 vm.lblVolume = "1";
                 vm.IsMuteAll = true;
+                SaveSoundSetting();
+                RB_MuteImage.Opacity = 1;
+                RB_MuteImage1.Opacity = 0;
                 // Not awaited, so ItemsSource may be reassigned with the old list before the
                 // reload completes.
                 vm.ShowSoundList();
                 SoundList.ItemsSource = vm.SoundList;
-                SaveSoundSetting();
                 CustomToast.ShortMessage("Sound settings set successfully!!!");
             }
             catch (Exception ex)

@@ -37,19 +37,19 @@ namespace DeviceStandIn
                 foreach (var e in All(child)) yield return e;
         }
 
-        /// <summary>The x:Name of each element of the page: its XAML name scopes and its fields.</summary>
+        /// <summary>The x:Name of each element of the page: its fields (first, as a view names itself inside), then its XAML name scopes.</summary>
         static Dictionary<Element, string> Names(Page page)
         {
             var names = new Dictionary<Element, string>();
+            for (var type = page.GetType(); type != null && type.Assembly != typeof(Page).Assembly; type = type.BaseType)
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (typeof(Element).IsAssignableFrom(field.FieldType) && field.GetValue(page) is Element e && !names.ContainsKey(e))
+                        names[e] = field.Name;
             var namesField = typeof(NameScope).GetField("_names", BindingFlags.Instance | BindingFlags.NonPublic);
             foreach (var e in All(page))
                 if (NameScope.GetNameScope(e) is NameScope scope && namesField?.GetValue(scope) is IDictionary dict)
                     foreach (DictionaryEntry entry in dict)
                         if (entry.Value is Element named && !names.ContainsKey(named)) names[named] = (string)entry.Key;
-            for (var type = page.GetType(); type != null && type.Assembly != typeof(Page).Assembly; type = type.BaseType)
-                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (typeof(Element).IsAssignableFrom(field.FieldType) && field.GetValue(page) is Element e && !names.ContainsKey(e))
-                        names[e] = field.Name;
             return names;
         }
 
@@ -220,13 +220,22 @@ namespace DeviceStandIn
                 if (element is ListView list) { list.NotifyRowTapped(row.Value, null); return null; }
                 return name + " has no rows";
             }
-            // The finger lands on the element's topmost part that takes touches, else on what holds it.
+            // The finger lands on the element's topmost part that takes touches, else on what lies over it in its grid
+            // cell, else on what holds it.
             foreach (var e in All(element).Reverse())
                 if ((!(e is VisualElement v) || v.IsVisible) && Fire(e)) return null;
+            if (element.Parent is Grid grid && element is View view)
+                foreach (var over in grid.Children.SkipWhile(c => c != view).Skip(1))
+                    if (over.IsVisible && Covers(over, Grid.GetRow(view), Grid.GetColumn(view)) && Fire(over)) return null;
             for (var e = element.Parent; e != null && !(e is Page); e = e.Parent)
                 if (Fire(e)) return null;
             return name + " does nothing when tapped";
         }
+
+        /// <summary>Whether a view drawn later in the grid lies over that cell.</summary>
+        static bool Covers(View over, int row, int column) =>
+            Grid.GetRow(over) <= row && row < Grid.GetRow(over) + Grid.GetRowSpan(over) &&
+            Grid.GetColumn(over) <= column && column < Grid.GetColumn(over) + Grid.GetColumnSpan(over);
 
         static void Back()
         {
