@@ -1,0 +1,323 @@
+using System;
+using System.Linq;
+using Android.Widget;
+using MisaZa.UtilityClasses;
+using MisaZa.Views.Career;
+using MisaZa.Views.Profile;
+using Plugin.SimpleAudioPlayer;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xunit;
+using RoundedBox = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView;
+
+namespace MisaZa.Tests
+{
+    public class ProfileTests : IDisposable
+    {
+        /// <summary>Each test starts and ends with no popup on the screen.</summary>
+        public void Dispose() => PopupNavigation.Instance.PopAllAsync();
+
+        static Phone SignedIn()
+        {
+            var phone = new Phone();
+            PopupNavigation.Instance.PopAllAsync();
+            phone.SignIn();
+            return phone;
+        }
+
+        static PopupPage Top => PopupNavigation.Instance.PopupStack.LastOrDefault();
+
+        static string Rows(string list) => string.Join("\n", ((ListView)DeviceStandIn.Screen.Find(list)) is var l && l.ItemsSource != null
+            ? l.ItemsSource.Cast<object>().Select(i => DeviceStandIn.Screen.RowText(l.ItemTemplate, l, i)) : new string[0]);
+
+        static void OpenSettings(Phone phone, int row)
+        {
+            phone.Run("tap lblOpenSettings");
+            phone.Run("tap SettingsMenu " + row);
+        }
+
+        [Fact]
+        public void SettingsMenu_EachRowOpensItsPopupOnce_AndCloses()
+        {
+            using (var phone = SignedIn())
+            {
+                phone.Run("tap lblOpenSettings");
+                Assert.Equal(9, Rows("SettingsMenu").Split('\n').Length);
+                var opened = new[] { typeof(GeneralSettingPopupPage), typeof(SoundSettingPopupPage), typeof(ThemeSettingPopupPage), typeof(Changepassword),
+                    typeof(GameSettingPopupPage), typeof(LanguagePopup), typeof(SwitchAccountPopup), typeof(ChatSettingPopup), typeof(BindMailBox) };
+                for (int row = 0; row < 9; row++)
+                {
+                    phone.Run("tap SettingsMenu " + row);
+                    phone.Run("tap SettingsMenu " + row);
+                    Assert.Equal(2, PopupNavigation.Instance.PopupStack.Count);
+                    Assert.IsType(opened[row], Top);
+                    phone.Run("tap ImgClosePopup");
+                    Assert.IsType<SettingPopup>(Top);
+                }
+                phone.Run("tap ImgClosePopup");
+                Assert.Empty(PopupNavigation.Instance.PopupStack);
+            }
+        }
+
+        [Fact]
+        public void Sound_ShowsSavedState_TogglesPreviewsSavesResets()
+        {
+            using (var phone = SignedIn())
+            {
+                SettingsImplementationChanges.IsPlayerBet = true;
+                OpenSettings(phone, 1);
+                Assert.Contains("Bet | <RadioBtn2>", Rows("SoundList"));
+                phone.Run("tap SoundList 0");
+                phone.Run("tap SoundList 6");
+                // The preview icon of the "Bet" row, touched as the list shows it.
+                var list = phone.Find<ListView>("SoundList");
+                var bet = list.ItemsSource.Cast<object>().ElementAt(6);
+                var cell = (ViewCell)list.ItemTemplate.CreateContent();
+                cell.View.BindingContext = bet;
+                var preview = ((Grid)cell.View).Children.Single(v => v.GestureRecognizers.Count > 0);
+                ((TapGestureRecognizer)preview.GestureRecognizers[0]).SendTapped(preview);
+                Assert.Equal("BET.mp3@1", CrossSimpleAudioPlayer.Played.Last());
+                phone.Run("tap lblSaveButton");
+                Assert.True(SettingsImplementationChanges.IsTurnEnd);
+                Assert.False(SettingsImplementationChanges.IsPlayerBet);
+                Assert.False(SettingsImplementationChanges.IsMuteAll);
+                Assert.Equal("Sound settings saved successfully!!!", Toast.LastShown);
+                Assert.IsType<SettingPopup>(Top);
+
+                phone.Run("tap SettingsMenu 1");
+                phone.Run("tap RB_MuteImage1");
+                Assert.DoesNotContain("<RadioBtn1>", Rows("SoundList"));
+                phone.Run("tap RB_MuteImage");
+                phone.Run("tap ImgSoundReset");
+                Assert.True(SettingsImplementationChanges.IsMuteAll);
+                Assert.Equal("1", SettingsImplementationChanges.MaxVolume);
+                Assert.Equal(1, phone.Find<Image>("RB_MuteImage").Opacity);
+                Assert.DoesNotContain("<RadioBtn1>", Rows("SoundList"));
+                phone.Run("back");
+                Assert.IsType<SettingPopup>(Top);
+            }
+        }
+
+        [Fact]
+        public void Sound_SaveAfterReset_KeepsTheReset()
+        {
+            using (var phone = SignedIn())
+            {
+                OpenSettings(phone, 1);
+                phone.Run("tap ImgSoundReset");
+                phone.Run("tap lblSaveButton");
+                Assert.True(SettingsImplementationChanges.IsMuteAll);
+                Assert.True(SettingsImplementationChanges.IsPlayerBet);
+            }
+        }
+
+        [Fact]
+        public void Theme_ShowsSavedChoices_SavesPicksAndResets()
+        {
+            using (var phone = SignedIn())
+            {
+                SettingsImplementationChanges.CARDDECK = "facecards2";
+                int themeChanges = 0;
+                MessagingCenter.Subscribe<App>(this, "ChangeTableTheme", _ => themeChanges++);
+                OpenSettings(phone, 2);
+                var theme = (ThemeSettingPopupPage)Top;
+                string Ticked(string list) => string.Join(",", phone.Find<DLToolkit.Forms.Controls.FlowListView>(list).FlowItemsSource.Cast<ViewModels.Profile.ProfilePageViewModel.TickItem>()
+                    .Select((item, i) => item.ImageOpacity2 == 1 ? i.ToString() : null).Where(i => i != null));
+                Assert.Equal("0/1/2", Ticked("TableItemList") + "/" + Ticked("FaceCardItemList") + "/" + Ticked("BackCardItemList"));
+                phone.Run("tap TableItemList 3");
+                phone.Run("tap FaceCardItemList 0");
+                phone.Run("tap BackCardItemList 1");
+                phone.Run("tap lblSaveButton");
+                Assert.Equal("GameTable4/facecards1/backcard2", SettingsImplementationChanges.TABLENAME + "/" + SettingsImplementationChanges.CARDDECK + "/" + SettingsImplementationChanges.BACKCARDNAME);
+                Assert.Equal(1, themeChanges);
+                Assert.IsType<SettingPopup>(Top);
+
+                phone.Run("tap SettingsMenu 2");
+                phone.Run("tap tableResetImage");
+                Assert.Equal("GameTable1/facecards1/backcard2", SettingsImplementationChanges.TABLENAME + "/" + SettingsImplementationChanges.CARDDECK + "/" + SettingsImplementationChanges.BACKCARDNAME);
+                phone.Run("tap faceCardResetImage");
+                phone.Run("tap BackCardItemList 3");
+                phone.Run("tap backCardResetImage");
+                Assert.Equal("backcard3", SettingsImplementationChanges.BACKCARDNAME);
+                Assert.Equal("2", Ticked("BackCardItemList"));
+                SettingsImplementationChanges.TABLENAME = "GameTable2";
+                phone.Run("tap resetAllImage");
+                Assert.Equal("GameTable1/facecards1/backcard3", SettingsImplementationChanges.TABLENAME + "/" + SettingsImplementationChanges.CARDDECK + "/" + SettingsImplementationChanges.BACKCARDNAME);
+                Assert.Equal("Theme settings Reset successfully!!!", Toast.LastShown);
+                phone.Run("tap ImgClosePopup");
+                Assert.IsType<SettingPopup>(Top);
+                MessagingCenter.Unsubscribe<App>(this, "ChangeTableTheme");
+            }
+        }
+
+        [Fact]
+        public void Chat_PickersChangeTheShownValues_SaveStoresAndResetRestores()
+        {
+            using (var phone = SignedIn())
+            {
+                OpenSettings(phone, 7);
+                var chat = (ChatSettingPopup)Top;
+                Assert.Equal(Color.FromHex("#FFFFFF"), phone.Find<RoundedBox>("DealerChatPicker").BackgroundColor);
+                phone.Run("tap DealerChatPicker");
+                Assert.True(phone.Find<View>("ColorPickerSlide1").IsVisible);
+                phone.Run("tap ColorItemList 3");
+                Assert.False(phone.Find<View>("ColorPickerSlide1").IsVisible);
+                Assert.Equal(Color.FromHex("#03A9F4"), phone.Find<RoundedBox>("DealerChatPicker").BackgroundColor);
+                phone.Run("tap PlayerChatPicker");
+                phone.Run("tap PlayerColorItemList 4");
+                Assert.Equal(Color.FromHex("#E91E63"), phone.Find<RoundedBox>("PlayerChatPicker").BackgroundColor);
+                phone.Run("tap WinningTextPicker");
+                var winning = phone.Find<Views.Menu.WinningTextColorPicker>("ColorPickerSlide3");
+                var winningList = (DLToolkit.Forms.Controls.FlowListView)winning.Content.LogicalChildren.OfType<DLToolkit.Forms.Controls.FlowListView>().Single();
+                winningList.FlowPerformTap(winningList, winningList.FlowItemsSource[5]);
+                Assert.Equal(Color.FromHex("#FF5722"), phone.Find<RoundedBox>("WinningTextPicker").BackgroundColor);
+                phone.Run("tap FontSizePicker");
+                phone.Run("tap Chk_Small");
+                phone.Run("tap lblDisableEmo");
+                Assert.Equal(1, phone.Find<Image>("Check").Opacity);
+                phone.Run("tap lblSaveButton");
+                Assert.Equal("#03A9F4/#E91E63/#FF5722/Small/True", string.Join("/", SettingsImplementationChanges.DealerChatColor, SettingsImplementationChanges.PlayerChatColor,
+                    SettingsImplementationChanges.WinningTextColor, SettingsImplementationChanges.ChatFontSize, SettingsImplementationChanges.IsDisableEmoticons));
+                Assert.IsType<SettingPopup>(Top);
+
+                phone.Run("tap SettingsMenu 7");
+                Assert.Equal(Color.FromHex("#03A9F4"), phone.Find<RoundedBox>("DealerChatPicker").BackgroundColor);
+                phone.Run("tap resetImage");
+                Assert.Equal("#FFFFFF/#F7C639/#4CAF50/Medium/False", string.Join("/", SettingsImplementationChanges.DealerChatColor, SettingsImplementationChanges.PlayerChatColor,
+                    SettingsImplementationChanges.WinningTextColor, SettingsImplementationChanges.ChatFontSize, SettingsImplementationChanges.IsDisableEmoticons));
+                Assert.Equal(Color.FromHex("#FFFFFF"), phone.Find<RoundedBox>("DealerChatPicker").BackgroundColor);
+                phone.Run("tap LblBack");
+                phone.Run("tap SettingsMenu 7");
+                phone.Run("tap ImgClosePopup");
+                Assert.IsType<SettingPopup>(Top);
+            }
+        }
+
+        [Fact]
+        public void Language_YesLogsOutClosesTheSocketAndTheApp()
+        {
+            using (var phone = SignedIn())
+            {
+                OpenSettings(phone, 5);
+                phone.Run("tap lblHinLang");
+                Assert.Equal("hi", SettingsImplementationChanges.Lang);
+                Assert.IsType<ConfirmLanguageSetting>(Top);
+                phone.Run("tap ImgYes");
+                phone.Until(() => Forms.QuitRequested);
+                Assert.Contains("player1@misaza.test>LOGOUT", phone.Server.Received);
+                Assert.False(App.objMainUserViewModel.objAsyncSocketClient.IsConnected);
+            }
+        }
+
+        [Fact]
+        public void Language_BackAndClose_KeepTheAppOpen()
+        {
+            using (var phone = SignedIn())
+            {
+                OpenSettings(phone, 5);
+                phone.Run("tap lblEngLang");
+                phone.Run("tap ImgNo");
+                Assert.IsType<LanguagePopup>(Top);
+                phone.Run("tap lblEngLang");
+                phone.Run("tap ImgClosePopup");
+                phone.Run("tap ImgClosePopup");
+                Assert.IsType<SettingPopup>(Top);
+                Assert.False(Forms.QuitRequested);
+                Assert.DoesNotContain("player1@misaza.test>LOGOUT", phone.Server.Received);
+            }
+        }
+
+        [Theory]
+        [InlineData(true, "mailto:info@cardroom.example")]
+        [InlineData(false, "mailto:care@cardroom.example")]
+        public void Contact_ShowsVersion_AndOpensEachAddress(bool playMoney, string mail)
+        {
+            using (var phone = SignedIn())
+            {
+                ModCommon.IsPlayMoneyUser = playMoney;
+                while (Forms.OpenedUris.TryDequeue(out _)) { }
+                phone.Run("tap lblOpenContact");
+                Assert.Equal("V " + ModCommon.CurrentVersion, phone.Find<Label>("lblVersionNumber").Text);
+                phone.Run("tap ImgEmail");
+                phone.Run("tap lblPokerEmail");
+                phone.Run("tap ImgFacebook");
+                phone.Run("tap ImgTwitter");
+                Assert.Equal(new[] { mail, mail, "https://www.facebook.com/examplecardroom/", "https://twitter.com/examplecardroom" },
+                    Forms.OpenedUris.Select(u => u.ToString()));
+                phone.Run("tap ImgClosePopup");
+                Assert.Empty(PopupNavigation.Instance.PopupStack);
+                ModCommon.IsPlayMoneyUser = false;
+            }
+        }
+
+        [Fact]
+        public void Feedback_ListsTheUsersRecords_AndOpensTheDetail()
+        {
+            using (var phone = SignedIn())
+            {
+                phone.Run("tap lblOpenFeedback");
+                phone.Until(() => phone.Find<ListView>("FeedBackListView").ItemsSource != null);
+                string rows = Rows("FeedBackListView");
+                Assert.Contains("player1@misaza.test | Suggestion", rows);
+                Assert.Contains("player1@misaza.test | Complaint", rows);
+                Assert.DoesNotContain("Payment", rows);
+                phone.Run("tap FeedBackListView 1");
+                Assert.Equal("Complaint", phone.Find<Label>("lblTourneyPopupHeader").Text);
+                Assert.Contains("Label - \"The table froze during a hand.\"", DeviceStandIn.Screen.Render());
+                phone.Run("tap ImgClosePopup");
+                Assert.IsType<FeedbackRecordList>(Top);
+                phone.Run("tap ImgClosePopup");
+                Assert.Empty(PopupNavigation.Instance.PopupStack);
+            }
+        }
+
+        [Fact]
+        public void Career_EachChoiceShowsTheSessionsOfThatGame()
+        {
+            using (var phone = SignedIn())
+            {
+                phone.Run("tap lblOpenCareer");
+                Assert.IsType<Career>(phone.Page);
+                phone.Until(() => Rows("SessionList").Contains("S5001"));
+                Assert.Equal("03/12/2026 | S5007 | 18 | -120.00\n01/12/2026 | S5001 | 42 | 350.50", Rows("SessionList"));
+                string[] choices = { "RB_TexasImageLB", "RB_OmahaImageLB", "RB_TRIT", "RB_ORIT", "RB_O5Card", "RB_ORIT5Card", "RB_SNGGTImage", "RB_MTTGTImage" };
+                string[] keys = { "CashGameTexas", "CashGameOmaha", "CashGameTexasRTI", "CashGameOmahaRTI", "CashGameOmaha5Card", "CashGameOmahaRIT5Card", "GlobalSNG", "GlobalMTT" };
+                var raised = new System.Collections.Generic.List<string>();
+                phone.Find<Views.Menu.CareerMainMenu>("CareerMenu").ClubItemClicked += raised.Add;
+                foreach (var choice in choices)
+                {
+                    if (choice == "RB_SNGGTImage") phone.Run("tap UpGT");
+                    phone.Run("tap " + choice);
+                }
+                Assert.Equal(keys, raised);
+                phone.Until(() => Rows("SessionList").Contains("-50.00") == false && phone.Find<Label>("lblNoSessions").IsVisible);
+                phone.Run("tap RB_SNGGTImage");
+                phone.Until(() => Rows("SessionList") == "07/12/2026 | T7003 | 61 | -50.00");
+                Assert.Equal(Color.FromHex("#F44336"), new ReportChipsColorConverter().Convert(-50.0, typeof(Color), null, null));
+                phone.Run("back");
+                Assert.IsType<Views.Lobby.MainTabPage>(phone.Page);
+            }
+        }
+
+        [Fact]
+        public void Career_MenuSectionsExpandAndCollapse()
+        {
+            using (var phone = SignedIn())
+            {
+                phone.Run("tap lblOpenCareer");
+                Assert.True(phone.Find<Grid>("LobbyMenu").IsVisible);
+                phone.Run("tap UpGT");
+                Assert.True(phone.Find<Grid>("GlobalMenu").IsVisible && !phone.Find<Grid>("LobbyMenu").IsVisible);
+                phone.Run("tap DownGT");
+                Assert.False(phone.Find<Grid>("GlobalMenu").IsVisible || phone.Find<Grid>("LobbyMenu").IsVisible);
+                phone.Run("tap UpLG");
+                Assert.True(phone.Find<Grid>("LobbyMenu").IsVisible);
+                phone.Run("tap DownLG");
+                Assert.False(phone.Find<Grid>("LobbyMenu").IsVisible);
+                phone.Run("tap ImgClosePage");
+                Assert.IsType<Views.Lobby.MainTabPage>(phone.Page);
+            }
+        }
+    }
+}
