@@ -45,7 +45,7 @@ namespace MisaZa.Views.Menu
         {
             try
             {
-                if (e.Item is ProfilePageViewModel.ChooseColor picked)
+                if (e.Item is ChooseColor picked)
                 {
                     vm._ChoosePlayerColor.ForEach(item => item.ImageOpacity2 = 0);
                     picked.ImageOpacity2 = 1;

@@ -82,9 +82,16 @@ namespace MisaZa.Views.Profile
         /// </summary>
         void ToggleSlide(View slide)
         {
-            bool open = !slide.IsVisible;
-            HideAllSlides(null, EventArgs.Empty);
-            slide.IsVisible = open;
+            try
+            {
+                bool open = !slide.IsVisible;
+                HideAllSlides(null, EventArgs.Empty);
+                slide.IsVisible = open;
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error ChatSettingPopup-ToggleSlide " + ex.Message);
+            }
         }
 
         void OnBtnClosePopup(object sender, EventArgs args)
@@ -127,9 +134,16 @@ namespace MisaZa.Views.Profile
         /// </summary>
         void OnDisableEmo(object sender, EventArgs args)
         {
-            bool disable = Check.Opacity != 1;
-            Check.Opacity = disable ? 1 : 0;
-            Uncheck.Opacity = disable ? 0 : 1;
+            try
+            {
+                bool disable = Check.Opacity != 1;
+                Check.Opacity = disable ? 1 : 0;
+                Uncheck.Opacity = disable ? 0 : 1;
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error ChatSettingPopup-OnDisableEmo " + ex.Message);
+            }
         }
 
         void DealerColorCommand(string color)

@@ -122,7 +122,7 @@ namespace MisaZa.Tests
                 MessagingCenter.Subscribe<App>(this, "ChangeTableTheme", _ => themeChanges++);
                 OpenSettings(phone, 2);
                 var theme = (ThemeSettingPopupPage)Top;
-                string Ticked(string list) => string.Join(",", phone.Find<DLToolkit.Forms.Controls.FlowListView>(list).FlowItemsSource.Cast<ViewModels.Profile.ProfilePageViewModel.TickItem>()
+                string Ticked(string list) => string.Join(",", phone.Find<DLToolkit.Forms.Controls.FlowListView>(list).FlowItemsSource.Cast<ViewModels.Profile.TickItem>()
                     .Select((item, i) => item.ImageOpacity2 == 1 ? i.ToString() : null).Where(i => i != null));
                 Assert.Equal("0/1/2", Ticked("TableItemList") + "/" + Ticked("FaceCardItemList") + "/" + Ticked("BackCardItemList"));
                 phone.Run("tap TableItemList 3");

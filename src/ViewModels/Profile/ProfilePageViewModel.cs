@@ -206,59 +206,11 @@ namespace MisaZa.ViewModels.Profile
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
-        /// <summary>A row of the settings menu.</summary>
-        public class SettingsMenu
-        {
-            public SettingsMenu(string key, string name) { SMenuName = key; SettingMenuName = name; }
-            public string SMenuName { get; }
-            public string SettingMenuName { get; }
-            public string ImageUrl => "iconmore";
-        }
-
-        /// <summary>A row that can be ticked; ImageOpacity2 = 1 shows the tick.</summary>
-        public class TickItem : INotifyPropertyChanged
-        {
-            public event PropertyChangedEventHandler PropertyChanged;
-            private int _ImageOpacity1;
-            public int ImageOpacity1 { get => _ImageOpacity1; set { _ImageOpacity1 = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ImageOpacity1))); } }
-            private int _ImageOpacity2;
-            public int ImageOpacity2 { get => _ImageOpacity2; set { _ImageOpacity2 = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ImageOpacity2))); } }
-        }
-
         /// <summary>A game sound.</summary>
         public class AllSoundType : TickItem
         {
             public string SoundID { get; set; }
             public string SoundName { get; set; }
-        }
-
-        /// <summary>A table design.</summary>
-        public class TableItem : TickItem
-        {
-            public string TableName { get; set; }
-            public string TableImage { get; set; }
-            public string TableDisplayName { get; set; }
-        }
-
-        /// <summary>A face-card deck.</summary>
-        public class FaceCardItem : TickItem
-        {
-            public string CardName { get; set; }
-            public string CardImage { get; set; }
-        }
-
-        /// <summary>A card back.</summary>
-        public class BackCardItem : TickItem
-        {
-            public string BackCardName { get; set; }
-            public string BackCardImage { get; set; }
-        }
-
-        /// <summary>A colour swatch ("#RRGGBB").</summary>
-        public class ChooseColor : TickItem
-        {
-            public string SoundID { get; set; }
-            public string BackColor { get; set; }
         }
     }
 }
