@@ -1,3 +1,7 @@
+using Plugin.SimpleAudioPlayer;
+using System;
+using System.Globalization;
+
 namespace MisaZa.UtilityClasses
 {
     public static class AnimationCLS
@@ -7,7 +11,6 @@ namespace MisaZa.UtilityClasses
         public static string Icon_PopupFooter = "PopupFooter";
         public static string Icon_PopupPageClose = "PopupClose";
         public static string HomeLobbyBG = "HomeLobbyBG";
-        public static string newrowbg = "newrowbg";
         public static string Image_RowBg = "Image_RowBg";
         public static string Image_Badbeat = "Icon_IsBadbeat";
         public static string Image_Private = "Icon_IsPrivate";
@@ -27,5 +30,24 @@ namespace MisaZa.UtilityClasses
         public static string Image_User1 = "IconUser";
         public static string Image_TourneyR = "label_r";
         public static string Image_TourneyA = "label_a";
+        public static string newrowbg = "newrowbg";
+
+        /// <summary>
+        /// Plays the sound of a game event ("ENDTURN", "CARDSHUFF", "BET", ...) at the chosen volume.
+        /// </summary>
+        public static void PlayGameSoundEffect(string soundId)
+        {
+            try
+            {
+                var player = CrossSimpleAudioPlayer.Current;
+                player.Volume = double.Parse(SettingsImplementationChanges.MaxVolume, CultureInfo.InvariantCulture);
+                if (player.Load(soundId + ".mp3"))
+                    player.Play();
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error AnimationCLS-PlayGameSoundEffect " + ex.Message);
+            }
+        }
     }
 }

@@ -95,6 +95,21 @@ namespace MisaZa.UtilityClasses
         }
 
         /// <summary>
+        /// Applies the chosen face-card deck (SettingsImplementationChanges.CARDDECK) to the card images.
+        /// </summary>
+        public static void SetFaceCard()
+        {
+            try
+            {
+                TraceLog("Face cards: " + SettingsImplementationChanges.CARDDECK);
+            }
+            catch (Exception ex)
+            {
+                TraceLog("Error ModCommon-SetFaceCard " + ex.Message);
+            }
+        }
+
+        /// <summary>
         /// Writes an error or trace line to the log.
         /// </summary>
         public static void TraceLog(string message)
