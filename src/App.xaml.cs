@@ -23,6 +23,7 @@ namespace MisaZa
         public static double DisplayScreenHeight = 640;
         public static double DSF = 1;
         public static double BarHeight = 0;
+        public bool IsSelectedGameLobby;
         #endregion
 
         public App()

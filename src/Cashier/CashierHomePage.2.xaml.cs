@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using MisaZa.NativeControls;
-using MisaZa.NativeEntryControl;
-using MisaZa.Popups;
 using MisaZa.UtilityClasses;
 using MisaZa.Views.ActionButton;
 using MisaZa.Views.CommanPages;
-using MisaZa.Views.GamePage;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -111,12 +108,12 @@ namespace MisaZa.Views.Cashier
                 // The list must hold at least two items, the bank name and then the IFSC code. A
                 // shorter list throws, is logged, and leaves SavedBankName already changed.
                 this.vm.WithdrawIFSCCode = objBankDetails[1];
-                // With more than two items the list must hold four, adding the account number and
-                // then the account name.
+                // With more than two items the list must hold four, adding the account holder's name
+                // and then the account number (the order BankListForWithdrawPopup sends them in).
                 if (objBankDetails.Count > 2)
                 {
-                    this.vm.BankAccountNumber = objBankDetails[2];
-                    this.vm.BankAccountName = objBankDetails[3];
+                    this.vm.BankAccountNumber = objBankDetails[3];
+                    this.vm.BankAccountName = objBankDetails[2];
                 }
                 else
                 {
@@ -214,23 +211,6 @@ namespace MisaZa.Views.Cashier
             }
         }
         
-        /// <summary>  
-        /// Withdrow Confirmation Popup Confirm 
-        /// </summary>  
-        public async Task WithdrawConfirmation_PopupConfirm()
-        {
-            try
-            {
-                this.vm.IsShowLoadrPage = true;
-                this.vm.IsShowLoadrPage = false;
-            }
-            catch (Exception ex)
-            {
-                ModCommon.TraceLog("Error Cashier-WithdrawConfirmation_PopupConfirm " + ex.Message.ToString());
-            }
-        }
-
-
         /// <summary>
         /// Loads the page's XAML and then binds each named element to its field. LoadFromXaml must
         /// run first, because FindByName only finds elements once the tree is built. Every name

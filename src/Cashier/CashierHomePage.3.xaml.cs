@@ -7,13 +7,13 @@ using Xamarin.Forms.Xaml;
 
 namespace MisaZa.Views.Cashier
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CashierHomePage : ContentPage
     {
         
 
         private sealed partial class uj
         {
+            internal object[] parentValues;
             /// <summary>
             /// Builds a fresh Grid with its own labels and bindings on every call, so rows share no
             /// views.

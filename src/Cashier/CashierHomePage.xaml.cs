@@ -1,16 +1,14 @@
-using MisaZa.Interface;
 using MisaZa.Models;
 using MisaZa.UtilityClasses;
 using MisaZa.ViewModels.Cashier;
 using MisaZa.Views.ActionButton;
-using MisaZa.Views.AnalysisPopup;
-using Plugin.Share;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
-using TouchEffect.Effect;
+using Stormlion.ImageCropper;
+using TouchEffect.EventArgs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -187,65 +185,6 @@ namespace MisaZa.Views.Cashier
 
         }
 
-        /// <summary>
-        /// None of these animations are awaited. The method completes at once, and the hides (30 ms
-        /// length, rate 100) may still be running when the next tab's show animation starts. Only
-        /// panels that are currently visible are animated.
-        /// </summary>
-        private async Task HideAllTabs()
-        {
-            try
-            {
-                if (DepositMoney.IsVisible)
-                {
-                    DepositMoney.Animate("HIDETAB1", new Animation(v =>
-                    {
-                        DepositMoney.IsVisible = false;
-                    }, 1.0, 0.0), 100, 30, Easing.Linear);
-                }
-
-                if (WithdrawMoney.IsVisible)
-                {
-                    WithdrawMoney.Animate("HIDETAB2", new Animation(v =>
-                    {
-                        WithdrawMoney.IsVisible = false;
-                    }, 1.0, 0.0), 100, 30, Easing.Linear);
-                }
-                if (AddBank.IsVisible)
-                {
-                    AddBank.Animate("HIDETAB3", new Animation(v =>
-                    {
-                        AddBank.IsVisible = false;
-                    }, 1.0, 0.0), 100, 30, Easing.Linear);
-                }
-                if (History.IsVisible)
-                {
-                    History.Animate("HIDETAB4", new Animation(v =>
-                    {
-                        History.IsVisible = false;
-                    }, 1.0, 0.0), 100, 30, Easing.Linear);
-                }
-                if (Profile.IsVisible)
-                {
-                    Profile.Animate("HIDETAB5", new Animation(v =>
-                    {
-                        Profile.IsVisible = false;
-                    }, 1.0, 0.0), 100, 30, Easing.Linear);
-                }
-                if (ChangeEmail.IsVisible)
-                {
-                    ChangeEmail.Animate("HIDETAB6", new Animation(v =>
-                    {
-                        ChangeEmail.IsVisible = false;
-                    }, 1.0, 0.0), 100, 30, Easing.Linear);
-                }
-            }
-            catch (Exception ex)
-            {
-                ModCommon.TraceLog("Error Cashier-HIDEALLTABS " + ex.Message.ToString());
-            }
-        }
-
         private async Task PopupCloseCommand()
         {
             // When a forced update is pending, the modal closes without clearing the lobby
@@ -389,6 +328,7 @@ namespace MisaZa.Views.Cashier
         {
             SetTabs("WITHDRAW");
             GetPaymentgatewayNotes();
+            CheckPendingWithdrawRequests();
         }
 
         private async void OnShowWithdrawConfirmPopup(WithdrawConditionsData ConfirmData)
@@ -430,20 +370,20 @@ namespace MisaZa.Views.Cashier
 
         public async void ForWithdrawBank(object sender, EventArgs args)
         {
+            try
+            {
+                var objBankList = new BankListForWithdrawPopup(await vm.GetSavedBanks());
+                objBankList.WithdrawBankMenuCommand += LoadWithdrawBankMenuSlide;
+                await PopupNavigation.Instance.PushAsync(objBankList);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error Cashier-ForWithdrawBank " + ex.Message.ToString());
+            }
         }
 
-        public async void LoadWithdrawBankMenuSlide(List<string> objBankDetails)
-        {
-        }
-        public async void LoadBankMenuSlide(object objAllBanks)
-        {
-         
-        }
         public async void OnTapSelectBank(object sender, EventArgs args)
         {            
-        }
-        public void LoadSaveBankMenuSlide(List<string> objCommandParameter, List<int> Index)
-        {          
         }
 
         public void OnUploadBankDocImageClick(object sender, EventArgs args)

@@ -5,7 +5,7 @@ using MisaZa.UtilityClasses;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static MisaZa.Views.CocossharpGameTable.POPUPPAGES;
+using MisaZa.Views.CocossharpGameTable.POPUPPAGES;
 
 namespace MisaZa.Views.Cashier
 {

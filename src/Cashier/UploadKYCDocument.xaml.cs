@@ -384,7 +384,7 @@ namespace MisaZa.Views.Cashier
             popupGrid.Children.Add(LoginPageLoder);
 
             MainGrid.Children.Add(popupGrid);
-            mainLayout.Children.Add(MainGrid);
+            ((System.Collections.Generic.ICollection<View>)mainLayout.Children).Add(MainGrid);
             Content = mainLayout;
         }
     }

@@ -1,3 +1,6 @@
+using MisaZa.UtilityClasses;
+using MisaZa.Views.Cashier;
+using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -13,6 +16,21 @@ namespace MisaZa.Views.Lobby
         {
             NavigationPage.SetHasNavigationBar(this, false);
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Opens the cashier.
+        /// </summary>
+        async void OnCashierClicked(object sender, EventArgs e)
+        {
+            try
+            {
+                await Navigation.PushModalAsync(new NavigationPage(new CashierHomePage()));
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainTabPage-OnCashierClicked " + ex.Message);
+            }
         }
     }
 }

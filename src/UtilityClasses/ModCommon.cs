@@ -1,5 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Threading.Tasks;
+using MisaZa.WebCall;
+using Newtonsoft.Json.Linq;
 
 namespace MisaZa.UtilityClasses
 {
@@ -16,6 +19,23 @@ namespace MisaZa.UtilityClasses
 
         /// <summary>Whether the game table page is on the screen.</summary>
         public static bool IsGameTableOpen;
+
+        /// <summary>
+        /// Asks the server whether this version of the app must be updated before it can be used.
+        /// </summary>
+        public static async Task<bool> IsForceUpdateAvailable()
+        {
+            try
+            {
+                string answer = await WebServiceCall.GetDataFromAPI("ForceUpdate", new { Version = typeof(ModCommon).Assembly.GetName().Version.ToString() });
+                return answer != "" && (bool)JObject.Parse(answer)["ForceUpdate"];
+            }
+            catch (Exception ex)
+            {
+                TraceLog("Error ModCommon-IsForceUpdateAvailable " + ex.Message);
+                return false;
+            }
+        }
 
         /// <summary>
         /// Writes an error or trace line to the log.

@@ -92,6 +92,7 @@ namespace DeviceStandIn
             if (line != null) sb.AppendLine(line);
             if (element is FlowListView flow) RenderItems(sb, flow.FlowItemsSource, flow.FlowColumnTemplate, flow);
             else if (element is ListView list) RenderItems(sb, list.ItemsSource, list.ItemTemplate, list);
+            else if (element is ItemsView items) RenderItems(sb, items.ItemsSource, items.ItemTemplate, items);
             foreach (var child in Children(element)) Render(sb, child, names);
         }
 
@@ -200,13 +201,15 @@ namespace DeviceStandIn
                 case "tap":
                     if (parts.Length < 2) return "tap NAME [ROW]";
                     return Tap(parts[1], parts.Length > 2 ? int.Parse(parts[2]) : (int?)null);
+                case "pick":
+                    return Stormlion.ImageCropper.ImageCropper.Pick(parts.Length > 1 ? command.Trim().Substring(5).Trim() : "") ? null : "no picker is open";
                 case "type":
                     if (parts.Length < 2) return "type NAME TEXT";
                     var target = Find(parts[1]);
                     if (target is InputView input) { input.Text = parts.Length > 2 ? parts[2] : ""; return null; }
                     return "no text field named " + parts[1];
                 default:
-                    return "commands: show, tap NAME [ROW], type NAME TEXT, back, wait MS, quit";
+                    return "commands: show, tap NAME [ROW], type NAME TEXT, pick PATH, back, wait MS, quit";
             }
         }
 

@@ -1,0 +1,13 @@
+namespace MisaZa.UtilityClasses
+{
+    public static class ConsoleLogger
+    {
+        /// <summary>
+        /// Writes a line to the app's log.
+        /// </summary>
+        public static void Log(string message)
+        {
+            ModCommon.TraceLog(message);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Globalization;
+using Xamarin.Forms;
+
+namespace MisaZa.UtilityClasses
+{
+    /// <summary>
+    /// true gives false and false gives true.
+    /// </summary>
+    public class InverseBooleanConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => !(value is bool b && b);
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => !(value is bool b && b);
+    }
+}
