@@ -155,7 +155,7 @@ namespace DeviceStandIn
             return string.Join(" | ", texts);
         }
 
-        static bool HasTap(Element e) => e is Button || e is TouchView || (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+        static bool HasTap(Element e) => e is Button || e is Switch || e is TouchView || (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
 
         /// <summary>Fires what a finger fires on the element: a button's Clicked, the tap recognizers' Tapped.</summary>
         static bool Fire(Element e)
@@ -166,6 +166,11 @@ namespace DeviceStandIn
                 ((IButtonController)b).SendPressed();
                 ((IButtonController)b).SendReleased();
                 ((IButtonController)b).SendClicked();
+                fired = true;
+            }
+            if (e is Switch toggle && toggle.IsEnabled)
+            {
+                toggle.IsToggled = !toggle.IsToggled;
                 fired = true;
             }
             if (e is TouchView touch && touch.IsEnabled)

@@ -225,8 +225,11 @@ namespace MisaZa.ViewModels.Cashier
                 IsShowWithdrawMsg = true;
                 if (reply.STATUS == "OK")
                 {
+                    AvailableCredit -= double.Parse(WithdrawAmount, CultureInfo.InvariantCulture);
                     WithdrawAmount = "";
                     App.objMainUserViewModel.objAsyncSocketClient.SendCommand.Execute("CREDITINFO\n");
+                    await GetPendingWithdrawRequest();
+                    IsShowPendingWithdrawReqBtn = IsPendingReqTransExists;
                 }
             }
             catch (Exception ex)
