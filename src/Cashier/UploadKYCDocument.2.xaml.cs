@@ -14,7 +14,7 @@ namespace MisaZa.Views.Cashier
     {
         Grid MainGrid;
         Label lblKycPopup, KycNote1, LblSubmitButton;
-        Image ImgClosePopup, KYCDocument1, KYCDocument2, SubmitButton;
+        Image ImgClosePopup, KYCDocument1, KYCDocument2, SubmitButton, delete1Image, delete2Image;
         NativeEntry lblPanNo, lblAdharNo, txt_FirstName, txt_LastName;
         ActivityIndicator LoginPageLoder;
 

@@ -170,7 +170,7 @@ namespace MisaZa.Views.Cashier
             Grid.SetColumnSpan(panCardLabel, 2);
             contentGrid.Children.Add(panCardLabel);
 
-            var delete1Image = new Image
+            delete1Image = new Image
             {
                 Source = "delete",
                 HeightRequest = 30,
@@ -218,7 +218,7 @@ namespace MisaZa.Views.Cashier
             Grid.SetColumnSpan(aadharCardLabel, 2);
             contentGrid.Children.Add(aadharCardLabel);
 
-            var delete2Image = new Image
+            delete2Image = new Image
             {
                 Source = "delete",
                 HeightRequest = 30,
