@@ -246,6 +246,7 @@ namespace MisaZa.Tests
                 phone.Run("tap lblDashboard");
                 phone.Run("tap btnReloadChips");
                 phone.Until(() => App.objMainUserViewModel.PlayerChip == 10000);
+                Assert.Equal("Chips: 10,000", phone.Find<Label>("lblPlayerChips").Text);
                 Assert.Contains(phone.Server.Received, l => l.StartsWith("player2@misaza.test>REFILLPLAYMONEY\tplayer2@misaza.test"));
             }
         }
