@@ -2,6 +2,7 @@ using MisaZa.UtilityClasses;
 using MisaZa.Views.CommanPages;
 using MisaZa.Views.Profile;
 using Rg.Plugins.Popup.Services;
+using MisaZa.Views.Cashier;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -187,6 +188,21 @@ namespace MisaZa.Views.Lobby
             catch (Exception ex)
             {
                 ModCommon.TraceLog("Error MainTabPage-OnCareerTap " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Opens the cashier.
+        /// </summary>
+        async void OnCashierClicked(object sender, EventArgs e)
+        {
+            try
+            {
+                await Navigation.PushModalAsync(new NavigationPage(new CashierHomePage()));
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainTabPage-OnCashierClicked " + ex.Message);
             }
         }
     }

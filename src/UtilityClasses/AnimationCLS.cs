@@ -49,5 +49,6 @@ namespace MisaZa.UtilityClasses
                 ModCommon.TraceLog("Error AnimationCLS-PlayGameSoundEffect " + ex.Message);
             }
         }
+        public static string IconCircle_PopupPageClose = "PopupCircleClose";
     }
 }

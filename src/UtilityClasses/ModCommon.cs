@@ -6,6 +6,8 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using MisaZa.WebCall;
+using Newtonsoft.Json.Linq;
 
 namespace MisaZa.UtilityClasses
 {
@@ -106,6 +108,23 @@ namespace MisaZa.UtilityClasses
             catch (Exception ex)
             {
                 TraceLog("Error ModCommon-SetFaceCard " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Asks the server whether this version of the app must be updated before it can be used.
+        /// </summary>
+        public static async Task<bool> IsForceUpdateAvailable()
+        {
+            try
+            {
+                string answer = await WebServiceCall.GetDataFromAPI("ForceUpdate", new { Version = typeof(ModCommon).Assembly.GetName().Version.ToString() });
+                return answer != "" && (bool)JObject.Parse(answer)["ForceUpdate"];
+            }
+            catch (Exception ex)
+            {
+                TraceLog("Error ModCommon-IsForceUpdateAvailable " + ex.Message);
+                return false;
             }
         }
 

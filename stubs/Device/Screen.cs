@@ -92,6 +92,7 @@ namespace DeviceStandIn
             if (line != null) sb.AppendLine(line);
             if (element is FlowListView flow) RenderItems(sb, flow.FlowItemsSource, flow.FlowColumnTemplate, flow);
             else if (element is ListView list) RenderItems(sb, list.ItemsSource, list.ItemTemplate, list);
+            else if (element is ItemsView items) RenderItems(sb, items.ItemsSource, items.ItemTemplate, items);
             foreach (var child in Children(element)) Render(sb, child, names);
         }
 
@@ -155,7 +156,7 @@ namespace DeviceStandIn
             return string.Join(" | ", texts);
         }
 
-        static bool HasTap(Element e) => e is Button || e is TouchView || (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+        static bool HasTap(Element e) => e is Button || e is Switch || e is TouchView || (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
 
         /// <summary>Fires what a finger fires on the element: a button's Clicked, the tap recognizers' Tapped.</summary>
         static bool Fire(Element e)
@@ -166,6 +167,11 @@ namespace DeviceStandIn
                 ((IButtonController)b).SendPressed();
                 ((IButtonController)b).SendReleased();
                 ((IButtonController)b).SendClicked();
+                fired = true;
+            }
+            if (e is Switch toggle && toggle.IsEnabled)
+            {
+                toggle.IsToggled = !toggle.IsToggled;
                 fired = true;
             }
             if (e is TouchView touch && touch.IsEnabled)
@@ -201,13 +207,15 @@ namespace DeviceStandIn
                 case "tap":
                     if (parts.Length < 2) return "tap NAME [ROW]";
                     return Tap(parts[1], parts.Length > 2 ? int.Parse(parts[2]) : (int?)null);
+                case "pick":
+                    return Stormlion.ImageCropper.ImageCropper.Pick(parts.Length > 1 ? command.Trim().Substring(5).Trim() : "") ? null : "no picker is open";
                 case "type":
                     if (parts.Length < 2) return "type NAME TEXT";
                     var target = Find(parts[1]);
                     if (target is InputView input) { input.Text = parts.Length > 2 ? parts[2] : ""; return null; }
                     return "no text field named " + parts[1];
                 default:
-                    return "commands: show, tap NAME [ROW], type NAME TEXT, back, wait MS, quit";
+                    return "commands: show, tap NAME [ROW], type NAME TEXT, pick PATH, back, wait MS, quit";
             }
         }
 
@@ -233,8 +241,9 @@ namespace DeviceStandIn
             return name + " does nothing when tapped";
         }
 
-        /// <summary>Whether a view drawn later in the grid lies over that cell.</summary>
+        /// <summary>Whether a view drawn later in the grid lies across that cell.</summary>
         static bool Covers(View over, int row, int column) =>
+            over.HorizontalOptions.Alignment == LayoutAlignment.Fill &&
             Grid.GetRow(over) <= row && row < Grid.GetRow(over) + Grid.GetRowSpan(over) &&
             Grid.GetColumn(over) <= column && column < Grid.GetColumn(over) + Grid.GetColumnSpan(over);
 
