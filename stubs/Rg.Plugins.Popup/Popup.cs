@@ -46,9 +46,12 @@ namespace Rg.Plugins.Popup.Pages
 {
     public class PopupPage : ContentPage
     {
-        public IPopupAnimation Animation { get; set; }
+        public static readonly BindableProperty AnimationProperty = BindableProperty.Create(nameof(Animation), typeof(IPopupAnimation), typeof(PopupPage));
+        public static readonly BindableProperty HasKeyboardOffsetProperty = BindableProperty.Create(nameof(HasKeyboardOffset), typeof(bool), typeof(PopupPage), true);
+
+        public IPopupAnimation Animation { get => (IPopupAnimation)GetValue(AnimationProperty); set => SetValue(AnimationProperty, value); }
         public bool CloseWhenBackgroundIsClicked { get; set; } = true;
-        public bool HasKeyboardOffset { get; set; } = true;
+        public bool HasKeyboardOffset { get => (bool)GetValue(HasKeyboardOffsetProperty); set => SetValue(HasKeyboardOffsetProperty, value); }
         public bool HasSystemPadding { get; set; } = true;
 
         /// <summary>A tap beside the popup's content: it closes when OnBackgroundClicked says so.</summary>

@@ -1,5 +1,6 @@
 using MisaZa.UtilityClasses;
 using Rg.Plugins.Popup.Animations;
+using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
 using System;
 using Xamarin.Forms;

@@ -249,7 +249,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             Grid.SetRow(LastHandDetailsListView, 1);
             Grid.SetColumn(LastHandDetailsListView, 0);
             Grid.SetColumnSpan(LastHandDetailsListView, 2);
-            LastHandDetailsListView.ItemTemplate = new DataTemplate(new LastHandDetailsItemTemplate { root = this }.LoadDataTemplate);
+            LastHandDetailsListView.ItemTemplate = new DataTemplate(new rf { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
             LastHandDetails.Children.Add(LastHandDetailsListView);
             panelGrid.Children.Add(LastHandDetails);
 
@@ -275,7 +275,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 Margin = new Thickness(0, 0, 0, 10)
             };
             HandHistoryListview.ItemTapped += HandHistoryListview_ItemTapped;
-            HandHistoryListview.ItemTemplate = new DataTemplate(new HandHistoryItemTemplate { root = this }.LoadDataTemplate);
+            HandHistoryListview.ItemTemplate = new DataTemplate(new HandHistoryCellTemplate(this).LoadDataTemplate);
             HandHistoryListGrid.Children.Add(HandHistoryListview);
             panelGrid.Children.Add(HandHistoryListGrid);
 
@@ -308,7 +308,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             panelGrid.Children.Add(PageLoader);
 
             popupGrid.Children.Add(panelGrid);
-            mainLayout.Children.Add(popupGrid);
+            ((Layout<View>)mainLayout).Children.Add(popupGrid);
             Content = mainLayout;
         }
     }

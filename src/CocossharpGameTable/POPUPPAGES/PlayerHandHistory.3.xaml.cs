@@ -7,7 +7,6 @@ using MisaZa.Models;
 using MisaZa.Views.ActionButton;
 using MisaZa.Views.CommanPages;
 using MisaZa.UtilityClasses;
-using MisaZa.DataService;
 using Rg.Plugins.Popup.Pages;
 using MisaZa.Views.CocossharpGameTable;
 using Rg.Plugins.Popup.Contracts;
@@ -36,7 +35,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                     vm.HHTourId = TourneyId;
                     HandHistoryListview.ItemsSource = objHandHistoryList;
                     // Opens the first entry. A non-numeric hand number throws and is only traced.
-                    OnHandTap(Convert.ToInt32(objHandHistoryList[0].HandNumber));
+                    OnHandTap(Convert.ToInt32(((dynamic)objHandHistoryList[0]).HandNumber));
                 }
                 else
                 {

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PlayerHandHistory : Rg.Plugins.Popup.Pages.PopupPage, IDisposable
 	{
 		/// <summary>

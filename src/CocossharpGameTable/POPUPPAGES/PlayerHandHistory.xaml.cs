@@ -89,21 +89,6 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             }
         }   
 
-        private async Task LoadHandHistory()
-        {
-            try
-            {
-                OnClickReturnImage.IsVisible = false;
-                LastHandDetails.IsVisible = false;
-                HandHistoryListGrid.IsVisible = true;
-                OnClickHandHistoryImage.IsVisible = false;
-            }
-            catch (Exception ex)
-            {
-                ModCommon.TraceLog(string.Format("Hand History LoadHandHistory() {0} {1}", ex.Message, ex.StackTrace));
-            }
-        }
-
         /// <summary>
         /// This switches to the list view and offers the return button in place of the history
         /// button.

@@ -28,6 +28,8 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         Views.Menu.GameTypeList ObjGameTypeList;
         Calendar CalendarCtrl;
         ActivityIndicator ActPageLoder;
+        BoxView blurryViewplu, btnStartDate, btnToDate;
+        Image onShowMyWonHands, onShowMyLostHands, onShowAllHands;
         #endregion
 
         #region Binding Properties
@@ -79,7 +81,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             mainLayoutGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("80*") });
             mainLayoutGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("20*") });
             mainLayoutGrid.RowDefinitions.Add(new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("100*") });
-            BoxView blurryViewplu = new BoxView();
+            blurryViewplu = new BoxView();
             TapGestureRecognizer BtnClosePopup = new TapGestureRecognizer();
             BtnClosePopup.Tapped += OnBtnClosePopup;
             blurryViewplu.GestureRecognizers.Add(BtnClosePopup);
@@ -210,7 +212,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             lblToDate.SetValue(Grid.ColumnProperty, 3);
             lblToDate.SetValue(Grid.ColumnSpanProperty, 2);
             FilterGridpopupGrid.Children.Add(lblToDate);
-            BoxView btnStartDate = new BoxView
+            btnStartDate = new BoxView
             {
                 BackgroundColor = Color.Transparent,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -224,7 +226,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             btnStartDate.SetValue(Grid.ColumnProperty, 0);
             btnStartDate.SetValue(Grid.ColumnSpanProperty, 3);
             FilterGridpopupGrid.Children.Add(btnStartDate);
-            BoxView btnToDate = new BoxView
+            btnToDate = new BoxView
             {
                 BackgroundColor = Color.Transparent,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -272,7 +274,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             Grid btnMyWonLostAll = new Grid { RowSpacing = 0, ColumnSpacing = 0 };
             btnMyWonLostAll.SetValue(Grid.RowProperty, 2);
             btnMyWonLostAll.SetValue(Grid.ColumnProperty, 1);
-            btnMyWonLostAll.SetValue(Layout.PaddingProperty, new Thickness(0));
+            btnMyWonLostAll.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0));
             btnMyWonLostAll.SetValue(Grid.ColumnSpanProperty, 4);
             btnMyWonLostAll.SetValue(Grid.RowSpacingProperty, 0.0);
             btnMyWonLostAll.SetValue(Grid.ColumnSpacingProperty, 0.0);
@@ -283,7 +285,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             btnMyWonLostAll.ColumnDefinitions.Add(new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("33.33*") });
             btnMyWonLostAll.ColumnDefinitions.Add(new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("33.33*") });
             btnMyWonLostAll.RowDefinitions.Add(new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("100*") });
-            Image onShowMyWonHands = new Image
+            onShowMyWonHands = new Image
             {
                 Aspect = Aspect.Fill,
                 VerticalOptions = LayoutOptions.Center,
@@ -297,7 +299,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             onShowMyWonHands.SetValue(Grid.RowProperty, 0);
             onShowMyWonHands.SetValue(Grid.ColumnProperty, 0);
             btnMyWonLostAll.Children.Add(onShowMyWonHands);
-            Image onShowMyLostHands = new Image
+            onShowMyLostHands = new Image
             {
                 Aspect = Aspect.Fill,
                 VerticalOptions = LayoutOptions.Center,
@@ -311,7 +313,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             onShowMyLostHands.SetValue(Grid.RowProperty, 0);
             onShowMyLostHands.SetValue(Grid.ColumnProperty, 1);
             btnMyWonLostAll.Children.Add(onShowMyLostHands);
-            Image onShowAllHands = new Image
+            onShowAllHands = new Image
             {
                 Aspect = Aspect.Fill,
                 VerticalOptions = LayoutOptions.Center,
@@ -408,6 +410,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 SeparatorVisibility = SeparatorVisibility.None,
             };
             HandDetailList.ItemTapped += Handle_ItemTapped;
+            HandDetailList.SetBinding(ListView.ItemsSourceProperty, "HandList");
             HandDetailList.SetValue(Grid.RowProperty, 5);
             HandDetailList.SetValue(Grid.ColumnProperty, 1);
             HandDetailList.SetValue(Grid.ColumnSpanProperty, 4);
@@ -566,7 +569,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             ActPageLoder.SetValue(Grid.ColumnSpanProperty, 6);
             FilterGridpopupGrid.Children.Add(ActPageLoder);
             HistorypopupGrid.Children.Add(FilterGridpopupGrid);
-            layout.Children.Add(mainLayoutGrid);
+            ((Layout<View>)layout).Children.Add(mainLayoutGrid);
             this.Content = layout;
         }
 
@@ -634,7 +637,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         /// event arriving during the call is ignored.
         /// </summary>
         bool FirstSearchClicked;
-        void OnSearch_TouchCompleted(object sender, TouchViewCompletedEventArgs e)
+        void OnSearch_TouchCompleted(object sender, TouchEffect.EventArgs.TouchCompletedEventArgs e)
         {
             if (!FirstSearchClicked)
             {
@@ -647,13 +650,13 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                     lblGameType.Text = MisaZa.UtilityClasses.Common.ObjLanguageResource.Value.All_GameType_Label;
 
                     FirstSearchClicked = true;
-                    ViewHandListViewModel.IsBackRequested = false;
-                    if (ViewHandListViewModel.IsFirstSearchExecute)
+                    m_HandsListViewModel.IsBackRequested = false;
+                    if (m_HandsListViewModel.IsFirstSearchExecute)
                     {
-                        ViewHandListViewModel.IsFirstSearchExecute = false;
-                        ViewHandListViewModel.IsFirstSearchExecute = true;
+                        m_HandsListViewModel.IsFirstSearchExecute = false;
+                        m_HandsListViewModel.IsFirstSearchExecute = true;
                     }
-                    ViewHandListViewModel.OnBtnSearchCommand.Execute(null);
+                    m_HandsListViewModel.OnBtnSearchCommand.Execute(null);
                     FirstSearchClicked = false;
                 }
                 else
@@ -723,7 +726,6 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             ViewHandListViewModel ObjViewHandListViewModel;
             ObjViewHandListViewModel = (this.HandDetailList.BindingContext as MisaZa.ViewModels.ViewHandListViewModel);
             ObjViewHandListViewModel.SelectedGameType = e as GameDetails;
-            CalendarCtrl.DateClicked += StartDate_DateClicked;
 
         }
         void GetGameTypeDetails(int Datetype)
@@ -752,6 +754,12 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             {
                 CalendarCtrl.SelectedDate = DateTime.Now;
             }
+            CalendarCtrl.DateClicked -= StartDate_DateClicked;
+            CalendarCtrl.DateClicked -= EndDate_DateClicked;
+            if (Datetype == 1)
+                CalendarCtrl.DateClicked += StartDate_DateClicked;
+            else
+                CalendarCtrl.DateClicked += EndDate_DateClicked;
             // The game type list and the calendar share rows in the filter grid, so the list is
             // hidden before the calendar is shown.
             ObjGameTypeList.IsVisible = false;

@@ -13,7 +13,6 @@ using RoundedBox = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView;
 
 namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ShowOtherProfileData : PopupPage, IDisposable
     {
         /// <summary>
@@ -31,11 +30,6 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         private Image Tick6;
         private CSTCheckBox chkMutePlayer;
         private FlowListView EmojiItemList;
-
-        public ShowOtherProfileData ()
-		{
-			InitializeComponent ();
-        }
 
         private void InitializeComponent()
         {
@@ -247,7 +241,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 FlowColumnCount = 4
             };
             EmojiItemList.FlowItemTapped += Handle_EmojiItemTapped;
-            EmojiItemList.FlowColumnTemplate = new DataTemplate(new EmojiItemTemplate { root = this }.LoadDataTemplate);
+            EmojiItemList.FlowColumnTemplate = CreateEmojiItemTemplate();
             contentGrid.Children.Add(EmojiItemList, 1, 4, 8, 10);
 
             var outerGrid = new Grid

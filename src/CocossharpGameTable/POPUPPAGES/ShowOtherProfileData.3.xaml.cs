@@ -2,7 +2,6 @@ using DLToolkit.Forms.Controls;
 using MisaZa.Helpers;
 using MisaZa.Models;
 using MisaZa.UtilityClasses;
-using MisaZa.Viewmodels;
 using MisaZa.Views.GameTables.SubViews;
 using Newtonsoft.Json;
 using Rg.Plugins.Popup.Pages;
@@ -13,9 +12,6 @@ using Xamarin.Forms.Internals;
 using ModernHttpClient;
 using System.Net.Http;
 using Xamarin.Forms.Xaml;
-using MisaZa.Views.BusyBox;
-using MisaZa.Views.PopupPages;
-using MisaZa.UtilityClasses.Methods;
 using Xamarin.RangeSlider;
 
 namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES

@@ -12,7 +12,6 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static MisaZa.UtilityClasses.ModelCLS;
 
 namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 {
@@ -90,18 +89,6 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             catch (Exception ex)
             {
                 ModCommon.TraceLog("Error ShowOtherProfileData OnAppearing " + ex.Message.ToString() + ex.StackTrace);
-            }
-        }
-
-        public async Task GetPlayerCodeData()
-        {
-            try
-            {
-               
-            }
-            catch (Exception ex)
-            {
-
             }
         }
 
