@@ -45,6 +45,14 @@ namespace MisaZa.WebConnection
                     case "LOGOUT":
                         user.LogoutReply?.TrySetResult(true);
                         break;
+                    case "EXITTABLE":
+                        // EXITTABLE, OK|FAIL, tableId: the table closes on OK.
+                        MessagingCenter.Send(App.CurrentApp, "ExitTable", f);
+                        break;
+                    case "EMOJI":
+                        // EMOJI, tableId, fromSeat, toSeat, key: the table shows the emoji at the seats.
+                        MessagingCenter.Send(App.CurrentApp, "ShowEmoji", f);
+                        break;
                 }
             }
             catch (Exception ex)

@@ -45,7 +45,7 @@ namespace DeviceStandIn
             foreach (var e in All(page))
                 if (NameScope.GetNameScope(e) is NameScope scope && namesField?.GetValue(scope) is IDictionary dict)
                     foreach (DictionaryEntry entry in dict)
-                        if (entry.Value is Element named && !names.ContainsKey(named)) names[named] = (string)entry.Key;
+                        if (entry.Value is Element named && !names.ContainsKey(named) && (named != e || e == page)) names[named] = (string)entry.Key;
             for (var type = page.GetType(); type != null && type.Assembly != typeof(Page).Assembly; type = type.BaseType)
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (typeof(Element).IsAssignableFrom(field.FieldType) && field.GetValue(page) is Element e && !names.ContainsKey(e))

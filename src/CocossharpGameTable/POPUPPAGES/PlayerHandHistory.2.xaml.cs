@@ -63,7 +63,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             popupGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(20, GridUnitType.Star) });
             popupGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(100, GridUnitType.Star) });
 
-            var closeArea = new RoundedBox
+            closeArea = new RoundedBox
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand,

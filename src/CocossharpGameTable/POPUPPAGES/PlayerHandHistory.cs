@@ -14,6 +14,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 		private global::Xamarin.Forms.ListView LastHandDetailsListView;
 		private global::Xamarin.Forms.ListView HandHistoryListview;
 		private global::MisaZa.Views.CommanPages.LoadingPage PageLoader;
+		private global::RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView closeArea;
 
 		private sealed partial class rf
 		{

@@ -30,6 +30,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         private Image Tick6;
         private CSTCheckBox chkMutePlayer;
         private FlowListView EmojiItemList;
+        private Image reportPlayer;
 
         private void InitializeComponent()
         {
@@ -155,6 +156,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
             ColorNote.SetBinding(Entry.TextProperty, "TagText");
+            ColorNote.TextChanged += ClubNotice_TextChanged;
             ColorNote.SetDynamicResource(VisualElement.StyleProperty, "CommonEntryPlaceholder");
             ColorNote.FontSize = 14;
             ColorNote.TextColor = Color.FromHex("#ADAFAE");
@@ -222,7 +224,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             chkMutePlayer.HorizontalOptions = LayoutOptions.Start;
             contentGrid.Children.Add(chkMutePlayer, 1, 3, 7, 8);
 
-            var reportPlayer = new Image
+            reportPlayer = new Image
             {
                 Source = "btnreportplayer",
                 HorizontalOptions = LayoutOptions.End,

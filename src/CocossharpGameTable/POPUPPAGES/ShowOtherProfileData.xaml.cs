@@ -96,10 +96,10 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         {
             try
             {
-                // An entry is kept while it holds a colour, a tag or a mute, or when IsExists is
-                // set. With none of these, the else branch deletes any stored entry instead, so a
-                // cleared note does not linger in settings.
-                if (vm.NoteColorCode != "" || vm.TagText != "" || IsExists || vm.IsPlayerMute)
+                // An entry is kept while it holds a colour, a tag or a mute. With none of these,
+                // the else branch deletes any stored entry instead, so a cleared note does not
+                // linger in settings.
+                if (vm.NoteColorCode != "" || vm.TagText != "" || vm.IsPlayerMute)
                 {
                     // The map stores this same object. OnDisappearing nulls the field and
                     // OnAppearing creates a new one, so each opening writes its own object.
