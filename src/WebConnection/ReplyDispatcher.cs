@@ -79,6 +79,14 @@ namespace MisaZa.WebConnection
                         ShowNoInternetView(true);
                         ReconnectSocket(user);
                         break;
+                    case "EXITTABLE":
+                        // EXITTABLE, OK|FAIL, tableId: the table closes on OK.
+                        MessagingCenter.Send(App.CurrentApp, "ExitTable", f);
+                        break;
+                    case "EMOJI":
+                        // EMOJI, tableId, fromSeat, toSeat, key: the table shows the emoji at the seats.
+                        MessagingCenter.Send(App.CurrentApp, "ShowEmoji", f);
+                        break;
                 }
             }
             catch (Exception ex)

@@ -49,7 +49,7 @@ namespace DeviceStandIn
             foreach (var e in All(page))
                 if (NameScope.GetNameScope(e) is NameScope scope && namesField?.GetValue(scope) is IDictionary dict)
                     foreach (DictionaryEntry entry in dict)
-                        if (entry.Value is Element named && !names.ContainsKey(named)) names[named] = (string)entry.Key;
+                        if (entry.Value is Element named && !names.ContainsKey(named) && (named != e || e == page)) names[named] = (string)entry.Key;
             return names;
         }
 

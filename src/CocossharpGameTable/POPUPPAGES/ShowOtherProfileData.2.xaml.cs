@@ -13,7 +13,6 @@ using RoundedBox = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView;
 
 namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ShowOtherProfileData : PopupPage, IDisposable
     {
         /// <summary>
@@ -31,11 +30,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         private Image Tick6;
         private CSTCheckBox chkMutePlayer;
         private FlowListView EmojiItemList;
-
-        public ShowOtherProfileData ()
-		{
-			InitializeComponent ();
-        }
+        private Image reportPlayer;
 
         private void InitializeComponent()
         {
@@ -161,6 +156,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
             ColorNote.SetBinding(Entry.TextProperty, "TagText");
+            ColorNote.TextChanged += ClubNotice_TextChanged;
             ColorNote.SetDynamicResource(VisualElement.StyleProperty, "CommonEntryPlaceholder");
             ColorNote.FontSize = 14;
             ColorNote.TextColor = Color.FromHex("#ADAFAE");
@@ -228,7 +224,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             chkMutePlayer.HorizontalOptions = LayoutOptions.Start;
             contentGrid.Children.Add(chkMutePlayer, 1, 3, 7, 8);
 
-            var reportPlayer = new Image
+            reportPlayer = new Image
             {
                 Source = "btnreportplayer",
                 HorizontalOptions = LayoutOptions.End,
@@ -247,7 +243,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 FlowColumnCount = 4
             };
             EmojiItemList.FlowItemTapped += Handle_EmojiItemTapped;
-            EmojiItemList.FlowColumnTemplate = new DataTemplate(new EmojiItemTemplate { root = this }.LoadDataTemplate);
+            EmojiItemList.FlowColumnTemplate = CreateEmojiItemTemplate();
             contentGrid.Children.Add(EmojiItemList, 1, 4, 8, 10);
 
             var outerGrid = new Grid

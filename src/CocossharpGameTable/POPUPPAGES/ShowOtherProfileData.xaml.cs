@@ -12,7 +12,6 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static MisaZa.UtilityClasses.ModelCLS;
 
 namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 {
@@ -93,26 +92,14 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             }
         }
 
-        public async Task GetPlayerCodeData()
-        {
-            try
-            {
-               
-            }
-            catch (Exception ex)
-            {
-
-            }
-        }
-
         public void OnSaveColorCode()
         {
             try
             {
-                // An entry is kept while it holds a colour, a tag or a mute, or when IsExists is
-                // set. With none of these, the else branch deletes any stored entry instead, so a
-                // cleared note does not linger in settings.
-                if (vm.NoteColorCode != "" || vm.TagText != "" || IsExists || vm.IsPlayerMute)
+                // An entry is kept while it holds a colour, a tag or a mute. With none of these,
+                // the else branch deletes any stored entry instead, so a cleared note does not
+                // linger in settings.
+                if (vm.NoteColorCode != "" || vm.TagText != "" || vm.IsPlayerMute)
                 {
                     // The map stores this same object. OnDisappearing nulls the field and
                     // OnAppearing creates a new one, so each opening writes its own object.
