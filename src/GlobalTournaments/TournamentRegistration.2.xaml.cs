@@ -150,10 +150,17 @@ namespace MisaZa.Views.GlobalTournaments
         /// <summary>
         /// Deposit: the popup closes and the cashier opens.
         /// </summary>
-        void OnBtnDepositClick(VisualElement sender, TouchCompletedEventArgs args)
+        async void OnBtnDepositClick(VisualElement sender, TouchCompletedEventArgs args)
         {
-            ClosePopup();
-            MessagingCenter.Send(App.CurrentApp, "OpenCashierPage");
+            try
+            {
+                ClosePopup();
+                await Application.Current.MainPage.Navigation.PushModalAsync(new NavigationPage(new MisaZa.Views.Cashier.CashierHomePage()));
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error TournamentRegistration-OnBtnDepositClick " + ex.Message);
+            }
         }
 
         /// <summary>

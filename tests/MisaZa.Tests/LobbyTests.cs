@@ -195,6 +195,20 @@ namespace MisaZa.Tests
         }
 
         [Fact]
+        public void Register_Deposit_ClosesThePopupAndOpensTheCashier()
+        {
+            using (var phone = TourneyLobby())
+            {
+                OpenDetails(phone, 0);
+                phone.Run("tap lblRegister");
+                phone.Until(() => Screen.Find("BtnDeposit") != null);
+                phone.Run("tap BtnDeposit");
+                phone.Until(() => phone.Page is MisaZa.Views.Cashier.CashierHomePage);
+                Assert.Empty(PopupNavigation.Instance.PopupStack);
+            }
+        }
+
+        [Fact]
         public void Unregister_AfterTheStart_IsRefused()
         {
             using (var phone = TourneyLobby())
