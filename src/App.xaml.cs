@@ -1,5 +1,6 @@
 using MisaZa.UtilityClasses;
 using MisaZa.ViewModels;
+using MisaZa.Views.GameTables;
 using MisaZa.Views.Lobby;
 using MisaZa.Views.LOGIN;
 using MisaZa.Views.Profile;
@@ -30,6 +31,12 @@ namespace MisaZa
             InitializeComponent();
             CurrentApp = this;
             objMainUserViewModel = new MainUserViewModel();
+            // The game table: the multi-table control and the page that opens for the table last joined.
+            ModCommon.ImplemultiTable = new MultiGameTable();
+            MessagingCenter.Subscribe<App, bool>(this, "ShowTableGameTable", (sender, show) =>
+            {
+                if (show) MultiGameTable.Current.OpenGameTable();
+            });
             try
             {
                 // The first start asks for the language; a later one applies the stored language and signs in.

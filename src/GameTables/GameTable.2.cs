@@ -539,10 +539,8 @@ namespace MisaZa.Views.GameTables
                     // formatting.
                     BetbarMidVlaue = BetbarmaxValue.ToString();
                 }
+                // The bar clamps the amount into the legal range and reports it, which sets BetActionvalue.
                 BetBar.SetbetBarValues(BetbarMidVlaue);
-                // The string shown on the bar is parsed back, so BetActionvalue always matches the
-                // text given to the bar, rounding from ToString included.
-                BetActionvalue = double.Parse(BetbarMidVlaue);
             }
             catch (Exception ex)
             {

@@ -17,6 +17,9 @@ namespace MisaZa.UtilityClasses
         /// <summary>Whether the game table page is on the screen.</summary>
         public static bool IsGameTableOpen;
 
+        /// <summary>Whether the signed-in user plays with play money only.</summary>
+        public static bool IsPlayMoneyUser;
+
         /// <summary>
         /// Writes an error or trace line to the log.
         /// </summary>

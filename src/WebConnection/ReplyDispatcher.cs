@@ -45,6 +45,35 @@ namespace MisaZa.WebConnection
                     case "LOGOUT":
                         user.LogoutReply?.TrySetResult(true);
                         break;
+                    case "JOINTABLE":
+                        if (f[1] == "OK")
+                        {
+                            ModCommon.ImplemultiTable.NotifyMultiGameTableControl(new { tableid = f[2], IsTable = true, Tournamentid = "" });
+                            if (!ModCommon.IsGameTableOpen)
+                                MessagingCenter.Send<App, bool>(App.CurrentApp, "ShowTableGameTable", true);
+                            MessagingCenter.Send<App, string[]>(App.CurrentApp, "GameTableReply", f);
+                        }
+                        else
+                        {
+                            MessagingCenter.Send<App, string>(App.CurrentApp, "JoinTableFailed", f.Length > 3 ? f[3] : "");
+                        }
+                        break;
+                    case "TABLEINFO":
+                    case "SEATS":
+                    case "HANDSTART":
+                    case "ACTION":
+                    case "TURN":
+                    case "ROUNDEND":
+                    case "TABLEACTION":
+                    case "TOURNEYOFFER":
+                    case "REBUY":
+                    case "ADDON":
+                    case "ICMDEAL":
+                    case "TOURNEYRESULT":
+                    case "DISCONNECTED":
+                        // The game table's messages (and the loss of the connection) go to the open table page.
+                        MessagingCenter.Send<App, string[]>(App.CurrentApp, "GameTableReply", f);
+                        break;
                 }
             }
             catch (Exception ex)

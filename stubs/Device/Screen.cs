@@ -46,9 +46,10 @@ namespace DeviceStandIn
                 if (NameScope.GetNameScope(e) is NameScope scope && namesField?.GetValue(scope) is IDictionary dict)
                     foreach (DictionaryEntry entry in dict)
                         if (entry.Value is Element named && !names.ContainsKey(named)) names[named] = (string)entry.Key;
-            for (var type = page.GetType(); type != null && type.Assembly != typeof(Page).Assembly; type = type.BaseType)
+            foreach (var owner in All(page))
+            for (var type = owner.GetType(); type != null && type.Assembly != typeof(Page).Assembly; type = type.BaseType)
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (typeof(Element).IsAssignableFrom(field.FieldType) && field.GetValue(page) is Element e && !names.ContainsKey(e))
+                    if (typeof(Element).IsAssignableFrom(field.FieldType) && field.GetValue(owner) is Element e && !names.ContainsKey(e))
                         names[e] = field.Name;
             return names;
         }
@@ -204,6 +205,7 @@ namespace DeviceStandIn
                     if (parts.Length < 2) return "type NAME TEXT";
                     var target = Find(parts[1]);
                     if (target is InputView input) { input.Text = parts.Length > 2 ? parts[2] : ""; return null; }
+                    if (target is Slider slider) { slider.Value = double.Parse(parts[2], System.Globalization.CultureInfo.InvariantCulture); return null; }
                     return "no text field named " + parts[1];
                 default:
                     return "commands: show, tap NAME [ROW], type NAME TEXT, back, wait MS, quit";

@@ -188,6 +188,8 @@ namespace MisaZa.Views.GameTables.SubViews
             Children.Add(betbar);
             AddPostFlopView();
             AddPreFlopView();
+            Children.Add(GrdPostFlopButtons);
+            Children.Add(GrdPreFlopButtons);
 
         }
         void AddAllInLabel()
@@ -831,7 +833,7 @@ namespace MisaZa.Views.GameTables.SubViews
                                 switch (ActionType)
                                 {
                                     case "F,K,R":
-                                        if (listActionVals.Length > 0)
+                                        if (listActionVals.Length > 1)
                                         {
                                             // MinimumValue is set before LowerValue so the new
                                             // lower value lands inside the updated range.
@@ -843,7 +845,7 @@ namespace MisaZa.Views.GameTables.SubViews
                                         }
                                         break;
                                     case "F,L,R":
-                                        if (listActionVals.Length > 1)
+                                        if (listActionVals.Length > 2)
                                         {
                                             betbar.MinimumValue = (float)Convert.ToDouble(listActionVals[1]);
                                             betbar.LowerValue = (float)Convert.ToDouble(listActionVals[1]);
@@ -858,7 +860,7 @@ namespace MisaZa.Views.GameTables.SubViews
                                         break;
 
                                     case "F,K,B":
-                                        if (listActionVals.Length > 0)
+                                        if (listActionVals.Length > 1)
                                         {
                                             betbar.MinimumValue = (float)Convert.ToDouble(listActionVals[0]);
                                             betbar.LowerValue = (float)Convert.ToDouble(listActionVals[0]);

@@ -7,11 +7,8 @@ using MisaZa.UtilityClasses;
 using MisaZa.Views.ActionButton;
 
 using TouchEffect;
-using MisaZa.ActionSheet;
-using MisaZa.ActionSheet.Interfaces;
 using static MisaZa.Views.GameTables.SubViews.TourneyRegisterMsg;
 using static MisaZa.UtilityClasses.Enums;
-using MisaZa.Views.MainTab.SubViews;
 namespace MisaZa.Views.GameTables.SubViews
 {
     // Learn more about making custom code visible in the Xamarin.Forms previewer

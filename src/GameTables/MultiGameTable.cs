@@ -1,0 +1,79 @@
+using MisaZa.UtilityClasses;
+using System;
+using System.Collections.Generic;
+using Xamarin.Forms;
+
+namespace MisaZa.Views.GameTables
+{
+    /// <summary>
+    /// The tables the player has open and the game table page that shows one of them (ModCommon.ImplemultiTable).
+    /// </summary>
+    public class MultiGameTable : IMultiGameTable
+    {
+        public static MultiGameTable Current;
+
+        public List<string> OpenTableIds = new List<string>();
+
+        /// <summary>The table last notified: the one the page shows.</summary>
+        public string LastTableId;
+
+        public GameTable Page;
+
+        public MultiGameTable()
+        {
+            Current = this;
+        }
+
+        /// <summary>
+        /// Adds the table (a row with a tableid, or the id itself) and shows it on the open page.
+        /// </summary>
+        public void NotifyMultiGameTableControl(object tableItem)
+        {
+            try
+            {
+                string tableId = tableItem as string ?? Convert.ToString(((dynamic)tableItem).tableid);
+                if (!OpenTableIds.Contains(tableId))
+                    OpenTableIds.Add(tableId);
+                LastTableId = tableId;
+                if (Page != null && Page.TableId != tableId)
+                {
+                    Page.Dispose();
+                    Application.Current.MainPage.Navigation.PopModalAsync(false);
+                    OpenGameTable();
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MultiGameTable-NotifyMultiGameTableControl " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Opens the game table page for the table last notified.
+        /// </summary>
+        public void OpenGameTable()
+        {
+            try
+            {
+                if (LastTableId == null)
+                    return;
+                Page = new GameTable(LastTableId);
+                ModCommon.IsGameTableOpen = true;
+                Application.Current.MainPage.Navigation.PushModalAsync(Page);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MultiGameTable-OpenGameTable " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The page has closed.
+        /// </summary>
+        public void TableClosed(GameTable table)
+        {
+            if (Page == table)
+                Page = null;
+        }
+    }
+}
