@@ -33,6 +33,7 @@ namespace MisaZa
             objMainUserViewModel = new MainUserViewModel();
             // The game table: the multi-table control and the page that opens for the table last joined.
             ModCommon.ImplemultiTable = new MultiGameTable();
+            ModCommon.IsGameTableOpen = false;
             MessagingCenter.Subscribe<App, bool>(this, "ShowTableGameTable", (sender, show) =>
             {
                 if (show) MultiGameTable.Current.OpenGameTable();
