@@ -36,7 +36,7 @@ namespace MisaZa
             ModCommon.IsGameTableOpen = false;
             MessagingCenter.Subscribe<App, bool>(this, "ShowTableGameTable", (sender, show) =>
             {
-                if (show) MultiGameTable.Current.OpenGameTable();
+                if (show && sender == this) MultiGameTable.Current.OpenGameTable();
             });
             try
             {

@@ -111,6 +111,7 @@ namespace GameServerStandIn
                 t.hand = null;
             }
             else PlayHands(t);
+            s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
             return "LEAVETABLE\tOK\t" + f[1];
         }
 
@@ -301,6 +302,7 @@ namespace GameServerStandIn
                 EndRound(t);
                 return null;
             }
+            if (seat != h.toAct) return null;
             h.toAct = NextToAct(t, seat);
             if (h.toAct < 0) EndRound(t);
             return null;

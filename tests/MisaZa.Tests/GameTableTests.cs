@@ -364,6 +364,21 @@ namespace MisaZa.Tests
         }
 
         [Fact]
+        public void LeavingTheTable_KeepsTheConnectionForTheNextJoin()
+        {
+            using (var phone = new Phone())
+            {
+                phone.SignIn();
+                Join(phone, "101");
+                phone.Run("back");
+                phone.Until(() => phone.Page is MainTabPage && Sent(phone, "LEAVETABLE\t101"));
+                phone.Until(() => App.objMainUserViewModel.PlayerChip == 25000);
+                Join(phone, "101");
+                Turn(phone);
+            }
+        }
+
+        [Fact]
         public void ConnectionLost_TheTableCloses()
         {
             using (var phone = new Phone())

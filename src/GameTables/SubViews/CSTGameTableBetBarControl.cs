@@ -1738,7 +1738,8 @@ namespace MisaZa.Views.GameTables.SubViews
         /// disposed - To detect redundant calls
         /// </summary>
         bool disposed = false;
-        System.Runtime.InteropServices.SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(System.IntPtr.Zero, true);
+        // The handle does not own descriptor 0: disposing it must not close a descriptor the app is using (its socket).
+        System.Runtime.InteropServices.SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(System.IntPtr.Zero, false);
 
         /// <summary>
         ///  Dispose of unmanaged resources.
