@@ -372,7 +372,8 @@ namespace MisaZa.Tests
                 Join(phone, "101");
                 phone.Run("back");
                 phone.Until(() => phone.Page is MainTabPage && Sent(phone, "LEAVETABLE\t101"));
-                phone.Until(() => App.objMainUserViewModel.PlayerChip == 25000);
+                // The stack comes back less the small blind the folded hand took.
+                phone.Until(() => App.objMainUserViewModel.PlayerChip == 24990);
                 Join(phone, "101");
                 Turn(phone);
             }
