@@ -201,6 +201,26 @@ namespace MisaZa.Tests
             }
         }
 
+        [Fact]
+        public void EndOfRound_AnAllInForLess_PutsTheRestInASidePot()
+        {
+            using (var phone = new Phone())
+            {
+                phone.SignIn();
+                Join(phone, "T1");
+                phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
+                phone.Run("tap ImgCancel");
+                Fold(phone, "T1");
+                phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
+                phone.Run("tap ImgCancel");
+                Turn(phone);
+                phone.Run("tap btnPre1");
+                phone.Run("tap btnRaise");
+                phone.Until(() => phone.Find<CSTPlayerChip>("SidePot1").PlayerChipValue > 0);
+                Assert.True(phone.Find<CSTPlayerChip>("MainPot").PlayerChipValue > phone.Find<CSTPlayerChip>("SidePot1").PlayerChipValue);
+            }
+        }
+
         [Theory]
         [InlineData("player1@misaza.test", "secret1", "ImgRebuy1", "REBUYBREAK1", 20000)]
         [InlineData("player1@misaza.test", "secret1", "ImgRebuy2", "REBUYBREAK2", 15000)]
