@@ -340,7 +340,7 @@ namespace MisaZa.Views.GameTables
                         vm.SmallBlind = double.Parse(f[3], CultureInfo.InvariantCulture);
                         vm.BigBlind = double.Parse(f[4], CultureInfo.InvariantCulture);
                         vm.StakeType = f[5];
-                        vm.IsTourney = IsTourney = ActionControl.IsTourney = f[6] == "1";
+                        vm.IsTourney = IsTourney = f[6] == "1";
                         vm.SponserLogo = f[7];
                         vm.SponserURL = f[8];
                         vm.TourneyName = f[9];
