@@ -64,5 +64,8 @@ namespace MisaZa.UtilityClasses
         {
             { "101", "OwnEmoji1" }, { "102", "OwnEmoji2" }, { "103", "OwnEmoji3" }, { "104", "OwnEmoji4" }
         };
+
+        /// <summary>Whether the bet bar's last amount came from dragging its thumb.</summary>
+        public static bool ifBetBarThumbScrolled;
     }
 }

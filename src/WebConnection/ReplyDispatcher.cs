@@ -78,6 +78,8 @@ namespace MisaZa.WebConnection
                     case "DISCONNECTED":
                         ShowNoInternetView(true);
                         ReconnectSocket(user);
+                        // The open game table hears of it too.
+                        MessagingCenter.Send<App, string[]>(App.CurrentApp, "GameTableReply", f);
                         break;
                     case "EXITTABLE":
                         // EXITTABLE, OK|FAIL, tableId: the table closes on OK.
@@ -86,6 +88,34 @@ namespace MisaZa.WebConnection
                     case "EMOJI":
                         // EMOJI, tableId, fromSeat, toSeat, key: the table shows the emoji at the seats.
                         MessagingCenter.Send(App.CurrentApp, "ShowEmoji", f);
+                        break;
+                    case "JOINTABLE":
+                        if (f[1] == "OK")
+                        {
+                            ModCommon.ImplemultiTable.NotifyMultiGameTableControl(new { tableid = f[2], IsTable = true, Tournamentid = "" });
+                            if (!ModCommon.IsGameTableOpen)
+                                MessagingCenter.Send<App, bool>(App.CurrentApp, "ShowTableGameTable", true);
+                            MessagingCenter.Send<App, string[]>(App.CurrentApp, "GameTableReply", f);
+                        }
+                        else
+                        {
+                            MessagingCenter.Send<App, string>(App.CurrentApp, "JoinTableFailed", f.Length > 3 ? f[3] : "");
+                        }
+                        break;
+                    case "TABLEINFO":
+                    case "SEATS":
+                    case "HANDSTART":
+                    case "ACTION":
+                    case "TURN":
+                    case "ROUNDEND":
+                    case "TABLEACTION":
+                    case "TOURNEYOFFER":
+                    case "REBUY":
+                    case "ADDON":
+                    case "ICMDEAL":
+                    case "TOURNEYRESULT":
+                        // The game table's messages go to the open table page.
+                        MessagingCenter.Send<App, string[]>(App.CurrentApp, "GameTableReply", f);
                         break;
                 }
             }

@@ -1,40 +1,60 @@
+using MisaZa.UtilityClasses;
 using System;
 using Xamarin.Forms;
 
 namespace MisaZa.Views.GameTables.SubViews
 {
-    /// <summary>
-    /// A tick box with a text; a tap toggles it and raises OnCheckedChanged with its CheckID.
-    /// </summary>
+    /// <summary>A check box with a text; a tap toggles it and raises OnCheckedChanged with its CheckID.</summary>
     public class CSTCheckBox : ContentView
     {
-        public static readonly BindableProperty CheckIDProperty = BindableProperty.Create(nameof(CheckID), typeof(string), typeof(CSTCheckBox), "");
-        public string CheckID { get => (string)GetValue(CheckIDProperty); set => SetValue(CheckIDProperty, value); }
+        public static readonly BindableProperty CheckIDProperty = BindableProperty.Create("CheckID", typeof(string), typeof(CSTCheckBox), "");
+        public string CheckID
+        {
+            get { return (string)GetValue(CheckIDProperty); }
+            set { SetValue(CheckIDProperty, value); }
+        }
+
+        public static readonly BindableProperty IsCheckedProperty = BindableProperty.Create(nameof(IsChecked), typeof(bool), typeof(CSTCheckBox), false,
+            propertyChanged: (b, o, n) => ((CSTCheckBox)b).box.Source = (bool)n ? "checkbox_checked" : "checkbox_unchecked");
+        public bool IsChecked
+        {
+            get { return (bool)GetValue(IsCheckedProperty); }
+            set { SetValue(IsCheckedProperty, value); }
+        }
+
+        public string CheckText
+        {
+            get { return text.Text; }
+            set { text.Text = value; }
+        }
 
         public event Action<string, bool> OnCheckedChanged;
 
-        readonly Image tick = new Image { Source = "CheckBoxOff", WidthRequest = 20, HeightRequest = 20 };
+        readonly Image box = new Image { Source = "checkbox_unchecked", WidthRequest = 25, HeightRequest = 25 };
         readonly Label text = new Label { TextColor = Color.White, VerticalOptions = LayoutOptions.Center };
-        bool isChecked;
 
         public CSTCheckBox()
         {
+            Content = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { box, text } };
             var tap = new TapGestureRecognizer();
-            tap.Tapped += (s, e) =>
+            tap.Tapped += OnTapped;
+            GestureRecognizers.Add(tap);
+        }
+
+        /// <summary>
+        /// Toggles the box and tells the owner.
+        /// </summary>
+        void OnTapped(object sender, EventArgs e)
+        {
+            try
             {
                 IsChecked = !IsChecked;
                 OnCheckedChanged?.Invoke(CheckID, IsChecked);
-            };
-            GestureRecognizers.Add(tap);
-            Content = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { tick, text } };
-        }
-
-        public string CheckText { get => text.Text; set => text.Text = value; }
-
-        public bool IsChecked
-        {
-            get => isChecked;
-            set { isChecked = value; tick.Source = value ? "CheckBoxOn" : "CheckBoxOff"; }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CSTCheckBox-OnTapped " + ex.Message);
+            }
         }
     }
 }
