@@ -65,6 +65,20 @@ namespace MisaZa.Tests
         }
 
         [Fact]
+        public void SponsorLogo_OpensTheSponsorsPage()
+        {
+            using (var phone = new Phone())
+            {
+                phone.SignIn();
+                Join(phone, "101");
+                phone.Until(() => phone.Find<Image>("SponserLogo").Source != null);
+                phone.Run("tap SponserLogo");
+                phone.Until(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.LastOrDefault() is MisaZa.Views.CommanPages.ProfileWebView);
+                phone.Until(() => DeviceStandIn.Screen.Render().Contains("/app/sponsor.asp"));
+            }
+        }
+
+        [Fact]
         public void OptionsIcon_NotSeated_AsksToSitFirst()
         {
             using (var phone = new Phone())
