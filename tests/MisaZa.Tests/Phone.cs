@@ -50,7 +50,7 @@ namespace MisaZa.Tests
             Program.Settle();
         }
 
-        public void Until(Func<bool> condition) => Assert.True(Forms.RunUntil(condition), "timed out");
+        public void Until(Func<bool> condition) => Assert.True(Forms.RunUntil(condition, 10000), "timed out");
 
         /// <summary>Signs in as the first player of the data file and waits for the home page.</summary>
         public void SignIn(string email = "player1@misaza.test", string password = "secret1")
