@@ -13,6 +13,7 @@ namespace MisaZa.Views.Lobby
     using System.Timers;
     using Rg.Plugins.Popup.Extensions;
     using MisaZa.Views.Menu;
+    using MisaZa.CustomControls;
     using MisaZa.LanguageHelpers;
     using Plugin.Multilingual;
     using MisaZa.NativeControls;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Android.Media;
 using Android.OS;
 using Android.Runtime;
 using DLToolkit.Forms.Controls;

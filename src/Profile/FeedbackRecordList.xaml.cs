@@ -7,6 +7,7 @@ using MisaZa.Models;
 using Plugin.SimpleAudioPlayer;
 using MisaZa.UtilityClasses;
 using Rg.Plugins.Popup.Services;
+using MisaZa.ViewModels.Lobby;
 
 namespace MisaZa.Views.Profile
 {

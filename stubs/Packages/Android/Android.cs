@@ -116,3 +116,11 @@ namespace Android.Widget
         public void Show() => LastShown = text;
     }
 }
+
+namespace Android.Media
+{
+    /// <summary>Android's media player; the files name its namespace only.</summary>
+    public class MediaPlayer
+    {
+    }
+}

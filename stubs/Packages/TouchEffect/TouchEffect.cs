@@ -37,3 +37,11 @@ namespace TouchEffect
         }
     }
 }
+
+namespace TouchEffect.Effect
+{
+    /// <summary>The package's touch effect; the files name its namespace only (TouchView carries the touch here).</summary>
+    public class TouchEff
+    {
+    }
+}
