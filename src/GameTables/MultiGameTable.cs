@@ -60,6 +60,8 @@ namespace MisaZa.Views.GameTables
                 Page = new GameTable(LastTableId);
                 ModCommon.IsGameTableOpen = true;
                 Application.Current.MainPage.Navigation.PushModalAsync(Page);
+                // The server answers with the table as it stands.
+                App.objMainUserViewModel.objAsyncSocketClient.SendCommand.Execute("WATCHTABLE\t" + LastTableId + "\n");
             }
             catch (Exception ex)
             {

@@ -44,7 +44,8 @@ namespace GameServerStandIn
             if (t == null) return "JOINTABLE\tFAIL\t" + f[1] + "\tNo such table.";
             var tourney = t as TourneyCashTable;
             int seat = t.seated.IndexOf(s.Player.email);
-            if (seat < 0)
+            bool seatedNow = seat < 0;
+            if (seatedNow)
             {
                 if (!string.IsNullOrEmpty(t.password) && (f.Length < 3 || f[2] != t.password))
                     return "JOINTABLE\tFAIL\t" + t.tableId + "\tWrong password.";
@@ -67,10 +68,9 @@ namespace GameServerStandIn
                 }
             }
             s.Send("JOINTABLE\tOK\t" + t.tableId + "\t" + (seat + 1));
-            s.Send(string.Join("\t", "TABLEINFO", t.tableId, t.tableName, Num(t.smallBlind), Num(t.bigBlind), t.stakeType,
-                tourney != null ? "1" : "0", Data.sponsorLogo ?? "", BaseUrl + "/" + Data.sponsorPage, tourney?.tourneyName ?? ""));
+            s.Send(TableInfo(t));
             s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
-            if (tourney != null && tourney.rebuyCost > 0) OfferRebuy(tourney, s.Player);
+            if (seatedNow && tourney != null && tourney.rebuyCost > 0) OfferRebuy(tourney, s.Player);
             if (t.hand == null && !t.nextHandScheduled) PlayHands(t);
             else SendSeats(t);
             return null;
@@ -115,12 +115,34 @@ namespace GameServerStandIn
             return "LEAVETABLE\tOK\t" + f[1];
         }
 
-        void SendSeats(CashTable t)
+        void SendSeats(CashTable t) => TableSend(t, Seats(t));
+
+        string Seats(CashTable t)
         {
             var seats = new List<string>();
             for (int i = 0; i < t.seated.Count; i++)
                 if (t.seated[i] != "") seats.Add((i + 1) + ":" + t.seated[i] + ":" + Num(t.stacks[i]));
-            TableSend(t, "SEATS\t" + t.tableId + "\t" + string.Join(",", seats));
+            return "SEATS\t" + t.tableId + "\t" + string.Join(",", seats);
+        }
+
+        string TableInfo(CashTable t)
+        {
+            var tourney = t as TourneyCashTable;
+            return string.Join("\t", "TABLEINFO", t.tableId, t.tableName, Num(t.smallBlind), Num(t.bigBlind), t.stakeType,
+                tourney != null ? "1" : "0", Data.sponsorLogo ?? "", BaseUrl + "/" + Data.sponsorPage, tourney?.tourneyName ?? "");
+        }
+
+        /// <summary>WATCHTABLE, tableId: the table as it stands, for a page that opens it (the seat too, when the player sits there).</summary>
+        [Command("WATCHTABLE")]
+        string WatchTable(Session s, string[] f)
+        {
+            if (s.Player == null || f.Length < 2) return null;
+            var t = FindTable(f[1]);
+            if (t == null) return null;
+            int seat = t.seated.IndexOf(s.Player.email);
+            if (seat >= 0) s.Send("JOINTABLE\tOK\t" + t.tableId + "\t" + (seat + 1));
+            s.Send(TableInfo(t));
+            return t.stacks == null ? null : Seats(t);
         }
 
         /// <summary>Plays until a signed-in player must act, or no hand can be dealt.</summary>

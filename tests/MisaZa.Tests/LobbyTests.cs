@@ -143,8 +143,8 @@ namespace MisaZa.Tests
                 phone.Until(() => Rows(phone, "PlayerList") == 2);
                 Assert.Equal("Omaha Hunt", phone.Find<Label>("lblTourName").Text);
                 Assert.Equal(1, Rows(phone, "TableList"));
-                Assert.Contains("player1 | Payout : 20000 | Ranking: 1 | Table ID : 1 | Chips: 3400", Row(phone, "PlayerList", 0));
-                Assert.Contains("player2 | Payout : 0 | Ranking: 2 | Table ID : 1 | Chips: 2600", Row(phone, "PlayerList", 1));
+                Assert.Contains("player1 | Payout : 20000 | Ranking: 1 | Table ID : T3 | Chips: 3400", Row(phone, "PlayerList", 0));
+                Assert.Contains("player2 | Payout : 0 | Ranking: 2 | Table ID : T3 | Chips: 2600", Row(phone, "PlayerList", 1));
             }
         }
 
@@ -287,7 +287,7 @@ namespace MisaZa.Tests
             {
                 phone.Run("tap lblActiveTables");
                 phone.Until(() => Rows(phone) == 3);
-                Assert.Equal(new[] { "101", "1", "1" }, Enumerable.Range(0, 3).Select(i => Item(phone, i).tableid));
+                Assert.Equal(new[] { "101", "T3", "T4" }, Enumerable.Range(0, 3).Select(i => Item(phone, i).tableid));
                 Assert.Contains("Mumbai | Blinds : 10/20", Screen.RowText(phone.Find<FlowListView>("ActiveTableList").FlowColumnTemplate, phone.Page, Item(phone, 0)));
                 phone.Run("tap ActiveTableList 1");
                 phone.Until(() => shown);
@@ -349,7 +349,7 @@ namespace MisaZa.Tests
                 phone.Run("tap ActiveTourneyList 1");
                 phone.Run("tap ImgJoin");
                 phone.Until(() => control.Shown.Count == 1);
-                Assert.Equal(("502", "1"), (control.Shown[0].Tournamentid, control.Shown[0].tableid));
+                Assert.Equal(("502", "T3"), (control.Shown[0].Tournamentid, control.Shown[0].tableid));
                 Assert.Empty(PopupNavigation.Instance.PopupStack);
             }
         }

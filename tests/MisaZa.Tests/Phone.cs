@@ -63,6 +63,8 @@ namespace MisaZa.Tests
 
         public void Dispose()
         {
+            // A table page left open would go on hearing the next test's table messages.
+            MisaZa.Views.GameTables.MultiGameTable.Current?.Page?.Dispose();
             App.objMainUserViewModel.CloseSocketConnection();
             Server.Dispose();
             SynchronizationContext.SetSynchronizationContext(runnersContext);
