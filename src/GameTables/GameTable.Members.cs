@@ -81,6 +81,7 @@ namespace MisaZa.Views.GameTables
                 AddRaiseActionButtons();
                 AddActionButtons();
                 AddPanelsAndSubViews();
+                AddSeatsAndPopupOpeners();
                 MessagingCenter.Subscribe<App, string[]>(this, "GameTableReply", (sender, f) => OnTableReply(f));
             }
             catch (Exception ex)
@@ -331,6 +332,7 @@ namespace MisaZa.Views.GameTables
                 if (f.Length < 3 || (f[1] != TableId && f[2] != TableId))
                     return;
                 var vm = objGameTablesViewModel;
+                OnPopupTableReply(f);
                 switch (f[0])
                 {
                     case "JOINTABLE":
@@ -418,7 +420,7 @@ namespace MisaZa.Views.GameTables
         }
 
         /// <summary>
-        /// A table popup's command: CLOSETABLE closes the table, DEPOSIT goes to the cashier, the others go to the server.
+        /// A table popup's command: CLOSETABLE and EXITTABLE close the table, DEPOSIT goes to the cashier, EMOJI and the others go to the server.
         /// </summary>
         void OnPopupCommand(string[] Status)
         {
@@ -431,6 +433,12 @@ namespace MisaZa.Views.GameTables
                         break;
                     case "DEPOSIT":
                         Navigation.PushModalAsync(new NavigationPage(new CashierHomePage()));
+                        break;
+                    case "EXITTABLE":
+                        CloseTable();
+                        break;
+                    case "EMOJI":
+                        SendToServer("EMOJI\t" + TableId + "\t" + Status[1] + "\t" + Status[2] + "\t" + Status[3]);
                         break;
                     default:
                         SendToServer(Status[0] + "\t" + TableId);
@@ -457,7 +465,7 @@ namespace MisaZa.Views.GameTables
             try
             {
                 if (App.objMainUserViewModel.objAsyncSocketClient.IsConnected)
-                    SendToServer("LEAVETABLE\t" + TableId);
+                    SendToServer("EXITTABLE\t" + TableId);
                 MultiGameTable.Current?.OpenTableIds.Remove(TableId);
                 Dispose();
                 if (Navigation.ModalStack.Contains(this))
@@ -471,7 +479,7 @@ namespace MisaZa.Views.GameTables
 
         protected override bool OnBackButtonPressed()
         {
-            CloseTable();
+            OpenExitPopup();
             return true;
         }
 
@@ -484,6 +492,8 @@ namespace MisaZa.Views.GameTables
             {
                 IsReleaseMemory = true;
                 MessagingCenter.Unsubscribe<App, string[]>(this, "GameTableReply");
+                MessagingCenter.Unsubscribe<App, string[]>(this, "ShowEmoji");
+                MessagingCenter.Unsubscribe<App, string[]>(this, "SetPlayerNoteColor");
                 objTourneyAddOnRebuyView.ClosePopup();
                 BetBar.Dispose();
                 ModCommon.IsGameTableOpen = false;

@@ -32,6 +32,7 @@ namespace GameServerStandIn
     public class TourneyCashTable : CashTable
     {
         public string tourneyName;
+        public string tourId;
         public double startingChips;
         public double rebuyCost;
         public double rebuyChips;

@@ -1,6 +1,6 @@
 // Stand-in of the game's server: what the game table's popups ask for (hand details, a player's hands, a running
 // tournament's info, a player's career figures), answered from the hands played and the tournaments' state, and
-// the table's leave and emoji commands.
+// the table's emoji command.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -131,19 +131,7 @@ namespace GameServerStandIn
             });
         }
 
-        /// <summary>EXITTABLE, tableId: the player leaves the table; the seat is free again.</summary>
-        [Command("EXITTABLE")]
-        string ExitTable(Session session, string[] f)
-        {
-            if (session.Player == null || f.Length < 2) return null;
-            var table = Data.tables.FirstOrDefault(t => t.tableId == f[1]);
-            int seat = table == null ? -1 : table.seated.IndexOf(session.Player.email);
-            if (seat < 0) return "EXITTABLE\tFAIL\t" + f[1];
-            table.seated[seat] = "";
-            return "EXITTABLE\tOK\t" + f[1];
-        }
-
-        /// <summary>EMOJI, tableId, target seat, emoji key, "ISOWNEMOJI" or "": every player at the table sees it, from the sender's seat.</summary>
+        /// <summary>EMOJI, tableId, target seat, emoji key, "ISOWNEMOJI" or "": every player at the table sees it, from the sender's seat (seats from 1, as the table numbers them).</summary>
         [Command("EMOJI")]
         string Emoji(Session session, string[] f)
         {
@@ -151,7 +139,7 @@ namespace GameServerStandIn
             var table = Data.tables.FirstOrDefault(t => t.tableId == f[1]);
             int from = table == null ? -1 : table.seated.IndexOf(session.Player.email);
             if (from < 0) return null;
-            string line = string.Join("\t", "EMOJI", f[1], from.ToString(CultureInfo.InvariantCulture), f[2], f[3], f.Length > 4 ? f[4] : "");
+            string line = string.Join("\t", "EMOJI", f[1], (from + 1).ToString(CultureInfo.InvariantCulture), f[2], f[3], f.Length > 4 ? f[4] : "");
             lock (sessions)
                 foreach (var s in sessions)
                     if (s.Player != null && table.seated.Contains(s.Player.email)) s.Send(line);

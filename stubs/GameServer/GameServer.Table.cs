@@ -68,7 +68,8 @@ namespace GameServerStandIn
             }
             s.Send("JOINTABLE\tOK\t" + t.tableId + "\t" + (seat + 1));
             s.Send(string.Join("\t", "TABLEINFO", t.tableId, t.tableName, Num(t.smallBlind), Num(t.bigBlind), t.stakeType,
-                tourney != null ? "1" : "0", Data.sponsorLogo ?? "", BaseUrl + "/" + Data.sponsorPage, tourney?.tourneyName ?? ""));
+                tourney != null ? "1" : "0", Data.sponsorLogo ?? "", BaseUrl + "/" + Data.sponsorPage, tourney?.tourneyName ?? "",
+                t.gameType, Num(t.minBuyIn), Num(t.maxBuyIn), Num(t.rake), Num(t.rakeCap), tourney?.tourId ?? ""));
             s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
             if (tourney != null && tourney.rebuyCost > 0) OfferRebuy(tourney, s.Player);
             if (t.hand == null && !t.nextHandScheduled) PlayHands(t);
@@ -95,7 +96,7 @@ namespace GameServerStandIn
             return null;
         }
 
-        [Command("LEAVETABLE")]
+        [Command("EXITTABLE")]
         string LeaveTable(Session s, string[] f)
         {
             var t = s.Player == null || f.Length < 2 ? null : FindTable(f[1]);
@@ -112,14 +113,14 @@ namespace GameServerStandIn
             }
             else PlayHands(t);
             s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
-            return "LEAVETABLE\tOK\t" + f[1];
+            return "EXITTABLE\tOK\t" + f[1];
         }
 
         void SendSeats(CashTable t)
         {
             var seats = new List<string>();
             for (int i = 0; i < t.seated.Count; i++)
-                if (t.seated[i] != "") seats.Add((i + 1) + ":" + t.seated[i] + ":" + Num(t.stacks[i]));
+                if (t.seated[i] != "") seats.Add((i + 1) + ":" + t.seated[i] + ":" + Num(t.stacks[i]) + ":" + (Data.FindByEmail(t.seated[i])?.userId ?? t.seated[i]));
             TableSend(t, "SEATS\t" + t.tableId + "\t" + string.Join(",", seats));
         }
 
