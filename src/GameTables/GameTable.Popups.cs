@@ -22,7 +22,7 @@ namespace MisaZa.Views.GameTables
         Image[] EmojiMovers;
         /// <summary>Each occupied seat: e-mail (house players: their name), stack, user id.</summary>
         Dictionary<int, string[]> SeatPlayers = new Dictionary<int, string[]>();
-        string GameType = "", TourId = "";
+        string GameType = "", TourId = "", GameId = "";
         double MinBuyIn, MaxBuyIn, Rake, RakeCap;
         bool IsMyHandRunning;
 
@@ -105,7 +105,7 @@ namespace MisaZa.Views.GameTables
             switch (f[0])
             {
                 case "TABLEINFO":
-                    if (f.Length < 16)
+                    if (f.Length < 17)
                         break;
                     GameType = f[10];
                     MinBuyIn = double.Parse(f[11], CultureInfo.InvariantCulture);
@@ -113,6 +113,7 @@ namespace MisaZa.Views.GameTables
                     Rake = double.Parse(f[13], CultureInfo.InvariantCulture);
                     RakeCap = double.Parse(f[14], CultureInfo.InvariantCulture);
                     TourId = f[15];
+                    GameId = f[16];
                     ImgTourneyInfo.IsVisible = f[6] == "1";
                     break;
                 case "SEATS":
@@ -210,7 +211,7 @@ namespace MisaZa.Views.GameTables
                 {
                     objHandHistoryList = await GameTablePopupViewModel.GetTableHandHistory(TableId, tournamentId),
                     IsTourney = tournamentId != 0, Blinds = vm.SmallBlind.ToString(CultureInfo.InvariantCulture) + "/" + vm.BigBlind.ToString(CultureInfo.InvariantCulture),
-                    TourneyId = tournamentId.ToString(), IsPageOpen = true
+                    HandGameId = GameId, TourneyId = tournamentId.ToString(), IsPageOpen = true
                 });
             }
             catch (Exception ex)

@@ -61,5 +61,7 @@ namespace GameServerStandIn
         public double currentBet;
         public double lastRaise;
         public int toAct = -1;
+        /// <summary>The hand as the hand history keeps it; appended to GameData.hands when it ends.</summary>
+        public PlayedHand record;
     }
 }

@@ -52,6 +52,30 @@ namespace GameServerStandIn
             return new { ObjGamestatus = rows };
         }
 
+        string UserIdAt(CashTable t, int seat) => Data.FindByEmail(t.seated[seat])?.userId ?? t.seated[seat];
+
+        /// <summary>The record of a hand the dealer starts: its seats with their cards and chips before the blinds.</summary>
+        PlayedHand NewHandRecord(CashTable t, List<int> playing, int sb, int bb)
+        {
+            int.TryParse((t as TourneyCashTable)?.tourId, out int tournamentId);
+            var hand = new PlayedHand
+            {
+                handId = Data.hands.Select(h => h.handId).DefaultIfEmpty(0).Max() + 1, gameId = t.gameId, tableId = t.tableId, tournamentId = tournamentId,
+                startDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), smallBlind = t.smallBlind, bigBlind = t.bigBlind
+            };
+            foreach (int i in playing)
+                hand.players.Add(new HandSeat
+                {
+                    userId = UserIdAt(t, i), nickname = t.seated[i].Split('@')[0], position = i == sb ? "SB" : i == bb ? "BB" : i == t.dealer ? "D" : "",
+                    cards = string.Join(",", t.hand.hole[i].Select(c => CardText(c).ToUpperInvariant())), chips = t.stacks[i]
+                });
+            return hand;
+        }
+
+        /// <summary>Adds an action to the record of the hand being played (stage: the street, unless given).</summary>
+        void Record(CashTable t, int seat, string type, double amount, int stage = -1) =>
+            t.hand.record?.actions.Add(new HandAction { stage = stage < 0 ? t.hand.street : stage, userId = UserIdAt(t, seat), type = type, amount = amount });
+
         [Http("api/GetHandDetailsData")]
         string GetHandDetailsData(HttpListenerRequest r, string body)
         {

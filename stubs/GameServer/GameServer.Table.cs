@@ -69,7 +69,7 @@ namespace GameServerStandIn
             s.Send("JOINTABLE\tOK\t" + t.tableId + "\t" + (seat + 1));
             s.Send(string.Join("\t", "TABLEINFO", t.tableId, t.tableName, Num(t.smallBlind), Num(t.bigBlind), t.stakeType,
                 tourney != null ? "1" : "0", Data.sponsorLogo ?? "", BaseUrl + "/" + Data.sponsorPage, tourney?.tourneyName ?? "",
-                t.gameType, Num(t.minBuyIn), Num(t.maxBuyIn), Num(t.rake), Num(t.rakeCap), tourney?.tourId ?? ""));
+                t.gameType, Num(t.minBuyIn), Num(t.maxBuyIn), Num(t.rake), Num(t.rakeCap), tourney?.tourId ?? "", t.gameId.ToString()));
             s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
             if (tourney != null && tourney.rebuyCost > 0) OfferRebuy(tourney, s.Player);
             if (t.hand == null && !t.nextHandScheduled) PlayHands(t);
@@ -186,6 +186,7 @@ namespace GameServerStandIn
                 var s = SessionOf(t.seated[i]);
                 s?.Send("HOLECARDS\t" + t.tableId + "\t" + CardText(h.hole[i][0]) + " " + CardText(h.hole[i][1]));
             }
+            h.record = NewHandRecord(t, playing, sb, bb);
             PutIn(t, sb, Math.Min(t.smallBlind, t.stacks[sb]), "SB");
             PutIn(t, bb, Math.Min(t.bigBlind, t.stacks[bb]), "BB");
             h.currentBet = t.bigBlind;
@@ -226,6 +227,7 @@ namespace GameServerStandIn
             t.stacks[seat] -= amount;
             h.bet[seat] += amount;
             h.committed[seat] += amount;
+            Record(t, seat, action, amount);
             TableSend(t, string.Join("\t", "ACTION", t.tableId, (seat + 1).ToString(), action, Num(h.bet[seat]), Num(t.stacks[seat])));
         }
 
@@ -297,6 +299,7 @@ namespace GameServerStandIn
                 default:
                     return "Unknown action.";
             }
+            if (action == "FOLD" || action == "CHECK") Record(t, seat, action, 0);
             h.acted[seat] = true;
             if (Enumerable.Range(0, t.seated.Count).Count(i => h.inHand[i]) == 1)
             {
@@ -367,9 +370,13 @@ namespace GameServerStandIn
                 long best = pot.Value.Max(i => h.board.Count == 5 ? Best(h.hole[i], h.board) : 0);
                 var winners = pot.Value.Where(i => (h.board.Count == 5 ? Best(h.hole[i], h.board) : 0) == best).ToList();
                 foreach (int w in winners) t.stacks[w] += pot.Key / winners.Count;
+                foreach (int w in winners) Record(t, w, "WIN", pot.Key / winners.Count, 4);
                 TableSend(t, string.Join("\t", "HANDEND", t.tableId, string.Join(",", winners.Select(w => (w + 1).ToString())), Num(pot.Key),
                     string.Join(",", winners.Select(w => t.seated[w])), h.board.Count == 5 ? CategoryName(best) : ""));
             }
+            h.record.board = string.Join(",", h.board.Select(c => CardText(c).ToUpperInvariant()));
+            h.record.strength = h.board.Count == 5 && pots.Count > 0 ? CategoryName(pots[0].Value.Max(i => Best(h.hole[i], h.board))) : "";
+            Data.hands.Add(h.record);
             SendSeats(t);
             if (t is TourneyCashTable tourney) AfterTourneyHand(tourney);
         }

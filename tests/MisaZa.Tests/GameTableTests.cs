@@ -391,7 +391,8 @@ namespace MisaZa.Tests
                 phone.SignIn();
                 Join(phone, "101");
                 phone.Run("back");
-                phone.Until(() => phone.Page is MainTabPage && Sent(phone, "LEAVETABLE\t101"));
+                phone.Run("tap ImgExit");
+                phone.Until(() => phone.Page is MainTabPage && Sent(phone, "EXITTABLE\t101"));
                 // The stack comes back less the small blind the folded hand took.
                 phone.Until(() => App.objMainUserViewModel.PlayerChip == 24990);
                 Join(phone, "101");

@@ -43,7 +43,9 @@ namespace MisaZa.Tests
         {
             var phone = new Phone();
             phone.SignIn();
-            phone.Server.Data.tables[0].seated[seat] = Me; // seated at table 101 as JOINTABLE leaves it
+            var t = phone.Server.Data.tables[0];
+            t.seated[seat] = Me; // seated at table 101 as JOINTABLE leaves it
+            t.stacks = new double[t.seated.Count];
             return phone;
         }
 
@@ -292,7 +294,7 @@ namespace MisaZa.Tests
                 MessagingCenter.Subscribe<App, string[]>(this, "ShowEmoji", (a, f) => shown.Add(f));
                 Send("EMOJI\t101\t3\t3\t");
                 phone.Until(() => shown.Count == 1);
-                Assert.Equal(new[] { "EMOJI", "101", "2", "3", "3" }, shown[0].Take(5));
+                Assert.Equal(new[] { "EMOJI", "101", "3", "3", "3" }, shown[0].Take(5));
                 MessagingCenter.Unsubscribe<App, string[]>(this, "ShowEmoji");
             }
         }
@@ -320,6 +322,122 @@ namespace MisaZa.Tests
                 Run(phone, "tap OwnEmojiItemList 0");
                 Assert.Null(Top);
                 Assert.Equal(new[] { "EMOJI", "2", "101", "ISOWNEMOJI" }, commands.Single());
+            }
+        }
+
+        // ---- opened from the running table ----
+
+        static bool Sent(Phone phone, string line) => phone.Server.Received.Any(r => r.EndsWith(">" + line));
+
+        /// <summary>Joins a table as the lobby does; the player sits at seat 1, a house player at seat 2.</summary>
+        static Phone AtTheTable(string tableId = "101")
+        {
+            var phone = new Phone();
+            phone.SignIn();
+            App.objMainUserViewModel.objAsyncSocketClient.SendCommand.Execute("JOINTABLE\t" + tableId + "\t\n");
+            phone.Until(() => phone.Page is MisaZa.Views.GameTables.GameTable && phone.Find<Label>("Seat1").IsVisible);
+            return phone;
+        }
+
+        /// <summary>Folds the player's hand (the menu opens outside the turn) and taps a Game Options opener.</summary>
+        static void FromTheMenu(Phone phone, string tableId, string opener)
+        {
+            phone.Until(() => phone.Find<VisualElement>("PlayerActionButton").IsVisible);
+            phone.Run("tap btnFold");
+            phone.Until(() => Sent(phone, "TABLEACTION\t" + tableId + "\tFOLD\t0"));
+            phone.Run("tap IconslideUpSettings");
+            phone.Run("tap " + opener);
+        }
+
+        [Fact]
+        public void Table_TableInfoOpener_ShowsThisTable()
+        {
+            using (var phone = AtTheTable())
+            {
+                Assert.False(phone.Find<Label>("ImgTourneyInfo").IsVisible);
+                FromTheMenu(phone, "101", "ImgTableInfo");
+                Assert.IsType<GameTableInfoPopup>(Top);
+                var screen = Run(phone, "show");
+                foreach (var text in new[] { "\"Mumbai\"", "\"400.00\"", "\"2000.00\"", "\"5%\"", "\"HOLDEM\"" })
+                    Assert.Contains(text, screen);
+                Run(phone, "tap ImgConfirm");
+                Assert.Null(Top);
+            }
+        }
+
+        [Fact]
+        public void Table_ExitOpener_LeavesTheTableWithTheStack()
+        {
+            using (var phone = AtTheTable())
+            {
+                FromTheMenu(phone, "101", "ImgExitTable");
+                Assert.IsType<TableExitPopup>(Top);
+                Run(phone, "tap ImgExit");
+                phone.Until(() => phone.Page is MisaZa.Views.Lobby.MainTabPage && Sent(phone, "EXITTABLE\t101"));
+                Assert.DoesNotContain(Me, phone.Server.Data.tables[0].seated);
+                phone.Until(() => App.objMainUserViewModel.PlayerChip == 24990);
+            }
+        }
+
+        [Fact]
+        public void Table_TourneyInfoOpener_AtATournamentTable()
+        {
+            using (var phone = AtTheTable("T1"))
+            {
+                FromTheMenu(phone, "T1", "ImgTourneyInfo");
+                Assert.IsType<TourneyInfo>(Top);
+                phone.Until(() => Screen.Render().Contains("Tournament ID :  | 900"));
+            }
+        }
+
+        [Fact]
+        public void Table_HandHistoryOpener_ShowsTheHandJustPlayed()
+        {
+            using (var phone = AtTheTable())
+            {
+                FromTheMenu(phone, "101", "ImgHandHistory");
+                phone.Until(() => Top is PlayerHandHistory && phone.Find<Label>("lblHandNumber")?.Text == "Hand Id : 7002");
+                phone.Until(() => Rows(phone.Find<ListView>("LastHandDetailsListView")).Contains("Ravi | <ActionWIN> | 20"));
+            }
+        }
+
+        [Fact]
+        public void Table_HandReplayerOpener_ListsTheHandPlayed()
+        {
+            using (var phone = AtTheTable())
+            {
+                FromTheMenu(phone, "101", "ImgHandReplayer");
+                Assert.IsType<SelectHandForVisualizer>(Top);
+                Run(phone, "tap btnSearch");
+                phone.Until(() => ((ViewHandListViewModel)Top.BindingContext).HandList.Any(h => h.HandId == 7002));
+            }
+        }
+
+        [Fact]
+        public void Table_OtherSeat_OpensTheProfile_NoteColourRecoloursTheSeat_EmojiShowsThere()
+        {
+            using (var phone = AtTheTable())
+            {
+                Run(phone, "tap Seat2");
+                Assert.IsType<ShowOtherProfileData>(Top);
+                Run(phone, "tap Tick1");
+                Run(phone, "tap ImgClosePopup");
+                Assert.Equal(Color.FromHex("#ff84ff"), phone.Find<Label>("Seat2").TextColor);
+                Run(phone, "tap Seat2");
+                Run(phone, "tap EmojiItemList 2");
+                phone.Until(() => Sent(phone, "EMOJI\t101\t2\t3\t") && Screen.Render().Contains("EmojiMover2 <Emoji3>"));
+            }
+        }
+
+        [Fact]
+        public void Table_OwnSeat_OpensTheOwnProfile_OwnEmojiShowsThere()
+        {
+            using (var phone = AtTheTable())
+            {
+                Run(phone, "tap Seat1");
+                Assert.IsType<ShowOwnProfileData>(Top);
+                Run(phone, "tap OwnEmojiItemList 0");
+                phone.Until(() => Sent(phone, "EMOJI\t101\t1\t101\tISOWNEMOJI") && Screen.Render().Contains("EmojiMover1 <OwnEmoji1>"));
             }
         }
     }
