@@ -95,7 +95,7 @@ namespace GameServerStandIn
             return null;
         }
 
-        [Command("LEAVETABLE")]
+        [Command("EXITTABLE")]
         string LeaveTable(Session s, string[] f)
         {
             var t = s.Player == null || f.Length < 2 ? null : FindTable(f[1]);
@@ -112,7 +112,7 @@ namespace GameServerStandIn
             }
             else PlayHands(t);
             s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
-            return "LEAVETABLE\tOK\t" + f[1];
+            return "EXITTABLE\tOK\t" + f[1];
         }
 
         void SendSeats(CashTable t) => TableSend(t, Seats(t));
@@ -121,7 +121,7 @@ namespace GameServerStandIn
         {
             var seats = new List<string>();
             for (int i = 0; i < t.seated.Count; i++)
-                if (t.seated[i] != "") seats.Add((i + 1) + ":" + t.seated[i] + ":" + Num(t.stacks[i]));
+                if (t.seated[i] != "") seats.Add((i + 1) + ":" + t.seated[i] + ":" + Num(t.stacks[i]) + ":" + (Data.FindByEmail(t.seated[i])?.userId ?? t.seated[i]));
             return "SEATS\t" + t.tableId + "\t" + string.Join(",", seats);
         }
 
@@ -129,7 +129,8 @@ namespace GameServerStandIn
         {
             var tourney = t as TourneyCashTable;
             return string.Join("\t", "TABLEINFO", t.tableId, t.tableName, Num(t.smallBlind), Num(t.bigBlind), t.stakeType,
-                tourney != null ? "1" : "0", Data.sponsorLogo ?? "", BaseUrl + "/" + Data.sponsorPage, tourney?.tourneyName ?? "");
+                tourney != null ? "1" : "0", Data.sponsorLogo ?? "", BaseUrl + "/" + Data.sponsorPage, tourney?.tourneyName ?? "",
+                t.gameType, Num(t.minBuyIn), Num(t.maxBuyIn), Num(t.rake), Num(t.rakeCap), tourney?.tourId ?? "", t.gameId.ToString());
         }
 
         /// <summary>WATCHTABLE, tableId: the table as it stands, for a page that opens it (the seat too, when the player sits there).</summary>
@@ -207,6 +208,7 @@ namespace GameServerStandIn
                 var s = SessionOf(t.seated[i]);
                 s?.Send("HOLECARDS\t" + t.tableId + "\t" + CardText(h.hole[i][0]) + " " + CardText(h.hole[i][1]));
             }
+            h.record = NewHandRecord(t, playing, sb, bb);
             PutIn(t, sb, Math.Min(t.smallBlind, t.stacks[sb]), "SB");
             PutIn(t, bb, Math.Min(t.bigBlind, t.stacks[bb]), "BB");
             h.currentBet = t.bigBlind;
@@ -247,6 +249,7 @@ namespace GameServerStandIn
             t.stacks[seat] -= amount;
             h.bet[seat] += amount;
             h.committed[seat] += amount;
+            Record(t, seat, action, amount);
             TableSend(t, string.Join("\t", "ACTION", t.tableId, (seat + 1).ToString(), action, Num(h.bet[seat]), Num(t.stacks[seat])));
         }
 
@@ -318,6 +321,7 @@ namespace GameServerStandIn
                 default:
                     return "Unknown action.";
             }
+            if (action == "FOLD" || action == "CHECK") Record(t, seat, action, 0);
             h.acted[seat] = true;
             if (Enumerable.Range(0, t.seated.Count).Count(i => h.inHand[i]) == 1)
             {
@@ -388,9 +392,13 @@ namespace GameServerStandIn
                 long best = pot.Value.Max(i => h.board.Count == 5 ? Best(h.hole[i], h.board) : 0);
                 var winners = pot.Value.Where(i => (h.board.Count == 5 ? Best(h.hole[i], h.board) : 0) == best).ToList();
                 foreach (int w in winners) t.stacks[w] += pot.Key / winners.Count;
+                foreach (int w in winners) Record(t, w, "WIN", pot.Key / winners.Count, 4);
                 TableSend(t, string.Join("\t", "HANDEND", t.tableId, string.Join(",", winners.Select(w => (w + 1).ToString())), Num(pot.Key),
                     string.Join(",", winners.Select(w => t.seated[w])), h.board.Count == 5 ? CategoryName(best) : ""));
             }
+            h.record.board = string.Join(",", h.board.Select(c => CardText(c).ToUpperInvariant()));
+            h.record.strength = h.board.Count == 5 && pots.Count > 0 ? CategoryName(pots[0].Value.Max(i => Best(h.hole[i], h.board))) : "";
+            Data.hands.Add(h.record);
             SendSeats(t);
             if (t is TourneyCashTable tourney) AfterTourneyHand(tourney);
         }
