@@ -58,7 +58,9 @@ namespace MisaZa.Tests
             Run("type txtEmail " + email);
             Run("type txtPassword " + password);
             Run("tap lblSignIn");
-            Until(() => App.objMainUserViewModel.PlayerChip > 0);
+            if (!Forms.RunUntil(() => App.objMainUserViewModel.PlayerChip > 0, 10000))
+                throw new Exception("sign-in timed out: page " + Page + ", connected " + App.objMainUserViewModel.objAsyncSocketClient.IsConnected
+                    + ", server got: " + string.Join(" / ", Server.Received));
         }
 
         public void Dispose()
