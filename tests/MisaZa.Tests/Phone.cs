@@ -22,8 +22,13 @@ namespace MisaZa.Tests
 
         readonly SynchronizationContext runnersContext = SynchronizationContext.Current;
 
+        readonly StringWriter log = new StringWriter();
+        readonly System.Diagnostics.TraceListener listener;
+
         public Phone(bool languageChosen = true)
         {
+            listener = new System.Diagnostics.TextWriterTraceListener(log);
+            System.Diagnostics.Trace.Listeners.Add(listener);
             var data = Path.Combine(Path.GetTempPath(), "misaza-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = null;
@@ -59,8 +64,8 @@ namespace MisaZa.Tests
             Run("type txtPassword " + password);
             Run("tap lblSignIn");
             if (!Forms.RunUntil(() => App.objMainUserViewModel.PlayerChip > 0, 10000))
-                throw new Exception("sign-in timed out: page " + Page + ", connected " + App.objMainUserViewModel.objAsyncSocketClient.IsConnected
-                    + ", server got: " + string.Join(" / ", Server.Received));
+                throw new Exception("sign-in timed out: page " + Page + ", message " + Find<Label>("lblLoginMessage")?.Text + ", connected "
+                    + App.objMainUserViewModel.objAsyncSocketClient.IsConnected + ", server got: " + string.Join(" / ", Server.Received) + ", log: " + log);
         }
 
         public void Dispose()
@@ -70,6 +75,7 @@ namespace MisaZa.Tests
             App.objMainUserViewModel.CloseSocketConnection();
             Server.Dispose();
             SynchronizationContext.SetSynchronizationContext(runnersContext);
+            System.Diagnostics.Trace.Listeners.Remove(listener);
         }
     }
 }
