@@ -65,7 +65,9 @@ namespace GameServerStandIn
         GameServer(GameData data)
         {
             Data = data;
+            // The socket listens first, so the free port found for HTTP cannot be its port.
             socketListener = new TcpListener(IPAddress.Loopback, 0);
+            socketListener.Start();
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             BaseUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -84,7 +86,6 @@ namespace GameServerStandIn
         public static GameServer Start(string dataFile = null)
         {
             var server = new GameServer(GameData.Load(dataFile ?? DefaultDataFile));
-            server.socketListener.Start();
             server.httpListener.Start();
             _ = server.AcceptLoop();
             _ = server.HttpLoop();

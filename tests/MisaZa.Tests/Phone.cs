@@ -65,7 +65,7 @@ namespace MisaZa.Tests
             Run("tap lblSignIn");
             if (!Forms.RunUntil(() => App.objMainUserViewModel.PlayerChip > 0, 10000))
                 throw new Exception("sign-in timed out: page " + Page + ", message " + Find<Label>("lblLoginMessage")?.Text + ", connected "
-                    + App.objMainUserViewModel.objAsyncSocketClient.IsConnected + ", server got: " + string.Join(" / ", Server.Received) + ", log: " + log);
+                    + App.objMainUserViewModel.objAsyncSocketClient.IsConnected + ", server " + Server.SocketAddress + " / app " + ModCommon.SocketAddress + ", server got: " + string.Join(" / ", Server.Received) + ", log: " + log);
         }
 
         public void Dispose()
