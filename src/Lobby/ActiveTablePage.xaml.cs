@@ -22,7 +22,7 @@ namespace MisaZa.Views.Lobby
         GameLobbyViewModel vm = new GameLobbyViewModel();
         string ActiveTab = "Active";
         private bool disposed;
-        System.Runtime.InteropServices.SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(System.IntPtr.Zero, true);
+        System.Runtime.InteropServices.SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(System.IntPtr.Zero, false);
 
         /// <summary>
         /// Function to call Active Page

@@ -288,7 +288,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 
         // To detect redundant calls
         private bool disposed = false;
-        private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, true);
+        private SafeHandle handle = new SafeFileHandle(IntPtr.Zero, false);
         /// <summary>
         /// The disposed flag makes every call after the first do nothing.
         /// </summary>

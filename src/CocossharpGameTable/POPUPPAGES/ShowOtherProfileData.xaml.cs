@@ -61,7 +61,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             }
         }
 
-        System.Runtime.InteropServices.SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(System.IntPtr.Zero, true);
+        System.Runtime.InteropServices.SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(System.IntPtr.Zero, false);
 
         protected override void OnAppearing()
         {

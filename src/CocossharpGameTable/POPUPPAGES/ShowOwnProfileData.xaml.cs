@@ -159,7 +159,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         }
         #region IDisposable 
         bool disposed = false;
-        SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, true);
+        SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, false);
         ~ShowOwnProfileData()
         {
             Dispose();

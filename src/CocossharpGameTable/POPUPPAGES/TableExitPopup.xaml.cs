@@ -132,7 +132,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         }
 
         private bool disposed;
-        System.Runtime.InteropServices.SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, true);
+        System.Runtime.InteropServices.SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, false);
 
         public void Dispose()
         {

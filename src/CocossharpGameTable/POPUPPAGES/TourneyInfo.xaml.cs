@@ -37,7 +37,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             bool disposed = false;
 
             // Instantiate a SafeHandle instance.
-            SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, true);
+            SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, false);
             /// <summary>
             /// The finalizer calls Dispose(), which runs the disposing branch and suppresses
             /// further finalization.
