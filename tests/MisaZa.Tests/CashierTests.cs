@@ -74,7 +74,7 @@ namespace MisaZa.Tests
                 Assert.Equal("Recharge", phone.Find<Button>("ConvertBtn").Text);
                 phone.Run("tap ConvertBtn");
                 phone.Until(() => phone.Page is Recharge);
-                phone.Run("tap btnClose");
+                phone.Run("tap ImgClosePopup");
                 phone.Until(() => phone.Page is CashierHomePage);
                 phone.Run("tap cryptocurrencySwitch");
                 phone.Run("tap ConvertBtn");

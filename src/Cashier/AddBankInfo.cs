@@ -1,0 +1,9 @@
+using MisaZa.Views.CommanPages;
+
+namespace MisaZa.Views.Cashier
+{
+    public class AddBankInfo : TitledPopup
+    {
+        public AddBankInfo() : base("AddBankInfo") { }
+    }
+}
