@@ -51,7 +51,6 @@ namespace GameServerStandIn
         public bool forceUpdate;
         public int nextReference;
         public List<string> gatewayNotes = new List<string>();
-        public List<SavedBank> bankList = new List<SavedBank>();
     }
 
     /// <summary>A player's cashier account, by e-mail in GameData.cashierAccounts.</summary>

@@ -22,7 +22,7 @@ namespace GameServerStandIn
         public AppRelease appRelease = new AppRelease();
         /// <summary>The key the app's session text (MyAccount) is encrypted with.</summary>
         public string sessionKey;
-        /// <summary>The text of each page served under the base address, by its path.</summary>
+        /// <summary>The text of each page served under the base address, by the file name of its path ("privacy" for "APP/privacy.asp").</summary>
         public Dictionary<string, string> webPages = new Dictionary<string, string>();
         public List<AppNotification> notifications = new List<AppNotification>();
     }

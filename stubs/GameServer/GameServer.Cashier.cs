@@ -47,7 +47,7 @@ namespace GameServerStandIn
         {
             lock (sessions)
                 foreach (var s in sessions)
-                    if (s.Player == player) s.Send(string.Join("\t", "CREDITINFO", Num(player.chips), Num(player.tourneyChips), Num(player.vipChips)));
+                    if (s.Player == player) s.Send(CreditLine(player));
         }
 
         [Http("api/CashierInfo")]
@@ -151,10 +151,6 @@ namespace GameServerStandIn
             return Reply("OK", "E-mail address changed.");
         });
 
-        [Http("api/ReferenceId")]
-        string ReferenceId(HttpListenerRequest r, string body) => AsPlayer(body, (p, q) =>
-            Reply("OK", "", Account(p).history.OrderByDescending(h => h.DATE).FirstOrDefault()?.REFERENCE));
-
         [Http("api/WithdrawAccountDetails")]
         string WithdrawAccountDetails(HttpListenerRequest r, string body) => AsPlayer(body, (p, q) =>
         {
@@ -225,8 +221,6 @@ namespace GameServerStandIn
             {
                 case "GetDeghTransaferHistoryByPlayer":
                     return JsonConvert.SerializeObject(Account(player).history.OrderByDescending(h => h.DATE));
-                case "GetBankList":
-                    return JsonConvert.SerializeObject(Data.cashier.bankList.Select(b => new { BankName = b.name, BankID = b.ifsc }));
             }
             return null;
         }

@@ -12,14 +12,9 @@ namespace GameServerStandIn
         static string Html(string title, string body) =>
             "<html><body bgcolor=\"#040615\"><h1>" + WebUtility.HtmlEncode(title) + "</h1>" + body + "</body></html>";
 
+        /// <summary>The page of GameData.webPages named by the path's file name ("APP/privacy.asp" and "privacy.asp" are one page).</summary>
         string WebPage(string path) =>
-            Data.webPages.TryGetValue(path, out var text) ? Html(text.Split('\n')[0], "<p>" + WebUtility.HtmlEncode(string.Join(" ", text.Split('\n').Skip(1))) + "</p>") : null;
-
-        [Http("APP/privacy.asp")] string PrivacyPage(HttpListenerRequest r, string body) => WebPage("APP/privacy.asp");
-        [Http("privacy.asp")] string IOSPrivacyPage(HttpListenerRequest r, string body) => WebPage("privacy.asp");
-        [Http("app/fair-gaming.asp")] string FairGamingPage(HttpListenerRequest r, string body) => WebPage("app/fair-gaming.asp");
-        [Http("APP/terms.asp")] string TermsPage(HttpListenerRequest r, string body) => WebPage("APP/terms.asp");
-        [Http("app/sponsor.asp")] string SponsorPage(HttpListenerRequest r, string body) => WebPage("app/sponsor.asp");
+            Data.webPages.TryGetValue(System.IO.Path.GetFileNameWithoutExtension(path), out var text) ? Html(text.Split('\n')[0], "<p>" + WebUtility.HtmlEncode(string.Join(" ", text.Split('\n').Skip(1))) + "</p>") : null;
 
         [Http("app/AppNotification.asp")]
         string NotificationsPage(HttpListenerRequest r, string body) =>

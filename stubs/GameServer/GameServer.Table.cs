@@ -69,7 +69,7 @@ namespace GameServerStandIn
             }
             s.Send("JOINTABLE\tOK\t" + t.tableId + "\t" + (seat + 1));
             s.Send(TableInfo(t));
-            s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
+            s.Send(CreditLine(s.Player));
             if (seatedNow && tourney != null && tourney.rebuyCost > 0) OfferRebuy(tourney, s.Player);
             if (t.hand == null && !t.nextHandScheduled) PlayHands(t);
             else SendSeats(t);
@@ -111,7 +111,7 @@ namespace GameServerStandIn
                 t.hand = null;
             }
             else PlayHands(t);
-            s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
+            s.Send(CreditLine(s.Player));
             return "EXITTABLE\tOK\t" + f[1];
         }
 
@@ -495,7 +495,7 @@ namespace GameServerStandIn
             t.seated[seat] = "";
             var s = SessionOf(p.email);
             s?.Send(string.Join("\t", "TOURNEYRESULT", t.tableId, t.tourneyName, Num(won), Ordinal(rank)));
-            s?.Send("CREDITINFO\t" + Num(p.chips) + "\t" + Num(p.tourneyChips) + "\t" + Num(p.vipChips));
+            s?.Send(CreditLine(p));
             if (!t.seated.Any(e => e != "" && !IsHouse(e))) t.finished = true;
         }
 
@@ -525,7 +525,7 @@ namespace GameServerStandIn
             t.rebuys[s.Player.email] = used + times;
             s.Player.chips -= times * t.rebuyCost;
             t.stacks[seat] += times * t.rebuyChips;
-            s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
+            s.Send(CreditLine(s.Player));
             SendSeats(t);
             return "REBUY\tOK\t" + t.tableId + "\t" + Num(t.stacks[seat]);
         }
@@ -538,7 +538,7 @@ namespace GameServerStandIn
             if (t.addOnCost <= 0 || s.Player.chips < t.addOnCost) return "ADDON\tFAIL\t" + t.tableId + "\tNot enough chips for the add-on.";
             s.Player.chips -= t.addOnCost;
             t.stacks[seat] += t.addOnChips;
-            s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
+            s.Send(CreditLine(s.Player));
             SendSeats(t);
             return "ADDON\tOK\t" + t.tableId + "\t" + Num(t.stacks[seat]);
         }

@@ -156,8 +156,11 @@ namespace GameServerStandIn
             string body;
             using (var reader = new StreamReader(request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
             string answer = null;
-            if (routes.TryGetValue(request.Url.AbsolutePath.Trim('/'), out var method))
+            string path = request.Url.AbsolutePath.Trim('/');
+            if (routes.TryGetValue(path, out var method))
                 lock (Data) answer = (string)method.Invoke(this, new object[] { request, body });
+            else
+                lock (Data) answer = WebPage(path);
             var response = context.Response;
             response.StatusCode = answer == null ? 404 : 200;
             var bytes = Encoding.UTF8.GetBytes(answer ?? "not found");
@@ -167,6 +170,9 @@ namespace GameServerStandIn
         }
 
         static string Num(double value) => value.ToString(CultureInfo.InvariantCulture);
+
+        /// <summary>The CREDITINFO line that tells a player's chips, tournament chips and VIP points.</summary>
+        static string CreditLine(Player p) => string.Join("\t", "CREDITINFO", Num(p.chips), Num(p.tourneyChips), Num(p.vipChips));
 
         [Command("LOGIN")]
         string Login(Session session, string[] f)
@@ -184,7 +190,7 @@ namespace GameServerStandIn
         string CreditInfo(Session session, string[] f)
         {
             if (session.Player == null) return null;
-            return string.Join("\t", "CREDITINFO", Num(session.Player.chips), Num(session.Player.tourneyChips), Num(session.Player.vipChips));
+            return CreditLine(session.Player);
         }
 
         [Command("LOGOUT")]
