@@ -6,11 +6,7 @@ namespace MisaZa.Models
     public class HandListData
     {
         public int HandId { get; set; }
-        public int GameId { get; set; }
-        public int TournamentId { get; set; }
-        public string TableId { get; set; }
         public string PlayerName { get; set; }
-        public string StartDate { get; set; }
         public bool IsWon { get; set; }
         public string MyCards { get; set; }
         public string BoardCards { get; set; }

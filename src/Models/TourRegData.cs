@@ -3,13 +3,10 @@ using System.Collections.Generic;
 namespace MisaZa.Models
 {
     /// <summary>
-    /// The player's registration in a tournament, its fees and its bounty, as the server tells them.
+    /// A tournament's fees, the player's tickets for it and its bounty, as the server tells them.
     /// </summary>
     public class TourRegData
     {
-        public string TourID { get; set; }
-        public string TourName { get; set; }
-        public bool IsRegistered { get; set; }
         public string BountyType { get; set; }
         public string BountyFee { get; set; }
         public string BountyPool { get; set; }

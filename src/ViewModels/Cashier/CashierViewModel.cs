@@ -405,10 +405,5 @@ namespace MisaZa.ViewModels.Cashier
                 IsShowLoadrPage = false;
             }
         }
-
-        protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }

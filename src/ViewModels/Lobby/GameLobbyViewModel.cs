@@ -58,9 +58,6 @@ namespace MisaZa.ViewModels.Lobby
         private string _Password = "";
         public string Password { get => _Password; set { _Password = value; OnPropertyChanged(); } }
 
-        private int _ActiveTableCount;
-        public int ActiveTableCount { get => _ActiveTableCount; set { _ActiveTableCount = value; OnPropertyChanged(); } }
-
         public ObservableCollection<ActiveTableTabModel> Items { get; private set; } = new ObservableCollection<ActiveTableTabModel>();
         public ObservableCollection<ActiveTableTabModel> WatcherItems { get; } = new ObservableCollection<ActiveTableTabModel>();
         public ObservableCollection<CashTableData> LobbyTables { get; private set; } = new ObservableCollection<CashTableData>();
@@ -118,13 +115,13 @@ namespace MisaZa.ViewModels.Lobby
         }
 
         /// <summary>
-        /// Reads how many tables the player has open.
+        /// Reads the tables the player has open and how many the player may open.
         /// </summary>
         public async Task GetActiveTablesCount()
         {
             try
             {
-                ActiveTableCount = (await ReadActiveTables()).Count;
+                await ReadActiveTables();
             }
             catch (Exception ex)
             {
