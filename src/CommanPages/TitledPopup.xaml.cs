@@ -9,7 +9,7 @@ using Xamarin.Forms.Xaml;
 namespace MisaZa.Views.CommanPages
 {
     /// <summary>
-    /// A popup that shows a title, a few lines and a close button; the pages that have nothing more to show are one each.
+    /// A popup with a title, a few lines of text and a close button; the pages that show nothing more derive from it.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TitledPopup : PopupPage
@@ -29,7 +29,7 @@ namespace MisaZa.Views.CommanPages
         /// <summary>
         /// Closes the popup, or the page when it was opened as a page.
         /// </summary>
-        protected async void OnBtnClosePopup(object sender, EventArgs args)
+        async void OnBtnClosePopup(object sender, EventArgs args)
         {
             try
             {
