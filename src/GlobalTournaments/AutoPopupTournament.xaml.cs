@@ -1,5 +1,6 @@
 using MisaZa.UtilityClasses;
 using MisaZa.ViewModels.CommanPages;
+using MisaZa.ViewModels.Lobby;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using System;
@@ -108,7 +109,10 @@ namespace MisaZa.Views.GlobalTournaments
 
                 if (TourneyData.Count > 0)
                 {
-                    if (SetOpenTableLimit(TourneyData.Count) == true)
+                    // ActiveGameList holds the tables open already, those of these tournaments among them; a
+                    // ticked tournament adds a table only when its table is not among them.
+                    int NewTables = TourneyData.Count(id => !ModCommon.ActiveGameList.OfType<GameLobbyViewModel.ActiveTableTabModel>().Any(t => t.Tournamentid == id));
+                    if (SetOpenTableLimit(NewTables) == true)
                     {
                         // The popup is removed before the join requests go out. OnDisappearing
                         // then clears RunningTourneyList, which is why the ids are copied into
