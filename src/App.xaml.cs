@@ -1,12 +1,16 @@
 using MisaZa.UtilityClasses;
 using MisaZa.ViewModels;
+using MisaZa.Views.CommanPages;
 using MisaZa.Views.GameTables;
 using MisaZa.Views.Lobby;
 using MisaZa.Views.LOGIN;
 using MisaZa.Views.Profile;
 using Plugin.Multilingual;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 using System;
 using System.Globalization;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -25,6 +29,8 @@ namespace MisaZa
         public static double DSF = 1;
         public static double BarHeight = 0;
         public bool IsSelectedGameLobby;
+        /// <summary>The plain loading popup shown while a table opens; it goes when the table page has opened.</summary>
+        public readonly PopupPage GameLoadingPage = new PopupPage { Content = new LoadingPage(), CloseWhenBackgroundIsClicked = false };
         #endregion
 
         public App()
@@ -38,6 +44,16 @@ namespace MisaZa
             MessagingCenter.Subscribe<App, bool>(this, "ShowTableGameTable", (sender, show) =>
             {
                 if (show && sender == this) MultiGameTable.Current.OpenGameTable();
+            });
+            MessagingCenter.Subscribe<App>(this, "AddGameLoadingPage", (sender) =>
+            {
+                if (sender == this && !PopupNavigation.Instance.PopupStack.Contains(GameLoadingPage))
+                    PopupNavigation.Instance.PushAsync(GameLoadingPage);
+            });
+            // An active table's close box: the open table of that id closes and leaves the server.
+            MessagingCenter.Subscribe<App, string>(this, "CloseTableFromActiveList", (sender, tableId) =>
+            {
+                if (sender == this) MultiGameTable.Current.CloseTable(tableId);
             });
             try
             {

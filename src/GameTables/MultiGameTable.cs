@@ -1,4 +1,5 @@
 using MisaZa.UtilityClasses;
+using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
@@ -60,12 +61,33 @@ namespace MisaZa.Views.GameTables
                 Page = new GameTable(LastTableId);
                 ModCommon.IsGameTableOpen = true;
                 Application.Current.MainPage.Navigation.PushModalAsync(Page);
+                PopupNavigation.Instance.RemovePageAsync(App.CurrentApp.GameLoadingPage);
                 // The server answers with the table as it stands.
                 App.objMainUserViewModel.objAsyncSocketClient.SendCommand.Execute("WATCHTABLE\t" + LastTableId + "\n");
             }
             catch (Exception ex)
             {
                 ModCommon.TraceLog("Error MultiGameTable-OpenGameTable " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Closes the open table of that id ("tournamentid-tableid" for a tournament table) and leaves it on the
+        /// server, as the table's own exit does.
+        /// </summary>
+        public void CloseTable(string id)
+        {
+            try
+            {
+                string tableId = id.Substring(id.IndexOf('-') + 1);
+                if (Page != null && Page.TableId == tableId)
+                    Page.CloseTable();
+                else if (OpenTableIds.Remove(tableId))
+                    App.objMainUserViewModel.objAsyncSocketClient.SendCommand.Execute("EXITTABLE\t" + tableId + "\n");
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MultiGameTable-CloseTable " + ex.Message);
             }
         }
 
