@@ -44,8 +44,11 @@ namespace MisaZa.Views.Lobby
             return true;
         }
 
-        /// <summary>The player's open tables; one page for the whole session, as its subscriptions last as long.</summary>
+        /// <summary>The player's open tables and the two lobbies; one page of each for the whole session, as the
+        /// active tables' subscriptions last as long and the tournament lobby offers the running tournaments once.</summary>
         private ActiveTablePage activeTablePage;
+        private NewGameLobby gameLobby;
+        private NewTourneyLobby tourneyLobby;
         private bool IsLoaded;
 
         /// <summary>
@@ -91,17 +94,17 @@ namespace MisaZa.Views.Lobby
         }
 
         /// <summary>
-        /// Opens the cash game lobby.
+        /// Opens a page over this one.
         /// </summary>
-        async void OnGameLobbyTapped(object sender, EventArgs e)
+        async void OpenPage(Page page)
         {
             try
             {
-                await Navigation.PushAsync(new NewGameLobby());
+                await Navigation.PushAsync(page);
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog("Error MainTabPage-OnGameLobbyTapped " + ex.Message);
+                ModCommon.TraceLog("Error MainTabPage-OpenPage " + ex.Message);
             }
         }
 
@@ -125,35 +128,11 @@ namespace MisaZa.Views.Lobby
             }
         }
 
-        /// <summary>
-        /// Opens the tournament lobby.
-        /// </summary>
-        async void OnTourneyLobbyTapped(object sender, EventArgs e)
-        {
-            try
-            {
-                await Navigation.PushAsync(new NewTourneyLobby());
-            }
-            catch (Exception ex)
-            {
-                ModCommon.TraceLog("Error MainTabPage-OnTourneyLobbyTapped " + ex.Message);
-            }
-        }
+        void OnGameLobbyTapped(object sender, EventArgs e) => OpenPage(gameLobby = gameLobby ?? new NewGameLobby());
 
-        /// <summary>
-        /// Opens the player's active tables.
-        /// </summary>
-        async void OnActiveTablesTapped(object sender, EventArgs e)
-        {
-            try
-            {
-                await Navigation.PushAsync(activeTablePage);
-            }
-            catch (Exception ex)
-            {
-                ModCommon.TraceLog("Error MainTabPage-OnActiveTablesTapped " + ex.Message);
-            }
-        }
+        void OnTourneyLobbyTapped(object sender, EventArgs e) => OpenPage(tourneyLobby = tourneyLobby ?? new NewTourneyLobby());
+
+        void OnActiveTablesTapped(object sender, EventArgs e) => OpenPage(activeTablePage);
 
         /// <summary>
         /// Opens a popup above the page.
@@ -176,20 +155,7 @@ namespace MisaZa.Views.Lobby
 
         void OnFeedbackTap(object sender, EventArgs args) => OpenPopup(new FeedbackRecordList());
 
-        /// <summary>
-        /// Opens the career page.
-        /// </summary>
-        async void OnCareerTap(object sender, EventArgs args)
-        {
-            try
-            {
-                await Navigation.PushAsync(new Career.Career());
-            }
-            catch (Exception ex)
-            {
-                ModCommon.TraceLog("Error MainTabPage-OnCareerTap " + ex.Message);
-            }
-        }
+        void OnCareerTap(object sender, EventArgs args) => OpenPage(new Career.Career());
 
         /// <summary>
         /// Opens the cashier.
