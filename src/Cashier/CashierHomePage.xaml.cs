@@ -448,9 +448,10 @@ namespace MisaZa.Views.Cashier
                 vm.BankDocImg = "AddFiles.png";
                 if (vm.BankDocImageArray != null)
                 {
-                    // Zeroes the image bytes in place. The array keeps its length and is not set
-                    // to null.
+                    // Zeroes the image bytes in place, then drops the array, so a cash-out sent
+                    // afterwards carries no document.
                     Array.Clear(vm.BankDocImageArray, 0, vm.BankDocImageArray.Length);
+                    vm.BankDocImageArray = null;
                 }
                 vm.BankDocPathName = "";
 

@@ -1,4 +1,5 @@
-// Stand-in of the game's server: the cashier's state (wallets, transactions, pending cash-outs, saved banks, KYC).
+// Stand-in of the game's server: the cashier's state (wallets, transactions, pending cash-outs with their bank and
+// document, saved banks, KYC).
 using System;
 using System.Collections.Generic;
 
@@ -18,6 +19,11 @@ namespace GameServerStandIn
         public double Amount;
         public DateTime DATE;
         public string WalletID;
+        public string BankName;
+        public string IFSCCode;
+        public string AccountName;
+        public string AccountNumber;
+        public byte[] BankDocument;
     }
 
     public class SavedBank

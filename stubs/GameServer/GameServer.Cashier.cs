@@ -105,7 +105,12 @@ namespace GameServerStandIn
                 return Reply("CONFIRM", "", null, new { Message = "A fee of " + Num(fee) + " applies to withdrawals under " + Num(c.feeFreeWithdrawAbove) + ".", Amount = amount, Fee = fee, NetAmount = amount - fee });
             string reference = NextReference("WD");
             p.chips -= amount;
-            a.pendingWithdraw = new PendingWithdraw { REFERENCE = reference, Amount = amount, DATE = DateTime.UtcNow, WalletID = a.walletId };
+            a.pendingWithdraw = new PendingWithdraw
+            {
+                REFERENCE = reference, Amount = amount, DATE = DateTime.UtcNow, WalletID = a.walletId, BankName = (string)q["BankName"],
+                IFSCCode = (string)q["IFSCCode"], AccountName = (string)q["AccountName"], AccountNumber = (string)q["AccountNumber"],
+                BankDocument = q["BankDocument"]?.ToObject<byte[]>()
+            };
             a.history.Add(new CashierRow { DATE = DateTime.UtcNow, Amount = amount, TYPE = "WITHDRAW", REFERENCE = reference });
             return Reply("OK", "Withdraw request submitted with ReferenceId " + reference + ".", reference);
         });

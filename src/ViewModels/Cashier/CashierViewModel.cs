@@ -205,15 +205,21 @@ namespace MisaZa.ViewModels.Cashier
         }
 
         /// <summary>
-        /// Asks the server to pay the amount out to the player's wallet. A cash-out with conditions is only made
-        /// once the player has accepted them (ForcceCashout).
+        /// Asks the server to pay the amount out to the player's wallet, with the bank chosen (its IFSC, the holder
+        /// and the number) and the bank document. A cash-out with conditions is only made once the player has
+        /// accepted them (ForcceCashout).
         /// </summary>
         public async Task GetCashoutETH(bool ForcceCashout = false)
         {
             try
             {
                 IsShowLoadrPage = true;
-                var reply = await Call<CashierReply>("CashoutETH", new { UserWalletID, WithdrawAmount, GasPrice, ForceCashout = ForcceCashout });
+                var reply = await Call<CashierReply>("CashoutETH", new
+                {
+                    UserWalletID, WithdrawAmount, GasPrice, ForceCashout = ForcceCashout,
+                    BankName = string.IsNullOrEmpty(WithdrawIFSCCode) ? "" : SavedBankName, IFSCCode = WithdrawIFSCCode,
+                    AccountName = BankAccountName, AccountNumber = BankAccountNumber, BankDocument = BankDocImageArray
+                });
                 if (reply == null)
                     return;
                 if (reply.STATUS == "CONFIRM" && reply.Conditions != null)
