@@ -1,5 +1,6 @@
-// Stand-in of the game's server: the cashier's web API (wallets, ETH price, transfers, cash-outs, KYC), the pay
-// service (pay/service.ashx, checked by its X-GP-SIGN signature) and the play-money refill command.
+// Stand-in of the game's server: the cashier's web API (wallets, ETH price, transfers, cash-outs, KYC), the admin
+// wallet's QR image, the pay service (pay/service.ashx, checked by its X-GP-SIGN signature) and the play-money refill
+// command.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,6 +11,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using SkiaSharp;
 
 namespace GameServerStandIn
 {
@@ -114,6 +116,17 @@ namespace GameServerStandIn
             a.history.Add(new CashierRow { DATE = DateTime.UtcNow, Amount = amount, TYPE = "WITHDRAW", REFERENCE = reference });
             return Reply("OK", "Withdraw request submitted with ReferenceId " + reference + ".", reference);
         });
+
+        /// <summary>The admin wallet's QR image that the deposit tab shows: a blank placeholder.</summary>
+        [Http("WalletIDScanCode.png")]
+        byte[] WalletQrImage(HttpListenerRequest r, string body)
+        {
+            using (var bitmap = new SKBitmap(150, 150))
+            {
+                bitmap.Erase(SKColors.White);
+                return bitmap.Encode(SKEncodedImageFormat.Png, 100).ToArray();
+            }
+        }
 
         [Http("api/PendingWithdraw")]
         string PendingWithdrawRequest(HttpListenerRequest r, string body) => AsPlayer(body, (p, q) => JsonConvert.SerializeObject(Account(p).pendingWithdraw));

@@ -22,7 +22,8 @@ namespace GameServerStandIn
         public string Name { get; }
     }
 
-    /// <summary>Marks a method that answers an HTTP path: string Method(HttpListenerRequest request, string body).</summary>
+    /// <summary>Marks a method that answers an HTTP path: string Method(HttpListenerRequest request, string body), or
+    /// byte[] for a PNG image.</summary>
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class HttpAttribute : Attribute
     {
@@ -155,13 +156,13 @@ namespace GameServerStandIn
             var request = context.Request;
             string body;
             using (var reader = new StreamReader(request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
-            string answer = null;
+            object answer = null;
             if (routes.TryGetValue(request.Url.AbsolutePath.Trim('/'), out var method))
-                lock (Data) answer = (string)method.Invoke(this, new object[] { request, body });
+                lock (Data) answer = method.Invoke(this, new object[] { request, body });
             var response = context.Response;
             response.StatusCode = answer == null ? 404 : 200;
-            var bytes = Encoding.UTF8.GetBytes(answer ?? "not found");
-            response.ContentType = answer != null && answer.StartsWith("<") ? "text/html; charset=utf-8" : "application/json; charset=utf-8";
+            var bytes = answer as byte[] ?? Encoding.UTF8.GetBytes((string)answer ?? "not found");
+            response.ContentType = answer is byte[] ? "image/png" : answer is string page && page.StartsWith("<") ? "text/html; charset=utf-8" : "application/json; charset=utf-8";
             response.OutputStream.Write(bytes, 0, bytes.Length);
             response.Close();
         }
