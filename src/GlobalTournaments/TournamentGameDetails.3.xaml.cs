@@ -125,11 +125,7 @@ namespace MisaZa.Views.GlobalTournaments
                     GameType = vm.Tourney.GameType, LevelTime = vm.Tourney.LevelTime, StartTime = vm.Tourney.StartAndTime
                 };
                 MessagingCenter.Send<App, TournamentInfo>(App.CurrentApp, "AddTourneyWatcherTables", info);
-                ModCommon.ImplemultiTable.NotifyMultiGameTableControl(new GameLobbyViewModel.ActiveTableTabModel
-                {
-                    IsTable = false, IsWatcher = true, tableid = info.TableId, Tournamentid = info.TournamentId, TournamentName = info.TournamentName,
-                    GameType = info.GameType, LevelTime = info.LevelTime, StartTime = info.StartTime
-                });
+                ModCommon.ImplemultiTable.NotifyMultiGameTableControl(GameLobbyViewModel.WatcherCard(info));
                 if (!ModCommon.IsGameTableOpen)
                     MessagingCenter.Send<App, bool>(App.CurrentApp, "ShowTableGameTable", true);
             }

@@ -80,42 +80,16 @@ namespace MisaZa.Views.Lobby
             }
         }
 
-        void OnAllTab_Tapped(object sender, EventArgs e) => SetTab("");
-
-        void OnBtnTexasTab_Tapped(object sender, EventArgs e) => SetTab("HOLDEM");
-
-        void OnBtnOmahaTab_Tapped(object sender, EventArgs e) => SetTab("OMAHA");
-
         /// <summary>
-        /// Shows the tab of a game type ("" for all) and its tables.
+        /// A game-type tab tapped (its parameter: "" for all, "HOLDEM", "OMAHA"): shows the tab and its tables.
         /// </summary>
-        private void SetTab(string gameType)
+        void OnTab_Tapped(object sender, EventArgs e)
         {
-            try
-            {
-                GameTypeTab = gameType;
-                BtnAllGames_Over.Opacity = gameType == "" ? 1 : 0;
-                BtnAllGames.Opacity = 1 - BtnAllGames_Over.Opacity;
-                BtnTexas_Over.Opacity = gameType == "HOLDEM" ? 1 : 0;
-                BtnTexas.Opacity = 1 - BtnTexas_Over.Opacity;
-                BtnOmaha_Over.Opacity = gameType == "OMAHA" ? 1 : 0;
-                BtnOmaha.Opacity = 1 - BtnOmaha_Over.Opacity;
-                BindTables();
-            }
-            catch (Exception ex)
-            {
-                ModCommon.TraceLog("Error NewGameLobby-SetTab " + ex.Message);
-            }
+            GameTypeTab = LobbyTabs.Show(this, (string)((TappedEventArgs)e).Parameter);
+            BindTables();
         }
 
-        /// <summary>
-        /// The rotate gesture switches between the list and the two-column grid.
-        /// </summary>
-        void Cell_Rotated(object sender, MR.Gestures.RotateEventArgs e)
-        {
-            TableList2.IsVisible = TableList1.IsVisible;
-            TableList1.IsVisible = !TableList2.IsVisible;
-        }
+        void Cell_Rotated(object sender, MR.Gestures.RotateEventArgs e) => LobbyTabs.Rotate(TableList1, TableList2);
 
         /// <summary>
         /// A table tapped: opens it when the player is at it already; otherwise joins it, within the table limit,

@@ -104,22 +104,8 @@ namespace MisaZa.Views.Lobby
         /// </summary>
         private void SetTab(string gameType)
         {
-            try
-            {
-                GameTypeTab = gameType;
-                vm.GameTypeFilter = gameType;
-                BtnAllGames_Over.Opacity = gameType == "" ? 1 : 0;
-                BtnAllGames.Opacity = 1 - BtnAllGames_Over.Opacity;
-                BtnTexas_Over.Opacity = gameType == "HOLDEM" ? 1 : 0;
-                BtnTexas.Opacity = 1 - BtnTexas_Over.Opacity;
-                BtnOmaha_Over.Opacity = gameType == "OMAHA" ? 1 : 0;
-                BtnOmaha.Opacity = 1 - BtnOmaha_Over.Opacity;
-                LoadTourneyList();
-            }
-            catch (Exception ex)
-            {
-                ModCommon.TraceLog("Error NewTourneyLobby-SetTab " + ex.Message);
-            }
+            vm.GameTypeFilter = GameTypeTab = LobbyTabs.Show(this, gameType);
+            LoadTourneyList();
         }
 
         /// <summary>
@@ -166,14 +152,7 @@ namespace MisaZa.Views.Lobby
             }
         }
 
-        /// <summary>
-        /// The rotate gesture switches between the list and the two-column grid.
-        /// </summary>
-        void Cell_Rotated(object sender, MR.Gestures.RotateEventArgs e)
-        {
-            TourneyList2.IsVisible = TourneyList1.IsVisible;
-            TourneyList1.IsVisible = !TourneyList2.IsVisible;
-        }
+        void Cell_Rotated(object sender, MR.Gestures.RotateEventArgs e) => LobbyTabs.Rotate(TourneyList1, TourneyList2);
 
         /// <summary>
         /// A tap on the background closes the open menu or filter panel.

@@ -151,17 +151,22 @@ namespace MisaZa.ViewModels.Lobby
             {
                 if (WatcherItems.Any(w => w.Tournamentid == info.TournamentId && w.tableid == info.TableId))
                     return;
-                WatcherItems.Add(new ActiveTableTabModel
-                {
-                    IsTable = false, IsWatcher = true, tableid = info.TableId, Tournamentid = info.TournamentId,
-                    TournamentName = info.TournamentName, GameType = info.GameType, LevelTime = info.LevelTime, StartTime = info.StartTime
-                });
+                WatcherItems.Add(WatcherCard(info));
             }
             catch (Exception ex)
             {
                 ModCommon.TraceLog("Error GameLobbyViewModel-AddWatcherTourney " + ex.Message);
             }
         }
+
+        /// <summary>
+        /// The card of a watched tournament table.
+        /// </summary>
+        public static ActiveTableTabModel WatcherCard(TournamentInfo info) => new ActiveTableTabModel
+        {
+            IsTable = false, IsWatcher = true, tableid = info.TableId, Tournamentid = info.TournamentId,
+            TournamentName = info.TournamentName, GameType = info.GameType, LevelTime = info.LevelTime, StartTime = info.StartTime
+        };
 
         /// <summary>
         /// Takes a watched table, keyed "tournamentid-tableid", off the Watcher tab.
