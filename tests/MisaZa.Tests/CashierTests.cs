@@ -268,6 +268,28 @@ namespace MisaZa.Tests
         }
 
         [Fact]
+        public void Withdraw_CarriesTheChosenBankAndTheDocument_ToThePendingRequest()
+        {
+            using (var phone = OpenCashier())
+            {
+                Account(phone, "player1@misaza.test").walletId = "0x2222222222222222222222222222222222222222";
+                phone.Run("tap lblWithdrawTab");
+                phone.Run("type txtEnterAmount 6000");
+                phone.Run("tap lblSelectBank");
+                phone.Until(() => Count(phone.Find<ListView>("BankListView")?.ItemsSource) == 2);
+                phone.Run("tap BankListView 0");
+                string doc = File(1000);
+                phone.Run("tap imgBankDoc");
+                phone.Run("pick " + doc);
+                phone.Run("tap BtnWithdrawMoney");
+                phone.Until(() => Account(phone, "player1@misaza.test").pendingWithdraw != null);
+                var pending = Account(phone, "player1@misaza.test").pendingWithdraw;
+                Assert.Equal(("State Bank", "SBIN0001234", "Player One", "123456789012"), (pending.BankName, pending.IFSCCode, pending.AccountName, pending.AccountNumber));
+                Assert.Equal(System.IO.File.ReadAllBytes(doc), pending.BankDocument);
+            }
+        }
+
+        [Fact]
         public void DepositNote_ShowsTheDepositOrTheWithdrawNotes()
         {
             using (var phone = OpenCashier())

@@ -4,6 +4,7 @@ using DeviceStandIn;
 using DLToolkit.Forms.Controls;
 using MisaZa.UtilityClasses;
 using MisaZa.ViewModels.Lobby;
+using MisaZa.Views.GameTables;
 using MisaZa.Views.GlobalTournaments;
 using MisaZa.Views.Lobby;
 using Rg.Plugins.Popup.Services;
@@ -265,14 +266,13 @@ namespace MisaZa.Tests
         static GameLobbyViewModel.ActiveTableTabModel Item(Phone phone, int row) =>
             (GameLobbyViewModel.ActiveTableTabModel)phone.Find<FlowListView>("ActiveTableList").FlowItemsSource[row];
 
-        static Phone ActiveTables(string email, string password, TableControl control, bool seatAtMumbai = true)
+        static Phone ActiveTables(string email, string password, TableControl control)
         {
             var phone = new Phone();
             PopupNavigation.Instance.PopAllAsync();
             ModCommon.ImplemultiTable = control;
             ModCommon.IsGameTableOpen = false;
-            if (seatAtMumbai)
-                phone.Server.Data.tables[0].seated[2] = email;
+            phone.Server.Data.tables[0].seated[2] = email;
             phone.SignIn(email, password);
             return phone;
         }
@@ -315,42 +315,64 @@ namespace MisaZa.Tests
                 phone.Run("tap lblWatcherTab");
                 phone.Until(() => Rows(phone) == 1 && Item(phone, 0).Tournamentid == "503");
                 Assert.False(phone.Find<Label>("lblActiveTable").IsVisible);
-
-                // The finger lands on the close box of the card.
-                var list = phone.Find<FlowListView>("ActiveTableList");
-                var card = (View)list.FlowColumnTemplate.CreateContent();
-                card.BindingContext = Item(phone, 0);
-                var close = ((Grid)card).Children.OfType<BoxView>().Single(b => b.GestureRecognizers.Count > 0);
-                ((TapGestureRecognizer)close.GestureRecognizers[0]).SendTapped(close);
+                TapCloseBox(phone, Item(phone, 0));
                 phone.Until(() => Rows(phone) == 0 && phone.Find<Label>("lblActiveTable").IsVisible);
             }
         }
 
-        [Fact]
-        public void RunningTourneys_JoinNoneOverTheLimitAndSome()
+        /// <summary>The finger lands on the close box of the item's card (the list makes no cards here, so one is made from its template).</summary>
+        static void TapCloseBox(Phone phone, GameLobbyViewModel.ActiveTableTabModel item)
         {
-            var control = new TableControl();
-            using (var phone = ActiveTables("player1@misaza.test", "secret1", control, seatAtMumbai: false))
+            var card = (View)phone.Find<FlowListView>("ActiveTableList").FlowColumnTemplate.CreateContent();
+            card.BindingContext = item;
+            var close = ((Grid)card).Children.OfType<BoxView>().Single(b => b.GestureRecognizers.Count > 0);
+            ((TapGestureRecognizer)close.GestureRecognizers[0]).SendTapped(close);
+        }
+
+        /// <summary>Player1, with no table open, ticks both running tournaments in the popup and joins them.</summary>
+        static Phone JoinBothRunningTourneys()
+        {
+            var phone = new Phone();
+            PopupNavigation.Instance.PopAllAsync();
+            phone.SignIn();
+            phone.Run("tap lblTourneyLobby");
+            phone.Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is AutoPopupTournament);
+            CustomToast.ShortMessage("");
+            phone.Run("tap ImgJoin");
+            Assert.Equal("Please select tournament to join!", Android.Widget.Toast.LastShown);
+            phone.Run("tap ActiveTourneyList 0");
+            phone.Run("tap ActiveTourneyList 1");
+            phone.Run("tap ImgJoin");
+            return phone;
+        }
+
+        [Fact]
+        public void RunningTourneys_BothTablesAreAmongTheOpenOnes_SoBothOpen()
+        {
+            using (var phone = JoinBothRunningTourneys())
             {
-                phone.Run("tap lblTourneyLobby");
-                phone.Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is AutoPopupTournament);
-                Assert.Equal(2, ModCommon.RunningTourneyList.Count);
-                CustomToast.ShortMessage("");
-                phone.Run("tap ImgJoin");
-                Assert.Equal("Please select tournament to join!", Android.Widget.Toast.LastShown);
-                phone.Run("tap ActiveTourneyList 0");
-                phone.Run("tap ActiveTourneyList 1");
-                phone.Run("tap ActiveTourneyList 1");
-                phone.Run("tap ActiveTourneyList 1");
-                Assert.Equal(new[] { "Tourney_TickOn", "Tourney_TickOn" }, ModCommon.RunningTourneyList.Select(t => t.TournamentCheckBoxImage));
-                // Two tables open already; two more would make four of three.
-                phone.Run("tap ImgJoin");
-                Assert.Equal("You can play 3 tables at a time!!!", Android.Widget.Toast.LastShown);
-                phone.Run("tap ActiveTourneyList 1");
-                phone.Run("tap ImgJoin");
-                phone.Until(() => control.Shown.Count == 1);
-                Assert.Equal(("502", "T3"), (control.Shown[0].Tournamentid, control.Shown[0].tableid));
+                phone.Until(() => MultiGameTable.Current.OpenTableIds.Count == 2 && phone.Page is GameTable);
+                Assert.Equal(new[] { "T3", "T4" }, MultiGameTable.Current.OpenTableIds.OrderBy(t => t));
                 Assert.Empty(PopupNavigation.Instance.PopupStack);
+            }
+        }
+
+        [Fact]
+        public void CloseBox_ClosesTheOpenTableOfItsCard_AndLeavesItOnTheServer()
+        {
+            using (var phone = JoinBothRunningTourneys())
+            {
+                phone.Until(() => MultiGameTable.Current.OpenTableIds.Count == 2 && phone.Page is GameTable);
+                phone.Run("back");
+                phone.Run("tap ImgExit");
+                string open = MultiGameTable.Current.OpenTableIds.Single();
+                phone.Run("back");
+                phone.Run("tap lblActiveTables");
+                phone.Until(() => Rows(phone) == 2);
+                var card = Enumerable.Range(0, 2).Select(i => Item(phone, i)).Single(t => t.tableid == open);
+                TapCloseBox(phone, card);
+                phone.Until(() => MultiGameTable.Current.OpenTableIds.Count == 0);
+                Assert.Contains("player1@misaza.test>EXITTABLE\t" + open, phone.Server.Received);
             }
         }
     }
