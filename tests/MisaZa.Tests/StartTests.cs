@@ -14,7 +14,7 @@ namespace MisaZa.Tests
     public class StartTests
     {
         [Fact]
-        public void FirstStart_HindiThenConfirm_StoresLanguageAndShowsLogin()
+        public void FirstStart_HindiThenConfirm_StoresLanguageAndShowsTheLoginInHindi()
         {
             using (var phone = new Phone(languageChosen: false))
             {
@@ -25,6 +25,8 @@ namespace MisaZa.Tests
                 Assert.Equal("hi", SettingsImplementationChanges.Lang);
                 Assert.Equal("NO", SettingsImplementationChanges.ShowLangPopup);
                 Assert.Equal("hi", CultureInfo.DefaultThreadCurrentUICulture.Name);
+                phone.Run("tap lblSignIn");
+                Assert.Equal("साइन इन / कृपया अपना ई-मेल दर्ज करें।", phone.Find<Label>("lblLoginHeader").Text + " / " + phone.Find<Label>("lblLoginMessage").Text);
             }
         }
 
