@@ -247,7 +247,7 @@ namespace MisaZa.Views.Menu
         /// </summary>
         void OnGlobalSNGClick(object sender, EventArgs args)
         {
-            // Clears Texas, Omaha and MTT when SNG is selected.
+            // Clears every other option when SNG is selected.
             if (RB_SNGGTImage1.Opacity == 0)
             {
                 RB_SNGGTImage1.Opacity = 1;
@@ -261,6 +261,18 @@ namespace MisaZa.Views.Menu
 
                 RB_MTTGTImage.Opacity = 1;
                 RB_MTTGTImage1.Opacity = 0;
+
+                RB_TRIT.Opacity = 1;
+                RB_TRIT1.Opacity = 0;
+
+                RB_ORIT.Opacity = 1;
+                RB_ORIT1.Opacity = 0;
+
+                RB_O5Card.Opacity = 1;
+                RB_O5Card1.Opacity = 0;
+
+                RB_ORIT5Card.Opacity = 1;
+                RB_ORIT5Card1.Opacity = 0;
             }
             
             ClubItemClicked("GlobalSNG");
@@ -268,7 +280,7 @@ namespace MisaZa.Views.Menu
 
         void OnGlobalMTTClick(object sender, EventArgs args)
         {
-            // Clears Texas, Omaha and SNG when MTT is selected.
+            // Clears every other option when MTT is selected.
             if (RB_MTTGTImage1.Opacity == 0)
             {
                 RB_MTTGTImage1.Opacity = 1;
@@ -282,6 +294,18 @@ namespace MisaZa.Views.Menu
 
                 RB_SNGGTImage.Opacity = 1;
                 RB_SNGGTImage1.Opacity = 0;
+
+                RB_TRIT.Opacity = 1;
+                RB_TRIT1.Opacity = 0;
+
+                RB_ORIT.Opacity = 1;
+                RB_ORIT1.Opacity = 0;
+
+                RB_O5Card.Opacity = 1;
+                RB_O5Card1.Opacity = 0;
+
+                RB_ORIT5Card.Opacity = 1;
+                RB_ORIT5Card1.Opacity = 0;
             }
 
             ClubItemClicked("GlobalMTT");
@@ -306,6 +330,7 @@ namespace MisaZa.Views.Menu
                 UpGT.Opacity = 1;
 
                 GlobalMenu.IsVisible = false;
+                tornament.IsVisible = false;
             }
             else if (DownLG.Opacity == 1)
             {
@@ -318,6 +343,7 @@ namespace MisaZa.Views.Menu
                 UpGT.Opacity = 1;
 
                 GlobalMenu.IsVisible = false;
+                tornament.IsVisible = false;
             }
         }
 

@@ -301,6 +301,21 @@ namespace MisaZa.Tests
         }
 
         [Fact]
+        public void Career_ATournamentChoice_LeavesNoRingGameTicked()
+        {
+            using (var phone = SignedIn())
+            {
+                phone.Run("tap lblOpenCareer");
+                phone.Run("tap RB_ORIT5Card");
+                phone.Run("tap UpGT");
+                phone.Run("tap RB_SNGGTImage");
+                phone.Run("tap UpLG");
+                Assert.DoesNotContain("<RadioBtn2>", DeviceStandIn.Screen.Render());
+                Assert.False(phone.Find<View>("tornament").IsVisible);
+            }
+        }
+
+        [Fact]
         public void Career_MenuSectionsExpandAndCollapse()
         {
             using (var phone = SignedIn())
