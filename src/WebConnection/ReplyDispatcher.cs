@@ -36,6 +36,7 @@ namespace MisaZa.WebConnection
                             if (f.Length > 8)
                                 user.AppVersionStatus = f[8] == "1" ? "MAINTANANCE"
                                     : new Version(f[7]) > new Version(ModCommon.CurrentVersion) ? "UPDATE" : "";
+                            ModCommon.IsPlayMoneyUser = f.Length > 9 && f[9] == "1";
                             user.objAsyncSocketClient.SendCommand.Execute("CREDITINFO\n");
                             MessagingCenter.Send(App.CurrentApp, "LoginSuccess");
                         }

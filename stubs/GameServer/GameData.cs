@@ -16,6 +16,7 @@ namespace GameServerStandIn
         public double chips;
         public double tourneyChips;
         public double vipChips;
+        public bool playMoney;
         [JsonIgnore] public bool loggedIn;
     }
 

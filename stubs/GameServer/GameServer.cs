@@ -177,7 +177,7 @@ namespace GameServerStandIn
             session.Player = player;
             player.loggedIn = true;
             return string.Join("\t", "LOGIN", "OK", player.userId, player.email, player.skinId, player.emailVerified ? "1" : "0", player.profileImage ?? "",
-                Data.appRelease.latestVersion, Data.appRelease.maintenance ? "1" : "0");
+                Data.appRelease.latestVersion, Data.appRelease.maintenance ? "1" : "0", player.playMoney ? "1" : "0");
         }
 
         [Command("CREDITINFO")]

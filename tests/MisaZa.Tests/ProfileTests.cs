@@ -18,11 +18,11 @@ namespace MisaZa.Tests
         /// <summary>Each test starts and ends with no popup on the screen.</summary>
         public void Dispose() => PopupNavigation.Instance.PopAllAsync();
 
-        static Phone SignedIn()
+        static Phone SignedIn(string email = "player1@misaza.test", string password = "secret1")
         {
             var phone = new Phone();
             PopupNavigation.Instance.PopAllAsync();
-            phone.SignIn();
+            phone.SignIn(email, password);
             return phone;
         }
 
@@ -229,13 +229,12 @@ namespace MisaZa.Tests
         }
 
         [Theory]
-        [InlineData(true, "mailto:info@cardroom.example")]
-        [InlineData(false, "mailto:care@cardroom.example")]
-        public void Contact_ShowsVersion_AndOpensEachAddress(bool playMoney, string mail)
+        [InlineData("player3@misaza.test", "secret3", "mailto:info@cardroom.example")]
+        [InlineData("player1@misaza.test", "secret1", "mailto:care@cardroom.example")]
+        public void Contact_ShowsVersion_AndOpensTheAddressesOfTheAccountsKind(string email, string password, string mail)
         {
-            using (var phone = SignedIn())
+            using (var phone = SignedIn(email, password))
             {
-                ModCommon.IsPlayMoneyUser = playMoney;
                 while (Forms.OpenedUris.TryDequeue(out _)) { }
                 phone.Run("tap lblOpenContact");
                 Assert.Equal("V " + ModCommon.CurrentVersion, phone.Find<Label>("lblVersionNumber").Text);
@@ -247,7 +246,6 @@ namespace MisaZa.Tests
                     Forms.OpenedUris.Select(u => u.ToString()));
                 phone.Run("tap ImgClosePopup");
                 Assert.Empty(PopupNavigation.Instance.PopupStack);
-                ModCommon.IsPlayMoneyUser = false;
             }
         }
 
