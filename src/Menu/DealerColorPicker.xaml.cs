@@ -25,9 +25,9 @@ namespace MisaZa.Views.Menu
             GetDColorList();
         }
 
-        public async void GetDColorList()
+        public async void GetDColorList(string color = null)
         {
-            await vm.ShowDealerColorList();
+            await vm.ShowDealerColorList(color);
             ColorItemList.FlowItemsSource = vm._ChooseDealerColor;
         }
 

@@ -6,8 +6,6 @@ namespace MisaZa.Views.Menu
     /// <summary>Raised with a picked colour ("#RRGGBB").</summary>
     public delegate void DealerColorCommandDelegate(string color);
 
-    public delegate void PlayerColorCommandDelegate(string color);
-
     public delegate void WinningTextColorCommandDelegate(string color);
 
     /// <summary>Raised with "Small", "Medium" or "Large".</summary>

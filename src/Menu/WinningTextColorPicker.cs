@@ -38,9 +38,9 @@ namespace MisaZa.Views.Menu
         /// async void: the constructor cannot await this, so the grid stays empty until
         /// ShowWinningTextColorList completes, and an exception from it is not caught here.
         /// </summary>
-        public async void GetWTColorList()
+        public async void GetWTColorList(string color = null)
         {
-          await vm.ShowWinningTextColorList();
+          await vm.ShowWinningTextColorList(color);
             ColorItemList.FlowItemsSource = vm._ChooseWinningTextColor;
         }
 
@@ -91,8 +91,8 @@ namespace MisaZa.Views.Menu
                 // from the same filter, so their lengths match.
                 if (_SoundIdList.Count > 0)
                 {
-                    vm.SelectedThemeColor = _ColorList[0];
-                    this.WinningColorCommand?.Invoke(vm.SelectedThemeColor);
+                    vm.SelectedWinningTextColor = _ColorList[0];
+                    this.WinningColorCommand?.Invoke(vm.SelectedWinningTextColor);
                 }
             }
             catch (Exception ex)

@@ -36,8 +36,8 @@ namespace MisaZa.Views.Profile
             {
                 ColorPickerSlide1.DealerColorCommand -= DealerColorCommand;
                 ColorPickerSlide1.DealerColorCommand += DealerColorCommand;
-                ColorPickerSlide2.PlayerColorCommand -= PlayerColorCommand;
-                ColorPickerSlide2.PlayerColorCommand += PlayerColorCommand;
+                ColorPickerSlide2.DealerColorCommand -= PlayerColorCommand;
+                ColorPickerSlide2.DealerColorCommand += PlayerColorCommand;
                 ColorPickerSlide3.WinningColorCommand -= WinningColorCommand;
                 ColorPickerSlide3.WinningColorCommand += WinningColorCommand;
                 BindingContext = vm;
@@ -59,6 +59,9 @@ namespace MisaZa.Views.Profile
             vm.SelectedPlayerColor = playerColor;
             vm.SelectedWinningTextColor = winningColor;
             vm.ChatFontSizeText = fontSize;
+            ColorPickerSlide1.GetDColorList(dealerColor);
+            ColorPickerSlide2.GetDColorList(playerColor);
+            ColorPickerSlide3.GetWTColorList(winningColor);
             FontSizeSLide.FontSizeViewLoad(fontSize);
             Check.Opacity = disableEmo ? 1 : 0;
             Uncheck.Opacity = disableEmo ? 0 : 1;

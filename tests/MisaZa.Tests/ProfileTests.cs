@@ -31,6 +31,14 @@ namespace MisaZa.Tests
         static string Rows(string list) => string.Join("\n", ((ListView)DeviceStandIn.Screen.Find(list)) is var l && l.ItemsSource != null
             ? l.ItemsSource.Cast<object>().Select(i => DeviceStandIn.Screen.RowText(l.ItemTemplate, l, i)) : new string[0]);
 
+        /// <summary>The rows of a tick list whose tick shows, e.g. "0" or "2,3".</summary>
+        static string Ticked(DLToolkit.Forms.Controls.FlowListView list) => string.Join(",", list.FlowItemsSource.Cast<ViewModels.Profile.TickItem>()
+            .Select((item, i) => item.ImageOpacity2 == 1 ? i.ToString() : null).Where(i => i != null));
+
+        /// <summary>The swatch list of a chat colour picker (the pickers' lists share a name, so it is found through its picker).</summary>
+        static DLToolkit.Forms.Controls.FlowListView Swatches(Phone phone, string picker) =>
+            phone.Find<ContentView>(picker).Content.LogicalChildren.OfType<DLToolkit.Forms.Controls.FlowListView>().Single();
+
         static void OpenSettings(Phone phone, int row)
         {
             phone.Run("tap lblOpenSettings");
@@ -122,8 +130,7 @@ namespace MisaZa.Tests
                 MessagingCenter.Subscribe<App>(this, "ChangeTableTheme", _ => themeChanges++);
                 OpenSettings(phone, 2);
                 var theme = (ThemeSettingPopupPage)Top;
-                string Ticked(string list) => string.Join(",", phone.Find<DLToolkit.Forms.Controls.FlowListView>(list).FlowItemsSource.Cast<ViewModels.Profile.TickItem>()
-                    .Select((item, i) => item.ImageOpacity2 == 1 ? i.ToString() : null).Where(i => i != null));
+                string Ticked(string list) => ProfileTests.Ticked(phone.Find<DLToolkit.Forms.Controls.FlowListView>(list));
                 Assert.Equal("0/1/2", Ticked("TableItemList") + "/" + Ticked("FaceCardItemList") + "/" + Ticked("BackCardItemList"));
                 phone.Run("tap TableItemList 3");
                 phone.Run("tap FaceCardItemList 0");
@@ -152,7 +159,7 @@ namespace MisaZa.Tests
         }
 
         [Fact]
-        public void Chat_PickersChangeTheShownValues_SaveStoresAndResetRestores()
+        public void Chat_PickersChangeTheShownValues_SaveStores_ResetAndBackRestoreTheTicks()
         {
             using (var phone = SignedIn())
             {
@@ -165,11 +172,11 @@ namespace MisaZa.Tests
                 Assert.False(phone.Find<View>("ColorPickerSlide1").IsVisible);
                 Assert.Equal(Color.FromHex("#03A9F4"), phone.Find<RoundedBox>("DealerChatPicker").BackgroundColor);
                 phone.Run("tap PlayerChatPicker");
-                phone.Run("tap PlayerColorItemList 4");
+                var playerList = Swatches(phone, "ColorPickerSlide2");
+                playerList.FlowPerformTap(playerList, playerList.FlowItemsSource[4]);
                 Assert.Equal(Color.FromHex("#E91E63"), phone.Find<RoundedBox>("PlayerChatPicker").BackgroundColor);
                 phone.Run("tap WinningTextPicker");
-                var winning = phone.Find<Views.Menu.WinningTextColorPicker>("ColorPickerSlide3");
-                var winningList = (DLToolkit.Forms.Controls.FlowListView)winning.Content.LogicalChildren.OfType<DLToolkit.Forms.Controls.FlowListView>().Single();
+                var winningList = Swatches(phone, "ColorPickerSlide3");
                 winningList.FlowPerformTap(winningList, winningList.FlowItemsSource[5]);
                 Assert.Equal(Color.FromHex("#FF5722"), phone.Find<RoundedBox>("WinningTextPicker").BackgroundColor);
                 phone.Run("tap FontSizePicker");
@@ -187,8 +194,12 @@ namespace MisaZa.Tests
                 Assert.Equal("#FFFFFF/#F7C639/#4CAF50/Medium/False", string.Join("/", SettingsImplementationChanges.DealerChatColor, SettingsImplementationChanges.PlayerChatColor,
                     SettingsImplementationChanges.WinningTextColor, SettingsImplementationChanges.ChatFontSize, SettingsImplementationChanges.IsDisableEmoticons));
                 Assert.Equal(Color.FromHex("#FFFFFF"), phone.Find<RoundedBox>("DealerChatPicker").BackgroundColor);
+                Assert.Equal("0/1/2", Ticked(Swatches(phone, "ColorPickerSlide1")) + "/" + Ticked(Swatches(phone, "ColorPickerSlide2")) + "/" + Ticked(Swatches(phone, "ColorPickerSlide3")));
+                phone.Run("tap PlayerChatPicker");
+                playerList.FlowPerformTap(playerList, playerList.FlowItemsSource[4]);
                 phone.Run("tap LblBack");
                 phone.Run("tap SettingsMenu 7");
+                Assert.Equal("1", Ticked(Swatches(phone, "ColorPickerSlide2")));
                 phone.Run("tap ImgClosePopup");
                 Assert.IsType<SettingPopup>(Top);
             }

@@ -129,7 +129,6 @@ namespace MisaZa.ViewModels.Profile
         static readonly string[] ChatColors = { "#FFFFFF", "#F7C639", "#4CAF50", "#03A9F4", "#E91E63", "#FF5722", "#9C27B0", "#9E9E9E", "#00BCD4" };
 
         public List<ChooseColor> _ChooseDealerColor { get; private set; }
-        public List<ChooseColor> _ChoosePlayerColor { get; private set; }
         public List<ChooseColor> _ChooseWinningTextColor { get; private set; }
 
         private string _SelectedDealerColor;
@@ -138,8 +137,6 @@ namespace MisaZa.ViewModels.Profile
         public string SelectedPlayerColor { get => _SelectedPlayerColor; set { _SelectedPlayerColor = value; OnPropertyChanged(); } }
         private string _SelectedWinningTextColor;
         public string SelectedWinningTextColor { get => _SelectedWinningTextColor; set { _SelectedWinningTextColor = value; OnPropertyChanged(); } }
-        /// <summary>The winning-text colour picked in the winning-text picker.</summary>
-        public string SelectedThemeColor { get; set; }
         private string _ChatFontSizeText;
         public string ChatFontSizeText { get => _ChatFontSizeText; set { _ChatFontSizeText = value; OnPropertyChanged(); } }
 
@@ -147,29 +144,20 @@ namespace MisaZa.ViewModels.Profile
             ChatColors.Select((c, i) => new ChooseColor { SoundID = (i + 1).ToString(), BackColor = c, ImageOpacity2 = c == saved ? 1 : 0 }).ToList();
 
         /// <summary>
-        /// Lists the dealer-chat colours with the saved one ticked.
+        /// Lists the chat colours with the given one (else the saved dealer-chat colour) ticked.
         /// </summary>
-        public Task ShowDealerColorList()
+        public Task ShowDealerColorList(string color = null)
         {
-            _ChooseDealerColor = ColorList(SelectedDealerColor = SettingsImplementationChanges.DealerChatColor);
+            _ChooseDealerColor = ColorList(SelectedDealerColor = color ?? SettingsImplementationChanges.DealerChatColor);
             return Task.CompletedTask;
         }
 
         /// <summary>
-        /// Lists the player-chat colours with the saved one ticked.
+        /// Lists the winning-text colours with the given one (else the saved one) ticked.
         /// </summary>
-        public Task ShowPlayerColorList()
+        public Task ShowWinningTextColorList(string color = null)
         {
-            _ChoosePlayerColor = ColorList(SelectedPlayerColor = SettingsImplementationChanges.PlayerChatColor);
-            return Task.CompletedTask;
-        }
-
-        /// <summary>
-        /// Lists the winning-text colours with the saved one ticked.
-        /// </summary>
-        public Task ShowWinningTextColorList()
-        {
-            _ChooseWinningTextColor = ColorList(SelectedThemeColor = SettingsImplementationChanges.WinningTextColor);
+            _ChooseWinningTextColor = ColorList(SelectedWinningTextColor = color ?? SettingsImplementationChanges.WinningTextColor);
             return Task.CompletedTask;
         }
         #endregion
