@@ -24,7 +24,7 @@ namespace MisaZa.Views.GameTables
                     // visible bets collects silently.
                     if (objGameTablesViewModel.IsPlayerChipsVisible)
                     {
-                        PlayGameTableSound("Pot");
+                        PlayGameTableSound("POT");
                     }
                 }
                 catch (Exception ex) { }

@@ -213,13 +213,13 @@ namespace MisaZa.Views.GameTables
         }
 
         /// <summary>
-        /// Plays a table sound effect such as "Pot".
+        /// Plays a table sound of the sound list ("POT", "YOURTURN", ...) unless the sound settings have it off.
         /// </summary>
         void PlayGameTableSound(string SoundName)
         {
             try
             {
-                if (!SettingsImplementationChanges.IsMuteAll)
+                if (!SettingsImplementationChanges.IsSoundOff(SoundName))
                     AnimationCLS.PlayGameSoundEffect(SoundName);
             }
             catch (Exception ex)
@@ -243,6 +243,7 @@ namespace MisaZa.Views.GameTables
                 double amount = action == "BET" || action == "RAISE" ? BetActionvalue : 0;
                 SendToServer("TABLEACTION\t" + TableId + "\t" + action + "\t" + amount.ToString(CultureInfo.InvariantCulture));
                 HideActionPanels();
+                PlayGameTableSound("ENDTURN");
             }
             catch (Exception ex)
             {
@@ -313,6 +314,7 @@ namespace MisaZa.Views.GameTables
             PlayerRAISEActionButton.SetAmount(BetActionvalue);
             BetBar.IsVisible = actionType != "F,L";
             BetBar.ChangeBetBarValues(actionType, f[4], f[6], f[7] == "1", double.Parse(f[8], CultureInfo.InvariantCulture), f[9], f[10]);
+            PlayGameTableSound("YOURTURN");
         }
         #endregion
 
@@ -359,11 +361,17 @@ namespace MisaZa.Views.GameTables
                         foreach (var pot in new[] { MainPot, SidePot1, SidePot2, SidePot3, SidePot4, SidePot5, SidePot6, SidePot7, SidePot8, SidePot9 })
                             pot.PlayerChipValue = 0;
                         SetPlayerChipAmountZero();
+                        PlayGameTableSound("CARDSHUFF");
+                        break;
+                    case "HOLECARDS":
+                    case "BOARD":
+                        PlayGameTableSound("DEALCARD");
                         break;
                     case "ACTION":
                         var chip = new[] { PlayerChip1, PlayerChip2, PlayerChip3, PlayerChip4, PlayerChip5, PlayerChip6, PlayerChip7, PlayerChip8, PlayerChip9, PlayerChip10 }[int.Parse(f[2]) - 1];
                         chip.PlayerChipValue = double.Parse(f[4], CultureInfo.InvariantCulture);
                         vm.IsPlayerChipsVisible = true;
+                        PlayGameTableSound(f[3] != "FOLD" && double.Parse(f[5], CultureInfo.InvariantCulture) == 0 ? "ALLIN" : f[3]);
                         break;
                     case "TURN":
                         if (int.Parse(f[2]) == vm.MySeatNo)

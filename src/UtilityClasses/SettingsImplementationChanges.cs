@@ -44,6 +44,13 @@ namespace MisaZa.UtilityClasses
         public static bool IsCardDeal { get => AppSettings.GetValueOrDefault(nameof(IsCardDeal), false); set => AppSettings.AddOrUpdateValue(nameof(IsCardDeal), value); }
         public static bool IsChipMove { get => AppSettings.GetValueOrDefault(nameof(IsChipMove), false); set => AppSettings.AddOrUpdateValue(nameof(IsChipMove), value); }
 
+        /// <summary>Whether the game sound of that id of the sound list ("ENDTURN", "POT", ...) is off; a sound not on the list is never played.</summary>
+        public static bool IsSoundOff(string soundId) => IsMuteAll || soundId switch
+        {
+            "ENDTURN" => IsTurnEnd, "CARDSHUFF" => IsCardShuffle, "YOURTURN" => IsYourTurn, "POT" => IsChipMove, "DEALCARD" => IsCardDeal,
+            "CHECK" => IsPlayerCheck, "BET" => IsPlayerBet, "RAISE" => IsPlayerRaise, "FOLD" => IsPlayerFold, "ALLIN" => IsPlayerAllIn, _ => true
+        };
+
         /// <summary>The table design, face-card deck and card back of the game table.</summary>
         public static string TABLENAME { get => AppSettings.GetValueOrDefault(nameof(TABLENAME), "GameTable1"); set => AppSettings.AddOrUpdateValue(nameof(TABLENAME), value); }
         public static string CARDDECK { get => AppSettings.GetValueOrDefault(nameof(CARDDECK), "facecards1"); set => AppSettings.AddOrUpdateValue(nameof(CARDDECK), value); }

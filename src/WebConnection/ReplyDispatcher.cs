@@ -106,6 +106,8 @@ namespace MisaZa.WebConnection
                     case "TABLEINFO":
                     case "SEATS":
                     case "HANDSTART":
+                    case "HOLECARDS":
+                    case "BOARD":
                     case "ACTION":
                     case "TURN":
                     case "ROUNDEND":

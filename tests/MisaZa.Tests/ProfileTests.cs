@@ -45,6 +45,16 @@ namespace MisaZa.Tests
             phone.Run("tap SettingsMenu " + row);
         }
 
+        /// <summary>Closes the settings and opens Mumbai from the cash-game lobby.</summary>
+        static void OpenTable(Phone phone)
+        {
+            phone.Run("tap ImgClosePopup");
+            phone.Run("tap lblGameLobby");
+            phone.Until(() => Rows("TableList1").Contains("Mumbai"));
+            phone.Run("tap TableList1 0");
+            phone.Until(() => phone.Page is Views.GameTables.GameTable && phone.Find<VisualElement>("PlayerActionButton").IsVisible);
+        }
+
         [Fact]
         public void SettingsMenu_EachRowOpensItsPopupOnce_AndCloses()
         {
@@ -104,6 +114,22 @@ namespace MisaZa.Tests
                 Assert.DoesNotContain("<RadioBtn1>", Rows("SoundList"));
                 phone.Run("back");
                 Assert.IsType<SettingPopup>(Top);
+            }
+        }
+
+        [Fact]
+        public void Sound_ChipMoveSwitchedOff_IsNotPlayedAtTheTable()
+        {
+            using (var phone = SignedIn())
+            {
+                OpenSettings(phone, 1);
+                phone.Run("tap SoundList 3");
+                phone.Run("tap lblSaveButton");
+                int before = CrossSimpleAudioPlayer.Played.Count;
+                OpenTable(phone);
+                phone.Run("tap btnCall");
+                phone.Until(() => CrossSimpleAudioPlayer.Played.Count >= before + 6);
+                Assert.Equal("CARDSHUFF DEALCARD YOURTURN ENDTURN CHECK DEALCARD", string.Join(" ", CrossSimpleAudioPlayer.Played.Skip(before).Take(6).Select(s => s.Split('.')[0])));
             }
         }
 

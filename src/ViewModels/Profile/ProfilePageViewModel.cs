@@ -63,19 +63,16 @@ namespace MisaZa.ViewModels.Profile
         /// </summary>
         public Task ShowSoundList()
         {
-            var saved = new (string id, string name, bool off)[]
+            var sounds = new (string id, string name)[]
             {
-                ("ENDTURN", "Turn End", SettingsImplementationChanges.IsTurnEnd), ("CARDSHUFF", "Card Shuffle", SettingsImplementationChanges.IsCardShuffle),
-                ("YOURTURN", "Your Turn", SettingsImplementationChanges.IsYourTurn), ("POT", "Chip Move", SettingsImplementationChanges.IsChipMove),
-                ("DEALCARD", "Card Deal", SettingsImplementationChanges.IsCardDeal), ("CHECK", "Check", SettingsImplementationChanges.IsPlayerCheck),
-                ("BET", "Bet", SettingsImplementationChanges.IsPlayerBet), ("RAISE", "Raise", SettingsImplementationChanges.IsPlayerRaise),
-                ("FOLD", "Fold", SettingsImplementationChanges.IsPlayerFold), ("ALLIN", "All In", SettingsImplementationChanges.IsPlayerAllIn)
+                ("ENDTURN", "Turn End"), ("CARDSHUFF", "Card Shuffle"), ("YOURTURN", "Your Turn"), ("POT", "Chip Move"), ("DEALCARD", "Card Deal"),
+                ("CHECK", "Check"), ("BET", "Bet"), ("RAISE", "Raise"), ("FOLD", "Fold"), ("ALLIN", "All In")
             };
             if (SoundList == null)
-                SoundList = new ObservableCollection<AllSoundType>(saved.Select(s => new AllSoundType { SoundID = s.id, SoundName = s.name }));
+                SoundList = new ObservableCollection<AllSoundType>(sounds.Select(s => new AllSoundType { SoundID = s.id, SoundName = s.name }));
             foreach (var row in SoundList)
             {
-                bool off = SettingsImplementationChanges.IsMuteAll || saved.First(s => s.id == row.SoundID).off;
+                bool off = SettingsImplementationChanges.IsSoundOff(row.SoundID);
                 row.ImageOpacity2 = off ? 1 : 0;
                 row.ImageOpacity1 = off ? 0 : 1;
             }
