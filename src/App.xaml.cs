@@ -32,6 +32,7 @@ namespace MisaZa
             InitializeComponent();
             CurrentApp = this;
             objMainUserViewModel = new MainUserViewModel();
+            ModCommon.SetFaceCard();
             // The game table: the multi-table control and the page that opens for the table last joined.
             ModCommon.ImplemultiTable = new MultiGameTable();
             ModCommon.IsGameTableOpen = false;

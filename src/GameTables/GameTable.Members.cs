@@ -82,11 +82,29 @@ namespace MisaZa.Views.GameTables
                 AddActionButtons();
                 AddPanelsAndSubViews();
                 AddSeatsAndPopupOpeners();
+                SetTableTheme();
                 MessagingCenter.Subscribe<App, string[]>(this, "GameTableReply", (sender, f) => OnTableReply(f));
+                MessagingCenter.Subscribe<App>(this, "ChangeTableTheme", sender => SetTableTheme());
             }
             catch (Exception ex)
             {
                 ModCommon.TraceLog("Error GameTable-GameTable " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Shows the chosen theme: the table design behind the table, the card back on the dealing cards.
+        /// </summary>
+        void SetTableTheme()
+        {
+            try
+            {
+                BackgroundImageSource = SettingsImplementationChanges.TABLENAME;
+                objGameTablesViewModel.TableDealCard = SettingsImplementationChanges.BACKCARDNAME;
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error GameTable-SetTableTheme " + ex.Message);
             }
         }
 
@@ -500,6 +518,7 @@ namespace MisaZa.Views.GameTables
             {
                 IsReleaseMemory = true;
                 MessagingCenter.Unsubscribe<App, string[]>(this, "GameTableReply");
+                MessagingCenter.Unsubscribe<App>(this, "ChangeTableTheme");
                 MessagingCenter.Unsubscribe<App, string[]>(this, "ShowEmoji");
                 MessagingCenter.Unsubscribe<App, string[]>(this, "SetPlayerNoteColor");
                 objTourneyAddOnRebuyView.ClosePopup();

@@ -96,6 +96,9 @@ namespace MisaZa.UtilityClasses
             return PopupNavigation.Instance.PopAllAsync();
         }
 
+        /// <summary>The start of the card images' names in the chosen face-card deck, e.g. "facecards1_card_" (then "ah", "td", ...).</summary>
+        public static string FaceCardPrefix = "facecards1_card_";
+
         /// <summary>
         /// Applies the chosen face-card deck (SettingsImplementationChanges.CARDDECK) to the card images.
         /// </summary>
@@ -103,6 +106,7 @@ namespace MisaZa.UtilityClasses
         {
             try
             {
+                FaceCardPrefix = SettingsImplementationChanges.CARDDECK + "_card_";
                 TraceLog("Face cards: " + SettingsImplementationChanges.CARDDECK);
             }
             catch (Exception ex)

@@ -75,7 +75,8 @@ namespace DeviceStandIn
             foreach (var page in Layers())
             {
                 var names = Names(page);
-                sb.AppendLine("== " + page.GetType().Name + (string.IsNullOrEmpty(page.Title) ? "" : " \"" + page.Title + "\""));
+                sb.AppendLine("== " + page.GetType().Name + (string.IsNullOrEmpty(page.Title) ? "" : " \"" + page.Title + "\"")
+                    + (page.BackgroundImageSource == null ? "" : " <" + Source(page.BackgroundImageSource) + ">"));
                 Render(sb, page, names);
             }
             var toast = Android.Widget.Toast.LastShown;

@@ -162,14 +162,14 @@ namespace MisaZa.Tests
                 Assert.Contains("\"01 Dec 2026 20:17\"", screen);
                 var stages = Rows(details);
                 Assert.Contains("Pre-Flop", stages);
-                Assert.Contains("Flop | <card_3h> | <card_3s> | <card_jd> | <> | <> | 80", stages);
+                Assert.Contains("Flop | <facecards1_card_3h> | <facecards1_card_3s> | <facecards1_card_jd> | <> | <> | 80", stages);
                 Assert.Contains("player2 | <ActionWIN> | 80", stages);
                 Run(phone, "tap OnClickHandHistoryImage");
                 Assert.Contains("Hands ID: 5001", Run(phone, "show"));
                 Run(phone, "tap HandHistoryListview 1");
                 phone.Until(() => phone.Find<Label>("lblHandNumber").Text == "Hand Id : 5001");
                 stages = Rows(details);
-                Assert.Contains("River | <card_as> | <card_kd> | <card_7h> | <card_2c> | <card_9s> | 240", stages);
+                Assert.Contains("River | <facecards1_card_as> | <facecards1_card_kd> | <facecards1_card_7h> | <facecards1_card_2c> | <facecards1_card_9s> | 240", stages);
                 Assert.Contains("Showdown | <> | <> | <> | <> | <> | Pair of Aces | 240", stages);
                 Run(phone, "tap closeArea");
                 Assert.Null(Top);

@@ -185,6 +185,28 @@ namespace MisaZa.Tests
         }
 
         [Fact]
+        public void Theme_Saved_ReachesTheImagesOfTheTableOpenedThen()
+        {
+            using (var phone = SignedIn())
+            {
+                OpenSettings(phone, 2);
+                phone.Run("tap TableItemList 3");
+                phone.Run("tap FaceCardItemList 1");
+                phone.Run("tap BackCardItemList 0");
+                phone.Run("tap lblSaveButton");
+                OpenTable(phone);
+                Assert.Equal("GameTable4/backcard1", ((FileImageSource)phone.Page.BackgroundImageSource).File + "/" + ((FileImageSource)phone.Find<Image>("DealCards1").Source).File);
+                phone.Run("tap btnFold");
+                phone.Run("tap IconslideUpSettings");
+                phone.Run("tap ImgHandHistory");
+                phone.Until(() => Top is Views.CocossharpGameTable.POPUPPAGES.PlayerHandHistory);
+                phone.Run("tap OnClickHandHistoryImage");
+                phone.Until(() => Rows("HandHistoryListview").Contains("7002"));
+                Assert.StartsWith("<HandCardsBG> | <facecards2_card_", Rows("HandHistoryListview"));
+            }
+        }
+
+        [Fact]
         public void Chat_PickersChangeTheShownValues_SaveStores_ResetAndBackRestoreTheTicks()
         {
             using (var phone = SignedIn())

@@ -113,7 +113,7 @@ namespace MisaZa.ViewModels.GameTables
                     string[] mine = (hand.MyCards ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     string[] board = (hand.BoardCards ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     Func<string[], int, string> at = (cards, i) => i < cards.Length ? cards[i] : null;
-                    Func<int, string> myCard = i => at(mine, i) == null ? null : "card_" + at(mine, i).ToLowerInvariant();
+                    Func<int, string> myCard = i => at(mine, i) == null ? null : ModCommon.FaceCardPrefix + at(mine, i).ToLowerInvariant();
                     list.Add(new HandHistoryItem
                     {
                         HandNumber = hand.HandId,
