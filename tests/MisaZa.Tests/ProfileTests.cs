@@ -18,11 +18,11 @@ namespace MisaZa.Tests
         /// <summary>Each test starts and ends with no popup on the screen.</summary>
         public void Dispose() => PopupNavigation.Instance.PopAllAsync();
 
-        static Phone SignedIn()
+        static Phone SignedIn(string email = "player1@misaza.test", string password = "secret1")
         {
             var phone = new Phone();
             PopupNavigation.Instance.PopAllAsync();
-            phone.SignIn();
+            phone.SignIn(email, password);
             return phone;
         }
 
@@ -31,10 +31,28 @@ namespace MisaZa.Tests
         static string Rows(string list) => string.Join("\n", ((ListView)DeviceStandIn.Screen.Find(list)) is var l && l.ItemsSource != null
             ? l.ItemsSource.Cast<object>().Select(i => DeviceStandIn.Screen.RowText(l.ItemTemplate, l, i)) : new string[0]);
 
+        /// <summary>The rows of a tick list whose tick shows, e.g. "0" or "2,3".</summary>
+        static string Ticked(DLToolkit.Forms.Controls.FlowListView list) => string.Join(",", list.FlowItemsSource.Cast<ViewModels.Profile.TickItem>()
+            .Select((item, i) => item.ImageOpacity2 == 1 ? i.ToString() : null).Where(i => i != null));
+
+        /// <summary>The swatch list of a chat colour picker (the pickers' lists share a name, so it is found through its picker).</summary>
+        static DLToolkit.Forms.Controls.FlowListView Swatches(Phone phone, string picker) =>
+            phone.Find<ContentView>(picker).Content.LogicalChildren.OfType<DLToolkit.Forms.Controls.FlowListView>().Single();
+
         static void OpenSettings(Phone phone, int row)
         {
             phone.Run("tap lblOpenSettings");
             phone.Run("tap SettingsMenu " + row);
+        }
+
+        /// <summary>Closes the settings and opens Mumbai from the cash-game lobby.</summary>
+        static void OpenTable(Phone phone)
+        {
+            phone.Run("tap ImgClosePopup");
+            phone.Run("tap lblGameLobby");
+            phone.Until(() => Rows("TableList1").Contains("Mumbai"));
+            phone.Run("tap TableList1 0");
+            phone.Until(() => phone.Page is Views.GameTables.GameTable && phone.Find<VisualElement>("PlayerActionButton").IsVisible);
         }
 
         [Fact]
@@ -100,6 +118,22 @@ namespace MisaZa.Tests
         }
 
         [Fact]
+        public void Sound_ChipMoveSwitchedOff_IsNotPlayedAtTheTable()
+        {
+            using (var phone = SignedIn())
+            {
+                OpenSettings(phone, 1);
+                phone.Run("tap SoundList 3");
+                phone.Run("tap lblSaveButton");
+                int before = CrossSimpleAudioPlayer.Played.Count;
+                OpenTable(phone);
+                phone.Run("tap btnCall");
+                phone.Until(() => CrossSimpleAudioPlayer.Played.Count >= before + 6);
+                Assert.Equal("CARDSHUFF DEALCARD YOURTURN ENDTURN CHECK DEALCARD", string.Join(" ", CrossSimpleAudioPlayer.Played.Skip(before).Take(6).Select(s => s.Split('.')[0])));
+            }
+        }
+
+        [Fact]
         public void Sound_SaveAfterReset_KeepsTheReset()
         {
             using (var phone = SignedIn())
@@ -122,8 +156,7 @@ namespace MisaZa.Tests
                 MessagingCenter.Subscribe<App>(this, "ChangeTableTheme", _ => themeChanges++);
                 OpenSettings(phone, 2);
                 var theme = (ThemeSettingPopupPage)Top;
-                string Ticked(string list) => string.Join(",", phone.Find<DLToolkit.Forms.Controls.FlowListView>(list).FlowItemsSource.Cast<ViewModels.Profile.TickItem>()
-                    .Select((item, i) => item.ImageOpacity2 == 1 ? i.ToString() : null).Where(i => i != null));
+                string Ticked(string list) => ProfileTests.Ticked(phone.Find<DLToolkit.Forms.Controls.FlowListView>(list));
                 Assert.Equal("0/1/2", Ticked("TableItemList") + "/" + Ticked("FaceCardItemList") + "/" + Ticked("BackCardItemList"));
                 phone.Run("tap TableItemList 3");
                 phone.Run("tap FaceCardItemList 0");
@@ -152,7 +185,29 @@ namespace MisaZa.Tests
         }
 
         [Fact]
-        public void Chat_PickersChangeTheShownValues_SaveStoresAndResetRestores()
+        public void Theme_Saved_ReachesTheImagesOfTheTableOpenedThen()
+        {
+            using (var phone = SignedIn())
+            {
+                OpenSettings(phone, 2);
+                phone.Run("tap TableItemList 3");
+                phone.Run("tap FaceCardItemList 1");
+                phone.Run("tap BackCardItemList 0");
+                phone.Run("tap lblSaveButton");
+                OpenTable(phone);
+                Assert.Equal("GameTable4/backcard1", ((FileImageSource)phone.Page.BackgroundImageSource).File + "/" + ((FileImageSource)phone.Find<Image>("DealCards1").Source).File);
+                phone.Run("tap btnFold");
+                phone.Run("tap IconslideUpSettings");
+                phone.Run("tap ImgHandHistory");
+                phone.Until(() => Top is Views.CocossharpGameTable.POPUPPAGES.PlayerHandHistory);
+                phone.Run("tap OnClickHandHistoryImage");
+                phone.Until(() => Rows("HandHistoryListview").Contains("7002"));
+                Assert.StartsWith("<HandCardsBG> | <facecards2_card_", Rows("HandHistoryListview"));
+            }
+        }
+
+        [Fact]
+        public void Chat_PickersChangeTheShownValues_SaveStores_ResetAndBackRestoreTheTicks()
         {
             using (var phone = SignedIn())
             {
@@ -165,11 +220,11 @@ namespace MisaZa.Tests
                 Assert.False(phone.Find<View>("ColorPickerSlide1").IsVisible);
                 Assert.Equal(Color.FromHex("#03A9F4"), phone.Find<RoundedBox>("DealerChatPicker").BackgroundColor);
                 phone.Run("tap PlayerChatPicker");
-                phone.Run("tap PlayerColorItemList 4");
+                var playerList = Swatches(phone, "ColorPickerSlide2");
+                playerList.FlowPerformTap(playerList, playerList.FlowItemsSource[4]);
                 Assert.Equal(Color.FromHex("#E91E63"), phone.Find<RoundedBox>("PlayerChatPicker").BackgroundColor);
                 phone.Run("tap WinningTextPicker");
-                var winning = phone.Find<Views.Menu.WinningTextColorPicker>("ColorPickerSlide3");
-                var winningList = (DLToolkit.Forms.Controls.FlowListView)winning.Content.LogicalChildren.OfType<DLToolkit.Forms.Controls.FlowListView>().Single();
+                var winningList = Swatches(phone, "ColorPickerSlide3");
                 winningList.FlowPerformTap(winningList, winningList.FlowItemsSource[5]);
                 Assert.Equal(Color.FromHex("#FF5722"), phone.Find<RoundedBox>("WinningTextPicker").BackgroundColor);
                 phone.Run("tap FontSizePicker");
@@ -187,8 +242,12 @@ namespace MisaZa.Tests
                 Assert.Equal("#FFFFFF/#F7C639/#4CAF50/Medium/False", string.Join("/", SettingsImplementationChanges.DealerChatColor, SettingsImplementationChanges.PlayerChatColor,
                     SettingsImplementationChanges.WinningTextColor, SettingsImplementationChanges.ChatFontSize, SettingsImplementationChanges.IsDisableEmoticons));
                 Assert.Equal(Color.FromHex("#FFFFFF"), phone.Find<RoundedBox>("DealerChatPicker").BackgroundColor);
+                Assert.Equal("0/1/2", Ticked(Swatches(phone, "ColorPickerSlide1")) + "/" + Ticked(Swatches(phone, "ColorPickerSlide2")) + "/" + Ticked(Swatches(phone, "ColorPickerSlide3")));
+                phone.Run("tap PlayerChatPicker");
+                playerList.FlowPerformTap(playerList, playerList.FlowItemsSource[4]);
                 phone.Run("tap LblBack");
                 phone.Run("tap SettingsMenu 7");
+                Assert.Equal("1", Ticked(Swatches(phone, "ColorPickerSlide2")));
                 phone.Run("tap ImgClosePopup");
                 Assert.IsType<SettingPopup>(Top);
             }
@@ -229,13 +288,12 @@ namespace MisaZa.Tests
         }
 
         [Theory]
-        [InlineData(true, "mailto:info@cardroom.example")]
-        [InlineData(false, "mailto:care@cardroom.example")]
-        public void Contact_ShowsVersion_AndOpensEachAddress(bool playMoney, string mail)
+        [InlineData("player3@misaza.test", "secret3", "mailto:info@cardroom.example")]
+        [InlineData("player1@misaza.test", "secret1", "mailto:care@cardroom.example")]
+        public void Contact_ShowsVersion_AndOpensTheAddressesOfTheAccountsKind(string email, string password, string mail)
         {
-            using (var phone = SignedIn())
+            using (var phone = SignedIn(email, password))
             {
-                ModCommon.IsPlayMoneyUser = playMoney;
                 while (Forms.OpenedUris.TryDequeue(out _)) { }
                 phone.Run("tap lblOpenContact");
                 Assert.Equal("V " + ModCommon.CurrentVersion, phone.Find<Label>("lblVersionNumber").Text);
@@ -247,7 +305,6 @@ namespace MisaZa.Tests
                     Forms.OpenedUris.Select(u => u.ToString()));
                 phone.Run("tap ImgClosePopup");
                 Assert.Empty(PopupNavigation.Instance.PopupStack);
-                ModCommon.IsPlayMoneyUser = false;
             }
         }
 
@@ -297,6 +354,21 @@ namespace MisaZa.Tests
                 Assert.Equal(Color.FromHex("#F44336"), new ReportChipsColorConverter().Convert(-50.0, typeof(Color), null, null));
                 phone.Run("back");
                 Assert.IsType<Views.Lobby.MainTabPage>(phone.Page);
+            }
+        }
+
+        [Fact]
+        public void Career_ATournamentChoice_LeavesNoRingGameTicked()
+        {
+            using (var phone = SignedIn())
+            {
+                phone.Run("tap lblOpenCareer");
+                phone.Run("tap RB_ORIT5Card");
+                phone.Run("tap UpGT");
+                phone.Run("tap RB_SNGGTImage");
+                phone.Run("tap UpLG");
+                Assert.DoesNotContain("<RadioBtn2>", DeviceStandIn.Screen.Render());
+                Assert.False(phone.Find<View>("tornament").IsVisible);
             }
         }
 
