@@ -1,5 +1,8 @@
-// Stand-in of the game's server: the lobby's state (table flags, tournaments, tickets, the open-table limit).
+// Stand-in of the game's server: the lobby's state (table flags, tournaments and their tables, tickets, the open-table limit).
 using System.Collections.Generic;
+using System.Globalization;
+using System.Runtime.Serialization;
+using Newtonsoft.Json;
 
 namespace GameServerStandIn
 {
@@ -23,12 +26,16 @@ namespace GameServerStandIn
         public string ticket;
     }
 
-    /// <summary>A running tournament's table: the players at it, by e-mail, with their chips.</summary>
-    public class TourneyTable
+    /// <summary>A running tournament's table: a cash table's fields, its blind level and the chips of the players who hold
+    /// a seat at it, by e-mail (a seat's stack goes back here when its player leaves the table).</summary>
+    public class TourneyTable : CashTable
     {
-        public string tableId;
         public int level;
         public Dictionary<string, double> chips = new Dictionary<string, double>();
+        [JsonIgnore] public Tournament tourney;
+        [JsonIgnore] public Dictionary<string, int> rebuys = new Dictionary<string, int>();
+        [JsonIgnore] public List<string> deal;
+        [JsonIgnore] public bool finished;
     }
 
     public class Tournament
@@ -60,6 +67,26 @@ namespace GameServerStandIn
         public double startChips;
         public List<TourneyEntry> registered = new List<TourneyEntry>();
         public List<TourneyTable> tables = new List<TourneyTable>();
+        /// <summary>At its tables: rebuy and add-on (cost, chips), how long an offer and the ICM deal stay open (no deal
+        /// at 0), each paid place's percent of the prize, the blind levels ("10/20"), the turn time and the time bank.</summary>
+        public double rebuyCost, rebuyChips, addOnCost, addOnChips;
+        public int offerSeconds, dealSeconds, moveTime, bonusTime;
+        public List<double> payouts = new List<double>();
+        public List<string> levels = new List<string>();
+
+        /// <summary>Each table plays the tournament's game at the blinds of its level.</summary>
+        [OnDeserialized]
+        void SetTables(StreamingContext context)
+        {
+            foreach (var table in tables)
+            {
+                var blinds = levels[table.level - 1].Split('/');
+                table.tourney = this;
+                table.gameType = gameType;
+                table.smallBlind = double.Parse(blinds[0], CultureInfo.InvariantCulture);
+                table.bigBlind = double.Parse(blinds[1], CultureInfo.InvariantCulture);
+            }
+        }
     }
 
     public partial class GameData

@@ -1,5 +1,4 @@
-// Stand-in of the game's server: the hands played (appended by the table's dealer) and the running tournaments'
-// state, which the game table's popups read.
+// Stand-in of the game's server: the hands played (appended by the table's dealer), which the game table's popups read.
 using System.Collections.Generic;
 
 namespace GameServerStandIn
@@ -39,24 +38,8 @@ namespace GameServerStandIn
         public List<HandAction> actions = new List<HandAction>();
     }
 
-    /// <summary>A running tournament: its rules, its blind levels and each player's chips.</summary>
-    public class RunningTourney
-    {
-        public string tourId;
-        public string gameType;
-        public string limit;
-        public int moveTime;
-        public int bonusTime;
-        public int level;
-        public List<string> levels = new List<string>();
-        public int placesPaid;
-        public double prizePool;
-        public Dictionary<string, double> stacks = new Dictionary<string, double>();
-    }
-
     public partial class GameData
     {
         public List<PlayedHand> hands = new List<PlayedHand>();
-        public List<RunningTourney> runningTourneys = new List<RunningTourney>();
     }
 }

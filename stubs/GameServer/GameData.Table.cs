@@ -6,11 +6,9 @@ namespace GameServerStandIn
 {
     public partial class GameData
     {
-        /// <summary>Players the server seats and plays (they check or call) when a table needs opponents.</summary>
+        /// <summary>Players the server seats and plays (they check or call): all at a tournament's table, and at a cash table one
+        /// more before each hand while it has a free seat.</summary>
         public List<string> housePlayers = new List<string>();
-
-        /// <summary>Tournament tables: a cash table's fields plus the tournament's rules.</summary>
-        public List<TourneyCashTable> tourneyTables = new List<TourneyCashTable>();
 
         /// <summary>The sponsor shown on the tables: logo file and page path under the server's address.</summary>
         public string sponsorLogo;
@@ -27,24 +25,6 @@ namespace GameServerStandIn
         [JsonIgnore] public int handCount;
         [JsonIgnore] public int dealer = -1;
         [JsonIgnore] public bool nextHandScheduled;
-    }
-
-    public class TourneyCashTable : CashTable
-    {
-        public string tourneyName;
-        public string tourId;
-        public double startingChips;
-        public double rebuyCost;
-        public double rebuyChips;
-        public int maxRebuys;
-        public double addOnCost;
-        public double addOnChips;
-        public int offerSeconds;
-        public int dealSeconds;
-        public List<double> prizes = new List<double>();
-        [JsonIgnore] public Dictionary<string, int> rebuys = new Dictionary<string, int>();
-        [JsonIgnore] public List<string> deal;
-        [JsonIgnore] public bool finished;
     }
 
     /// <summary>The hand being played at a table; seats are indexes into the table's seated list.</summary>

@@ -57,7 +57,7 @@ namespace GameServerStandIn
         /// <summary>The record of a hand the dealer starts: its seats with their cards and chips before the blinds.</summary>
         PlayedHand NewHandRecord(CashTable t, List<int> playing, int sb, int bb)
         {
-            int.TryParse((t as TourneyCashTable)?.tourId, out int tournamentId);
+            int.TryParse((t as TourneyTable)?.tourney.tourId, out int tournamentId);
             var hand = new PlayedHand
             {
                 handId = Data.hands.Select(h => h.handId).DefaultIfEmpty(0).Max() + 1, gameId = t.gameId, tableId = t.tableId, tournamentId = tournamentId,
@@ -116,23 +116,28 @@ namespace GameServerStandIn
             return JsonConvert.SerializeObject(list);
         }
 
+        /// <summary>A running tournament's info: its game, the limit and level its tables play, its prizes, and the stacks at
+        /// its tables (a seat's stack, else the chips a player holds there).</summary>
         [Http("api/GetTourneyInfoData")]
         string GetTourneyInfoData(HttpListenerRequest r, string body)
         {
-            var tourney = Data.runningTourneys.FirstOrDefault(t => t.tourId == (string)JObject.Parse(body)["TourId"]);
-            if (tourney == null) return "null";
+            var tourney = FindTourney((string)JObject.Parse(body)["TourId"]);
+            var table = tourney?.tables.FirstOrDefault();
+            if (table == null) return "null";
+            var stacks = tourney.tables.SelectMany(t => t.chips.Where(c => !t.seated.Contains(c.Key)).Select(c => c.Value)
+                .Concat(Enumerable.Range(0, t.seated.Count).Where(i => t.seated[i] != "").Select(i => t.stacks[i]))).Where(v => v > 0).ToList();
             return JsonConvert.SerializeObject(new
             {
                 Gametype = tourney.gameType,
-                Limit = tourney.limit,
+                Limit = table.stakeType == "NL" ? "No Limit" : table.stakeType == "PL" ? "Pot Limit" : "Fixed Limit",
                 MoveTime = tourney.moveTime + " sec",
                 BonusTime = tourney.bonusTime + " sec",
-                CurrentLevel = tourney.level < tourney.levels.Count ? tourney.levels[tourney.level] : "-",
-                NextLevel = tourney.level + 1 < tourney.levels.Count ? tourney.levels[tourney.level + 1] : "-",
-                CurrentPlacesPaid = tourney.placesPaid.ToString(CultureInfo.InvariantCulture),
-                TotalPrize = Num(tourney.prizePool),
-                LargestStack = tourney.stacks.Count == 0 ? "0" : Num(tourney.stacks.Values.Max()),
-                AverageStack = tourney.stacks.Count == 0 ? "0" : Num(Math.Round(tourney.stacks.Values.Average(), 2))
+                CurrentLevel = Num(table.smallBlind) + "/" + Num(table.bigBlind),
+                NextLevel = table.level < tourney.levels.Count ? tourney.levels[table.level] : "-",
+                CurrentPlacesPaid = tourney.payouts.Count.ToString(CultureInfo.InvariantCulture),
+                TotalPrize = Num(tourney.prize),
+                LargestStack = stacks.Count == 0 ? "0" : Num(stacks.Max()),
+                AverageStack = stacks.Count == 0 ? "0" : Num(Math.Round(stacks.Average(), 2))
             });
         }
 

@@ -1,7 +1,7 @@
-// Stand-in of the game's server: the game tables. It seats the player (and, when the table needs opponents, the
-// house players of the data file, who check or call), deals hold'em hands, prompts the player with the legal actions
-// and the bet range, applies each action, ends the betting rounds, pays the pots and, at a tournament table, offers
-// rebuy, add-on and an ICM deal and tells the result.
+// Stand-in of the game's server: the game tables. It seats the player (and the house players of the data file, who
+// check or call; at a cash table one more sits down before each hand while it has a free seat), deals hold'em hands,
+// prompts the player with the legal actions and the bet range, applies each action, ends the betting rounds, pays the
+// pots and, at a tournament table, offers rebuy, add-on and an ICM deal and tells the result.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,7 +12,7 @@ namespace GameServerStandIn
     public partial class GameServer
     {
         CashTable FindTable(string id) =>
-            (CashTable)Data.tables.Find(t => t.tableId == id) ?? Data.tourneyTables.Find(t => t.tableId == id);
+            Data.tables.Find(t => t.tableId == id) ?? Data.tournaments.SelectMany(t => t.tables).FirstOrDefault(t => t.tableId == id);
 
         bool IsHouse(string email) => Data.housePlayers.Contains(email);
 
@@ -40,40 +40,32 @@ namespace GameServerStandIn
         string JoinTable(Session s, string[] f)
         {
             if (s.Player == null || f.Length < 2) return null;
-            var t = FindTable(f[1]);
+            var t = Data.tables.Find(x => x.tableId == f[1]);
             if (t == null) return "JOINTABLE\tFAIL\t" + f[1] + "\tNo such table.";
-            var tourney = t as TourneyCashTable;
             int seat = t.seated.IndexOf(s.Player.email);
-            bool seatedNow = seat < 0;
-            if (seatedNow)
+            if (seat < 0)
             {
                 if (!string.IsNullOrEmpty(t.password) && (f.Length < 3 || f[2] != t.password))
                     return "JOINTABLE\tFAIL\t" + t.tableId + "\tWrong password.";
                 seat = t.seated.IndexOf("");
                 if (seat < 0) return "JOINTABLE\tFAIL\t" + t.tableId + "\tThe table is full.";
-                double buyIn = tourney != null ? tourney.startingChips : Math.Min(t.maxBuyIn, s.Player.chips);
-                if (tourney == null && buyIn < t.minBuyIn) return "JOINTABLE\tFAIL\t" + t.tableId + "\tNot enough chips.";
-                if (t.stacks == null) t.stacks = new double[t.seated.Count];
-                if (tourney == null) s.Player.chips -= buyIn;
-                t.seated[seat] = s.Player.email;
-                t.stacks[seat] = buyIn;
-                // A tournament seats every house player; a cash table one, when the player would sit alone.
-                foreach (var house in Data.housePlayers)
-                {
-                    if (tourney == null && t.seated.Count(e => e != "") >= 2) break;
-                    int free = t.seated.IndexOf("");
-                    if (free < 0 || t.seated.Contains(house)) continue;
-                    t.seated[free] = house;
-                    t.stacks[free] = tourney != null ? tourney.startingChips : t.maxBuyIn;
-                }
+                double buyIn = Math.Min(t.maxBuyIn, s.Player.chips);
+                if (buyIn < t.minBuyIn) return "JOINTABLE\tFAIL\t" + t.tableId + "\tNot enough chips.";
+                s.Player.chips -= buyIn;
+                Sit(t, seat, s.Player.email, buyIn);
             }
+            // The table page opens on this answer and asks for the table (WATCHTABLE), which deals the first hand.
             s.Send("JOINTABLE\tOK\t" + t.tableId + "\t" + (seat + 1));
             s.Send(TableInfo(t));
             s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
-            if (seatedNow && tourney != null && tourney.rebuyCost > 0) OfferRebuy(tourney, s.Player);
-            if (t.hand == null && !t.nextHandScheduled) PlayHands(t);
-            else SendSeats(t);
             return null;
+        }
+
+        void Sit(CashTable t, int seat, string email, double chips)
+        {
+            if (t.stacks == null) t.stacks = new double[t.seated.Count];
+            t.seated[seat] = email;
+            t.stacks[seat] = chips;
         }
 
         [Command("TABLEACTION")]
@@ -102,7 +94,8 @@ namespace GameServerStandIn
             int seat = t == null ? -1 : t.seated.IndexOf(s.Player.email);
             if (seat < 0) return null;
             if (t.hand != null && t.hand.inHand[seat]) Apply(t, seat, "FOLD", 0);
-            if (!(t is TourneyCashTable)) s.Player.chips += t.stacks[seat];
+            if (t is TourneyTable tourney) tourney.chips[s.Player.email] = t.stacks[seat];
+            else s.Player.chips += t.stacks[seat];
             t.stacks[seat] = 0;
             t.seated[seat] = "";
             if (!t.seated.Any(e => e != "" && !IsHouse(e)))
@@ -127,13 +120,14 @@ namespace GameServerStandIn
 
         string TableInfo(CashTable t)
         {
-            var tourney = t as TourneyCashTable;
+            var tourney = (t as TourneyTable)?.tourney;
             return string.Join("\t", "TABLEINFO", t.tableId, t.tableName, Num(t.smallBlind), Num(t.bigBlind), t.stakeType,
-                tourney != null ? "1" : "0", Data.sponsorLogo ?? "", BaseUrl + "/" + Data.sponsorPage, tourney?.tourneyName ?? "",
+                tourney != null ? "1" : "0", Data.sponsorLogo ?? "", BaseUrl + "/" + Data.sponsorPage, tourney?.tourName ?? "",
                 t.gameType, Num(t.minBuyIn), Num(t.maxBuyIn), Num(t.rake), Num(t.rakeCap), tourney?.tourId ?? "", t.gameId.ToString());
         }
 
-        /// <summary>WATCHTABLE, tableId: the table as it stands, for a page that opens it (the seat too, when the player sits there).</summary>
+        /// <summary>WATCHTABLE, tableId: the table as it stands, for a page that opens it, then the hands for a seated player.
+        /// A player who holds chips at a tournament's table sits down there with them, with every house player.</summary>
         [Command("WATCHTABLE")]
         string WatchTable(Session s, string[] f)
         {
@@ -141,9 +135,19 @@ namespace GameServerStandIn
             var t = FindTable(f[1]);
             if (t == null) return null;
             int seat = t.seated.IndexOf(s.Player.email);
+            var tourney = t as TourneyTable;
+            if (seat < 0 && tourney != null && tourney.chips.TryGetValue(s.Player.email, out double chips) && t.seated.Contains(""))
+            {
+                Sit(t, seat = t.seated.IndexOf(""), s.Player.email, chips);
+                foreach (var house in Data.housePlayers.Where(e => !t.seated.Contains(e) && t.seated.Contains("")))
+                    Sit(t, t.seated.IndexOf(""), house, tourney.tourney.startChips);
+                if (tourney.tourney.reBuys > 0) OfferRebuy(tourney, s.Player);
+            }
             if (seat >= 0) s.Send("JOINTABLE\tOK\t" + t.tableId + "\t" + (seat + 1));
             s.Send(TableInfo(t));
-            return t.stacks == null ? null : Seats(t);
+            if (t.stacks != null) s.Send(Seats(t));
+            if (seat >= 0 && t.hand == null && !t.nextHandScheduled) PlayHands(t);
+            return null;
         }
 
         /// <summary>Plays until a signed-in player must act, or no hand can be dealt.</summary>
@@ -154,19 +158,21 @@ namespace GameServerStandIn
                 var h = t.hand;
                 if (h != null && h.toAct < 0)
                 {
-                    // The next hand is dealt after a pause, so the players see the last one end.
+                    // The next hand is dealt once the table has collected the last chips into the pot (the app clears
+                    // the seats' chips 1.6 s after ROUNDEND), so its blinds stay on the screen.
                     t.hand = null;
                     if (!t.nextHandScheduled)
                     {
                         t.nextHandScheduled = true;
-                        _ = System.Threading.Tasks.Task.Delay(1500).ContinueWith(_ => { lock (Data) { t.nextHandScheduled = false; if (t.hand == null) PlayHands(t); } });
+                        _ = System.Threading.Tasks.Task.Delay(2500).ContinueWith(_ => { lock (Data) { t.nextHandScheduled = false; if (t.hand == null) PlayHands(t); } });
                     }
                     return;
                 }
                 if (h == null)
                 {
+                    if (!(t is TourneyTable)) SeatHouse(t);
                     var playing = Enumerable.Range(0, t.seated.Count).Where(i => t.seated[i] != "" && t.stacks[i] > 0).ToList();
-                    if (playing.Count < 2 || !playing.Any(i => !IsHouse(t.seated[i])) || (t as TourneyCashTable)?.finished == true)
+                    if (playing.Count < 2 || !playing.Any(i => !IsHouse(t.seated[i])) || (t as TourneyTable)?.finished == true)
                     {
                         t.hand = null;
                         return;
@@ -181,6 +187,15 @@ namespace GameServerStandIn
                 }
                 Apply(t, h.toAct, h.currentBet > h.bet[h.toAct] ? "CALL" : "CHECK", 0);
             }
+        }
+
+        /// <summary>Before a hand at a cash table with a player, one more house player takes a free seat: the first brings the
+        /// table's maximum buy-in, the others its minimum.</summary>
+        void SeatHouse(CashTable t)
+        {
+            string house = Data.housePlayers.Find(e => !t.seated.Contains(e));
+            if (house != null && t.seated.Contains("") && t.seated.Any(e => e != "" && !IsHouse(e)))
+                Sit(t, t.seated.IndexOf(""), house, t.seated.Any(IsHouse) ? t.minBuyIn : t.maxBuyIn);
         }
 
         void StartHand(CashTable t, List<int> playing)
@@ -363,6 +378,7 @@ namespace GameServerStandIn
                 h.bet[top] -= back;
                 h.committed[top] -= back;
                 t.stacks[top] += back;
+                Record(t, top, "RETURN", -back);
             }
             var pots = Pots(t);
             TableSend(t, "ROUNDEND\t" + t.tableId + "\t" + string.Join(",", pots.Select(p => Num(p.Key))));
@@ -387,20 +403,22 @@ namespace GameServerStandIn
         {
             var h = t.hand;
             h.toAct = -1;
+            // A showdown when more than one player is left; otherwise the last one wins on the street where the others folded.
+            bool showdown = h.inHand.Count(i => i) > 1;
             foreach (var pot in pots)
             {
-                long best = pot.Value.Max(i => h.board.Count == 5 ? Best(h.hole[i], h.board) : 0);
-                var winners = pot.Value.Where(i => (h.board.Count == 5 ? Best(h.hole[i], h.board) : 0) == best).ToList();
+                long best = pot.Value.Max(i => showdown ? Best(h.hole[i], h.board) : 0);
+                var winners = pot.Value.Where(i => (showdown ? Best(h.hole[i], h.board) : 0) == best).ToList();
                 foreach (int w in winners) t.stacks[w] += pot.Key / winners.Count;
-                foreach (int w in winners) Record(t, w, "WIN", pot.Key / winners.Count, 4);
+                foreach (int w in winners) Record(t, w, "WIN", pot.Key / winners.Count, showdown ? 4 : h.street);
                 TableSend(t, string.Join("\t", "HANDEND", t.tableId, string.Join(",", winners.Select(w => (w + 1).ToString())), Num(pot.Key),
-                    string.Join(",", winners.Select(w => t.seated[w])), h.board.Count == 5 ? CategoryName(best) : ""));
+                    string.Join(",", winners.Select(w => t.seated[w])), showdown ? CategoryName(best) : ""));
             }
             h.record.board = string.Join(",", h.board.Select(c => CardText(c).ToUpperInvariant()));
-            h.record.strength = h.board.Count == 5 && pots.Count > 0 ? CategoryName(pots[0].Value.Max(i => Best(h.hole[i], h.board))) : "";
+            h.record.strength = showdown && pots.Count > 0 ? CategoryName(pots[0].Value.Max(i => Best(h.hole[i], h.board))) : "";
             Data.hands.Add(h.record);
             SendSeats(t);
-            if (t is TourneyCashTable tourney) AfterTourneyHand(tourney);
+            if (t is TourneyTable tourney) AfterTourneyHand(tourney);
         }
 
         // ---- hand ranking: cards 0..51, rank = card % 13 (0 is a two, 12 an ace), suit = card / 13 ----
@@ -446,17 +464,17 @@ namespace GameServerStandIn
             for (int i = 0; i < 5; i++) score = score * 16 + (i < ranks.Count ? ranks[i] + 1 : 0);
             return score;
         }
-            // ---- tournament tables ----
+        // ---- tournament tables ----
 
-        void OfferRebuy(TourneyCashTable t, Player p)
+        void OfferRebuy(TourneyTable t, Player p)
         {
             t.rebuys.TryGetValue(p.email, out int used);
-            bool twice = used + 2 <= t.maxRebuys && p.chips >= 2 * t.rebuyCost;
-            SessionOf(p.email)?.Send(string.Join("\t", "TOURNEYOFFER", t.tableId, "Rebuy", t.offerSeconds.ToString(), twice ? "1" : "0",
-                used >= t.maxRebuys ? "1" : "0", Num(p.chips), Num(t.rebuyCost), Num(t.rebuyChips), used.ToString(), "", ""));
+            bool twice = used + 2 <= t.tourney.reBuys && p.chips >= 2 * t.tourney.rebuyCost;
+            SessionOf(p.email)?.Send(string.Join("\t", "TOURNEYOFFER", t.tableId, "Rebuy", t.tourney.offerSeconds.ToString(), twice ? "1" : "0",
+                used >= t.tourney.reBuys ? "1" : "0", Num(p.chips), Num(t.tourney.rebuyCost), Num(t.tourney.rebuyChips), used.ToString(), "", ""));
         }
 
-        void AfterTourneyHand(TourneyCashTable t)
+        void AfterTourneyHand(TourneyTable t)
         {
             var humans = Enumerable.Range(0, t.seated.Count).Where(i => t.seated[i] != "" && !IsHouse(t.seated[i])).ToList();
             int left = t.stacks.Count(v => v > 0);
@@ -465,26 +483,27 @@ namespace GameServerStandIn
                 var p = Data.FindByEmail(t.seated[i]);
                 if (t.stacks[i] <= 0) Finish(t, p, left + 1, i);
                 else if (left == 1) Finish(t, p, 1, i);
-                else if (t.handCount == 1 && t.addOnCost > 0)
-                    SessionOf(p.email)?.Send(string.Join("\t", "TOURNEYOFFER", t.tableId, "Add on", t.offerSeconds.ToString(), "0", "0",
-                        Num(p.chips), "", "", "", Num(t.addOnChips), Num(t.addOnCost)));
-                else if (t.handCount == 2 && t.dealSeconds > 0) OfferDeal(t);
+                else if (t.handCount == 1 && t.tourney.addOns > 0)
+                    SessionOf(p.email)?.Send(string.Join("\t", "TOURNEYOFFER", t.tableId, "Add on", t.tourney.offerSeconds.ToString(), "0", "0",
+                        Num(p.chips), "", "", "", Num(t.tourney.addOnChips), Num(t.tourney.addOnCost)));
+                else if (t.handCount == 2 && t.tourney.dealSeconds > 0) OfferDeal(t);
             }
         }
 
         /// <summary>The deal: the remaining players by chips, each paid the prize pool's share of their chips.</summary>
-        void OfferDeal(TourneyCashTable t)
+        void OfferDeal(TourneyTable t)
         {
             var order = Enumerable.Range(0, t.seated.Count).Where(i => t.stacks[i] > 0).OrderByDescending(i => t.stacks[i]).ToList();
             double chips = order.Sum(i => t.stacks[i]);
-            double pool = t.prizes.Sum();
+            double pool = t.tourney.prize;
             t.deal = order.Select((seat, k) => (k + 1) + "]" + t.seated[seat] + "-" + Num(Math.Floor(pool * t.stacks[seat] / chips))).ToList();
-            TableSend(t, string.Join("\t", "ICMDEAL", t.tableId, string.Join("|", t.deal), t.dealSeconds.ToString(), "0"));
+            TableSend(t, string.Join("\t", "ICMDEAL", t.tableId, string.Join("|", t.deal), t.tourney.dealSeconds.ToString(), "0"));
         }
 
-        void Finish(TourneyCashTable t, Player p, int rank, int seat)
+        void Finish(TourneyTable t, Player p, int rank, int seat)
         {
-            double won = rank >= 1 && rank <= t.prizes.Count ? t.prizes[rank - 1] : 0;
+            var payouts = t.tourney.payouts;
+            double won = rank >= 1 && rank <= payouts.Count ? t.tourney.prize * payouts[rank - 1] / 100 : 0;
             if (t.deal != null)
             {
                 var mine = t.deal.Find(d => d.Split(']')[1].StartsWith(p.email + "-"));
@@ -493,18 +512,19 @@ namespace GameServerStandIn
             }
             p.chips += won;
             t.seated[seat] = "";
+            t.chips.Remove(p.email);
             var s = SessionOf(p.email);
-            s?.Send(string.Join("\t", "TOURNEYRESULT", t.tableId, t.tourneyName, Num(won), Ordinal(rank)));
+            s?.Send(string.Join("\t", "TOURNEYRESULT", t.tableId, t.tourney.tourName, Num(won), Ordinal(rank)));
             s?.Send("CREDITINFO\t" + Num(p.chips) + "\t" + Num(p.tourneyChips) + "\t" + Num(p.vipChips));
             if (!t.seated.Any(e => e != "" && !IsHouse(e))) t.finished = true;
         }
 
         static string Ordinal(int n) => n + (n % 100 / 10 == 1 ? "th" : n % 10 == 1 ? "st" : n % 10 == 2 ? "nd" : n % 10 == 3 ? "rd" : "th");
 
-        TourneyCashTable SeatedTourney(Session s, string[] f, out int seat)
+        TourneyTable SeatedTourney(Session s, string[] f, out int seat)
         {
             seat = -1;
-            var t = s.Player == null || f.Length < 2 ? null : Data.tourneyTables.Find(x => x.tableId == f[1]);
+            var t = s.Player == null || f.Length < 2 ? null : FindTable(f[1]) as TourneyTable;
             if (t != null) seat = t.seated.IndexOf(s.Player.email);
             return seat < 0 ? null : t;
         }
@@ -520,11 +540,11 @@ namespace GameServerStandIn
             var t = SeatedTourney(s, f, out int seat);
             if (t == null) return null;
             t.rebuys.TryGetValue(s.Player.email, out int used);
-            if (used + times > t.maxRebuys || s.Player.chips < times * t.rebuyCost)
+            if (used + times > t.tourney.reBuys || s.Player.chips < times * t.tourney.rebuyCost)
                 return "REBUY\tFAIL\t" + t.tableId + "\tThis rebuy is not offered.";
             t.rebuys[s.Player.email] = used + times;
-            s.Player.chips -= times * t.rebuyCost;
-            t.stacks[seat] += times * t.rebuyChips;
+            s.Player.chips -= times * t.tourney.rebuyCost;
+            t.stacks[seat] += times * t.tourney.rebuyChips;
             s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
             SendSeats(t);
             return "REBUY\tOK\t" + t.tableId + "\t" + Num(t.stacks[seat]);
@@ -535,9 +555,9 @@ namespace GameServerStandIn
         {
             var t = SeatedTourney(s, f, out int seat);
             if (t == null) return null;
-            if (t.addOnCost <= 0 || s.Player.chips < t.addOnCost) return "ADDON\tFAIL\t" + t.tableId + "\tNot enough chips for the add-on.";
-            s.Player.chips -= t.addOnCost;
-            t.stacks[seat] += t.addOnChips;
+            if (t.tourney.addOnCost <= 0 || s.Player.chips < t.tourney.addOnCost) return "ADDON\tFAIL\t" + t.tableId + "\tNot enough chips for the add-on.";
+            s.Player.chips -= t.tourney.addOnCost;
+            t.stacks[seat] += t.tourney.addOnChips;
             s.Send("CREDITINFO\t" + Num(s.Player.chips) + "\t" + Num(s.Player.tourneyChips) + "\t" + Num(s.Player.vipChips));
             SendSeats(t);
             return "ADDON\tOK\t" + t.tableId + "\t" + Num(t.stacks[seat]);
