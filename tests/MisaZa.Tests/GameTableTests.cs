@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DLToolkit.Forms.Controls;
 using MisaZa.UtilityClasses;
 using MisaZa.Views.GameTables;
 using MisaZa.Views.GameTables.SubViews;
@@ -11,11 +12,27 @@ namespace MisaZa.Tests
 {
     public class GameTableTests
     {
-        /// <summary>Joins a table as the lobby does (the JOINTABLE line) and waits for the table page.</summary>
-        static void Join(Phone phone, string tableId, string password = "")
+        /// <summary>A table as the user reaches it: the lobby's tab that lists it and its row there.</summary>
+        internal static readonly (string tab, int row) Mumbai = ("lblGameLobby", 0), OmahaHunt = ("lblActiveTables", 0), NightTurbo = ("lblActiveTables", 1);
+
+        /// <summary>Taps the table's row (its tab first, unless its list is on the screen) and waits until the player sits at it.</summary>
+        internal static void Open(Phone phone, (string tab, int row) table)
         {
-            App.objMainUserViewModel.objAsyncSocketClient.SendCommand.Execute("JOINTABLE\t" + tableId + "\t" + password + "\n");
-            phone.Until(() => phone.Page is GameTable);
+            string list = table.tab == "lblGameLobby" ? "TableList1" : "ActiveTableList";
+            if (phone.Find<ListView>(list) == null)
+                phone.Run("tap " + table.tab);
+            phone.Until(() => (phone.Find<ListView>(list) is FlowListView flow ? flow.FlowItemsSource : phone.Find<ListView>(list)?.ItemsSource as System.Collections.IList)?.Count > table.row);
+            phone.Run("tap " + list + " " + table.row);
+            phone.Until(() => phone.Page is GameTable && Shown(phone, "Seat1"));
+        }
+
+        /// <summary>A new phone, signed in and seated at the table.</summary>
+        internal static Phone AtTable((string tab, int row) table, string email = "player1@misaza.test", string password = "secret1")
+        {
+            var phone = new Phone();
+            phone.SignIn(email, password);
+            Open(phone, table);
+            return phone;
         }
 
         static bool Shown(Phone phone, string name) => phone.Find<VisualElement>(name)?.IsVisible == true;
@@ -27,7 +44,7 @@ namespace MisaZa.Tests
         /// <summary>Waits for the player's turn.</summary>
         static void Turn(Phone phone) => phone.Until(() => Shown(phone, "PlayerActionButton"));
 
-        static void Fold(Phone phone, string tableId)
+        internal static void Fold(Phone phone, string tableId)
         {
             Turn(phone);
             phone.Run("tap btnFold");
@@ -37,10 +54,8 @@ namespace MisaZa.Tests
         [Fact]
         public void JoiningATable_OpensTheTableWithItsIcons()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(Mumbai))
             {
-                phone.SignIn();
-                Join(phone, "101");
                 Assert.Equal("Mumbai", phone.Page.Title);
                 Assert.True(Shown(phone, "IconChat") && Shown(phone, "imgSlider") && Shown(phone, "IconslideUpSettings") && Shown(phone, "SponserLogo"));
                 Assert.True(ModCommon.IsGameTableOpen);
@@ -67,10 +82,8 @@ namespace MisaZa.Tests
         [Fact]
         public void SponsorLogo_OpensTheSponsorsPage()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(Mumbai))
             {
-                phone.SignIn();
-                Join(phone, "101");
                 phone.Until(() => phone.Find<Image>("SponserLogo").Source != null);
                 phone.Run("tap SponserLogo");
                 phone.Until(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.LastOrDefault() is MisaZa.Views.CommanPages.ProfileWebView);
@@ -79,14 +92,37 @@ namespace MisaZa.Tests
         }
 
         [Fact]
-        public void OptionsIcon_NotSeated_AsksToSitFirst()
+        public void OwnRunningTourney_FromTheRunningTournaments_SeatsThePlayerWithHisChipsAndDealsHimIn()
         {
             using (var phone = new Phone())
             {
                 phone.SignIn();
-                ModCommon.ImplemultiTable.NotifyMultiGameTableControl("101");
-                MessagingCenter.Send<App, bool>(App.CurrentApp, "ShowTableGameTable", true);
-                phone.Until(() => phone.Page is GameTable);
+                phone.Run("tap lblTourneyLobby");
+                phone.Until(() => Shown(phone, "ActiveTourneyList"));
+                phone.Run("tap ActiveTourneyList 0");
+                phone.Run("tap ImgJoin");
+                phone.Until(() => phone.Page is GameTable && phone.Page.Title == "Omaha Hunt 1");
+                Turn(phone);
+                Assert.Equal("player1", phone.Find<Label>("Seat1").Text);
+                var table = phone.Server.Data.tournaments[1].tables[0];
+                Assert.Equal(3400, table.stacks[table.seated.IndexOf("player1@misaza.test")]);
+            }
+        }
+
+        [Fact]
+        public void RunningTourney_WithoutChipsThere_IsOnlyWatched_OptionsIconAsksToSitFirst()
+        {
+            using (var phone = new Phone())
+            {
+                phone.SignIn("player2@misaza.test", "secret2");
+                phone.Run("tap lblTourneyLobby");
+                phone.Until(() => Shown(phone, "ActiveTourneyList"));
+                phone.Run("tap ImgCancel");
+                phone.Run("tap TourneyList1 2");
+                phone.Until(() => (phone.Find<ListView>("TableList")?.ItemsSource as System.Collections.IList)?.Count == 1);
+                phone.Run("tap TableList 0");
+                phone.Until(() => phone.Page is GameTable && phone.Page.Title == "Night Turbo 1");
+                Assert.False(Shown(phone, "Seat1"));
                 phone.Run("tap IconslideUpSettings");
                 Assert.Equal("Please sit on table first.", Android.Widget.Toast.LastShown);
                 Assert.False(Shown(phone, "slideUp"));
@@ -96,10 +132,8 @@ namespace MisaZa.Tests
         [Fact]
         public void OptionsIcon_Seated_OpensTheBottomMenuOutsideTheTurn()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(Mumbai))
             {
-                phone.SignIn();
-                Join(phone, "101");
                 Turn(phone);
                 phone.Run("tap IconslideUpSettings");
                 Assert.False(Shown(phone, "slideUp"));
@@ -114,10 +148,8 @@ namespace MisaZa.Tests
         [Fact]
         public void ChatAndSliderIcons_OpenAndClose()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(Mumbai))
             {
-                phone.SignIn();
-                Join(phone, "101");
                 phone.Run("tap IconChat");
                 Assert.True(Shown(phone, "ChatPanel"));
                 phone.Run("tap ImgCloseChat");
@@ -132,10 +164,8 @@ namespace MisaZa.Tests
         [Fact]
         public void Turn_RaisePreset_SendsTheRaise()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(Mumbai))
             {
-                phone.SignIn();
-                Join(phone, "101");
                 Turn(phone);
                 Assert.Equal("Call 10", Button(phone, "btnCall"));
                 phone.Run("tap btnRaise3X");
@@ -148,10 +178,8 @@ namespace MisaZa.Tests
         [Fact]
         public void Turn_Keypad_DigitsPointAndBackspace()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(Mumbai))
             {
-                phone.SignIn();
-                Join(phone, "101");
                 Turn(phone);
                 phone.Run("tap IconKeyPad");
                 foreach (var key in new[] { "Img1Button", "Img5Button", "Img0Button", "ImgDotButton", "Img5Button" })
@@ -167,10 +195,8 @@ namespace MisaZa.Tests
         [Fact]
         public void Turn_SliderPlusMinusAndQuickBets_StayInTheLegalRange()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(Mumbai))
             {
-                phone.SignIn();
-                Join(phone, "101");
                 Turn(phone);
                 phone.Run("tap MinusButton");
                 Assert.Equal("Raise 40", Button(phone, "btnRaise"));
@@ -192,10 +218,8 @@ namespace MisaZa.Tests
         [Fact]
         public void EndOfRound_ChipsGoToThePot_ThenPotPresetsBetAndCheck()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(Mumbai))
             {
-                phone.SignIn();
-                Join(phone, "101");
                 Turn(phone);
                 phone.Run("tap btnCall");
                 phone.Until(() => phone.Find<CSTPlayerChip>("MainPot").PlayerChipValue == 40);
@@ -218,36 +242,53 @@ namespace MisaZa.Tests
         [Fact]
         public void EndOfRound_AnAllInForLess_PutsTheRestInASidePot()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(Mumbai))
             {
-                phone.SignIn();
-                Join(phone, "T1");
-                phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
-                phone.Run("tap ImgCancel");
-                Fold(phone, "T1");
-                phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
-                phone.Run("tap ImgCancel");
+                // The second hand has a second house player, who brings the table's minimum buy-in.
+                Fold(phone, "101");
                 Turn(phone);
                 phone.Run("tap btnPre1");
                 phone.Run("tap btnRaise");
                 phone.Until(() => phone.Find<CSTPlayerChip>("SidePot1").PlayerChipValue > 0);
-                Assert.True(phone.Find<CSTPlayerChip>("MainPot").PlayerChipValue > phone.Find<CSTPlayerChip>("SidePot1").PlayerChipValue);
+                Assert.Equal(new[] { "player1", "Ravi", "Anita" }, new[] { "Seat1", "Seat2", "Seat3" }.Select(n => phone.Find<Label>(n).Text));
+                Assert.Equal((1200, 3180), (phone.Find<CSTPlayerChip>("MainPot").PlayerChipValue, phone.Find<CSTPlayerChip>("SidePot1").PlayerChipValue));
+            }
+        }
+
+        [Fact]
+        public void NextHand_ItsBlindsStayOnTheTable()
+        {
+            using (var phone = AtTable(Mumbai))
+            {
+                Fold(phone, "101");
+                Turn(phone);
+                phone.Run("wait 2000");
+                Assert.Equal(20, phone.Find<CSTPlayerChip>("PlayerChip1").PlayerChipValue);
+            }
+        }
+
+        [Fact]
+        public void FirstHand_Back_AsksToLeaveInTheMiddleOfAHand()
+        {
+            using (var phone = AtTable(Mumbai))
+            {
+                Turn(phone);
+                phone.Run("back");
+                Assert.Equal("You are in the middle of a hand.\n Are you sure want to leave the table.", phone.Find<Label>("TableExitMessage").Text);
             }
         }
 
         [Theory]
-        [InlineData("player1@misaza.test", "secret1", "ImgRebuy1", "REBUYBREAK1", 20000)]
-        [InlineData("player1@misaza.test", "secret1", "ImgRebuy2", "REBUYBREAK2", 15000)]
-        public void Rebuy_BuysChips(string email, string password, string button, string command, double chipsLeft)
+        [InlineData("ImgRebuy1", "REBUYBREAK1", 20000)]
+        [InlineData("ImgRebuy2", "REBUYBREAK2", 15000)]
+        public void Rebuy_BuysChips(string button, string command, double chipsLeft)
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(OmahaHunt))
             {
-                phone.SignIn(email, password);
-                Join(phone, "T1");
                 phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
                 Assert.Equal("Rebuy", phone.Find<Label>("lblTourneyPopupHeader").Text);
                 phone.Run("tap " + button);
-                phone.Until(() => Sent(phone, command + "\tT1") && App.objMainUserViewModel.PlayerChip == chipsLeft);
+                phone.Until(() => Sent(phone, command + "\tT3") && App.objMainUserViewModel.PlayerChip == chipsLeft);
                 Assert.False(Shown(phone, "objTourneyAddOnRebuyView"));
             }
         }
@@ -255,33 +296,35 @@ namespace MisaZa.Tests
         [Fact]
         public void Rebuy2X_NotOffered_IsRefused()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(OmahaHunt, "player2@misaza.test", "secret2"))
             {
-                phone.SignIn("player2@misaza.test", "secret2");
-                Join(phone, "T1");
                 phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
                 Assert.False(phone.Find<CSTCustomButton>("ImgRebuy2").IsEnabled);
                 phone.Run("tap ImgRebuy2");
                 Assert.True(Shown(phone, "objTourneyAddOnRebuyView"));
-                Assert.False(Sent(phone, "REBUYBREAK2\tT1"));
+                Assert.False(Sent(phone, "REBUYBREAK2\tT3"));
             }
+        }
+
+        /// <summary>Cancels the rebuy offered on sitting down, folds the first hand and waits for the add-on offer.</summary>
+        static void ReachTheAddOn(Phone phone)
+        {
+            phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
+            phone.Run("tap ImgCancel");
+            Assert.False(Shown(phone, "objTourneyAddOnRebuyView"));
+            Fold(phone, "T3");
+            phone.Until(() => phone.Find<Label>("lblTourneyPopupHeader").Text == "Add on" && Shown(phone, "objTourneyAddOnRebuyView"));
         }
 
         [Fact]
         public void AddOn_AfterTheFirstHand_BuysChips()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(OmahaHunt))
             {
-                phone.SignIn();
-                Join(phone, "T1");
-                phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
-                phone.Run("tap ImgCancel");
-                Assert.False(Shown(phone, "objTourneyAddOnRebuyView"));
-                Fold(phone, "T1");
-                phone.Until(() => phone.Find<Label>("lblTourneyPopupHeader").Text == "Add on" && Shown(phone, "objTourneyAddOnRebuyView"));
+                ReachTheAddOn(phone);
                 Assert.Equal("Do you want to buy add on 3000 chips for 10000?", phone.Find<Label>("lblMessage").Text);
                 phone.Run("tap ImgAddOn");
-                phone.Until(() => Sent(phone, "ADDON\tT1") && App.objMainUserViewModel.PlayerChip == 15000);
+                phone.Until(() => Sent(phone, "ADDON\tT3") && App.objMainUserViewModel.PlayerChip == 15000);
                 Assert.False(Shown(phone, "objTourneyAddOnRebuyView"));
                 Assert.DoesNotContain(phone.Server.Received, r => r.Contains("REBUYBREAK"));
             }
@@ -290,14 +333,9 @@ namespace MisaZa.Tests
         [Fact]
         public void AddOn_WithoutEnoughChips_IsRefused_DepositOpensTheCashier()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(OmahaHunt, "player2@misaza.test", "secret2"))
             {
-                phone.SignIn("player2@misaza.test", "secret2");
-                Join(phone, "T1");
-                phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
-                phone.Run("tap ImgCancel");
-                Fold(phone, "T1");
-                phone.Until(() => phone.Find<Label>("lblTourneyPopupHeader").Text == "Add on" && Shown(phone, "objTourneyAddOnRebuyView"));
+                ReachTheAddOn(phone);
                 phone.Run("tap ImgAddOn");
                 Assert.StartsWith("You do not have enough chips for ADD ON", Android.Widget.Toast.LastShown);
                 phone.Run("tap ImgDeposit");
@@ -309,45 +347,37 @@ namespace MisaZa.Tests
         [Fact]
         public void Offer_ClosesWhenItsCountdownEnds()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(OmahaHunt))
             {
-                phone.Server.Data.tourneyTables[0].offerSeconds = 2;
-                phone.SignIn();
-                Join(phone, "T1");
-                phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
+                phone.Server.Data.tournaments[1].offerSeconds = 2;
+                ReachTheAddOn(phone);
                 Assert.Equal("2 sec", phone.Find<Label>("lblTimeSpan").Text);
                 phone.Until(() => !Shown(phone, "objTourneyAddOnRebuyView"));
-                Assert.DoesNotContain(phone.Server.Received, r => r.Contains("REBUYBREAK"));
+                Assert.DoesNotContain(phone.Server.Received, r => r.Contains("ADDON"));
             }
         }
 
-        /// <summary>Plays the first two hands of T1 (folding) and waits for the ICM deal.</summary>
+        /// <summary>Folds the first two hands at Night Turbo's table and waits for the ICM deal.</summary>
         static void ReachTheDeal(Phone phone)
         {
-            phone.SignIn();
-            Join(phone, "T1");
-            phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
-            phone.Run("tap ImgCancel");
-            Fold(phone, "T1");
-            phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
-            phone.Run("tap ImgCancel");
-            Fold(phone, "T1");
+            Fold(phone, "T4");
+            Fold(phone, "T4");
             phone.Until(() => Shown(phone, "objTourneyDealDetailsView"));
         }
 
         [Fact]
         public void IcmDeal_Accepted_EndsTheTournamentWithThePlacedMessage()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(NightTurbo))
             {
                 ReachTheDeal(phone);
                 var rows = phone.Find<ListView>("TourneyDealPlayerList").ItemsSource.Cast<DealDataClass>().ToList();
                 Assert.Equal(3, rows.Count);
                 var mine = rows.Single(r => r.PlayerName == "player1@misaza.test");
                 phone.Run("tap ImgAccept");
-                phone.Until(() => Sent(phone, "ICMACCEPT\tT1") && Shown(phone, "objTournamentWinnerView"));
+                phone.Until(() => Sent(phone, "ICMACCEPT\tT4") && Shown(phone, "objTournamentWinnerView"));
                 string message = phone.Find<TournamentWinnerView>("objTournamentWinnerView").FindByName<Label>("lblMessage").FormattedText.ToString();
-                Assert.Contains("Thank you for playing the Sunday Special Tournament.", message);
+                Assert.Contains("Thank you for playing the Night Turbo Tournament.", message);
                 Assert.Contains("You placed " + mine.PlayerSrNo, message);
                 Assert.Contains("won " + mine.PlayerPayout + " which has been deposited", message);
                 phone.Run("tap ImgOk");
@@ -360,20 +390,20 @@ namespace MisaZa.Tests
         [InlineData("ImgClosePopup")]
         public void IcmDeal_RejectedOrClosed_IsDeclined(string button)
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(NightTurbo))
             {
                 ReachTheDeal(phone);
                 phone.Run("tap " + button);
-                phone.Until(() => Sent(phone, "ICMDECLINED\tT1") && !Shown(phone, "objTourneyDealDetailsView"));
+                phone.Until(() => Sent(phone, "ICMDECLINED\tT4") && !Shown(phone, "objTourneyDealDetailsView"));
             }
         }
 
         [Fact]
         public void IcmDeal_ClosesWhenItsCountdownEnds()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(NightTurbo))
             {
-                phone.Server.Data.tourneyTables[0].dealSeconds = 2;
+                phone.Server.Data.tournaments[2].dealSeconds = 2;
                 ReachTheDeal(phone);
                 phone.Until(() => !Shown(phone, "objTourneyDealDetailsView"));
                 Assert.DoesNotContain(phone.Server.Received, r => r.Contains("ICM"));
@@ -383,15 +413,12 @@ namespace MisaZa.Tests
         [Fact]
         public void Busted_OutOfThePrizes_GetsTheBetterLuckMessage()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(NightTurbo))
             {
-                phone.SignIn();
-                Join(phone, "T2");
-                phone.Until(() =>
-                {
-                    if (Shown(phone, "PlayerActionButton") && Shown(phone, "btnCall")) phone.Run("tap btnCall");
-                    return Shown(phone, "objTournamentWinnerView");
-                });
+                Turn(phone);
+                phone.Run("tap btnPre1");
+                phone.Run("tap btnRaise");
+                phone.Until(() => Shown(phone, "objTournamentWinnerView"));
                 string message = phone.Find<TournamentWinnerView>("objTournamentWinnerView").FindByName<Label>("lblMessage").FormattedText.ToString();
                 Assert.Contains("We wish you better luck next time.", message);
             }
@@ -400,16 +427,14 @@ namespace MisaZa.Tests
         [Fact]
         public void LeavingTheTable_KeepsTheConnectionForTheNextJoin()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(Mumbai))
             {
-                phone.SignIn();
-                Join(phone, "101");
                 phone.Run("back");
                 phone.Run("tap ImgExit");
-                phone.Until(() => phone.Page is MainTabPage && Sent(phone, "EXITTABLE\t101"));
+                phone.Until(() => phone.Page is NewGameLobby && Sent(phone, "EXITTABLE\t101"));
                 // The stack comes back less the small blind the folded hand took.
                 phone.Until(() => App.objMainUserViewModel.PlayerChip == 24990);
-                Join(phone, "101");
+                Open(phone, Mumbai);
                 Turn(phone);
             }
         }
@@ -417,14 +442,12 @@ namespace MisaZa.Tests
         [Fact]
         public void ConnectionLost_TheTableCloses()
         {
-            using (var phone = new Phone())
+            using (var phone = AtTable(Mumbai))
             {
-                phone.SignIn();
-                Join(phone, "101");
                 phone.Server.DropConnection("player1@misaza.test");
                 phone.Until(() => Shown(phone, "objCloseGameTableView"));
                 phone.Run("tap ImgExit");
-                phone.Until(() => phone.Page is MainTabPage);
+                phone.Until(() => phone.Page is NewGameLobby);
                 Assert.False(ModCommon.IsGameTableOpen);
             }
         }

@@ -123,22 +123,6 @@ namespace MisaZa.Tests
             }
         }
 
-        [Fact]
-        public void TourneyInfo_ShowsTheTwelveRowsAndMyPosition_Closes()
-        {
-            using (var phone = SignedInAtTable())
-            {
-                Open(new TourneyInfo { TourneyId = "900", MyRank = "Rank 2", IsPageOpen = true });
-                phone.Until(() => (phone.Find<ListView>("TourneyInfoList").ItemsSource as System.Collections.IList)?.Count == 12);
-                var screen = Run(phone, "show");
-                foreach (var row in new[] { "Tournament ID :  | 900", "Type :  | HOLDEM", "Limit :  | No Limit", "My Position :  | 2", "Current Level :  | 50/100",
-                                            "Next Level :  | 100/200", "Places Paid :  | 3", "Prize Pool :  | 10000", "Highest Stack :  | 4450", "Average Stack :  | 3333.33" })
-                    Assert.Contains(row, screen);
-                Run(phone, "tap ImgClosePopup");
-                Assert.Null(Top);
-            }
-        }
-
         PlayerHandHistory OpenHistory(Phone phone, string tableId, int tournamentId)
         {
             var list = System.Threading.Tasks.Task.Run(() => GameTablePopupViewModel.GetTableHandHistory(tableId, tournamentId)).Result;
@@ -173,10 +157,10 @@ namespace MisaZa.Tests
                 Assert.Contains("Showdown | <> | <> | <> | <> | <> | Pair of Aces | 240", stages);
                 Run(phone, "tap closeArea");
                 Assert.Null(Top);
-                OpenHistory(phone, "T900", 900);
+                OpenHistory(phone, "T3", 502);
                 phone.Until(() => phone.Find<Label>("lblHandNumber").Text == "Hand Id : 7001");
-                Assert.Contains("\"Tour ID:900\"", Run(phone, "show"));
-                Assert.Contains("player1 | <ActionWIN> | 150", Rows(phone.Find<ListView>("LastHandDetailsListView")));
+                Assert.Contains("\"Tour ID:502\"", Run(phone, "show"));
+                Assert.Contains("player1 | <ActionWIN> | 100", Rows(phone.Find<ListView>("LastHandDetailsListView")));
             }
         }
 
@@ -329,15 +313,8 @@ namespace MisaZa.Tests
 
         static bool Sent(Phone phone, string line) => phone.Server.Received.Any(r => r.EndsWith(">" + line));
 
-        /// <summary>Joins a table as the lobby does; the player sits at seat 1, a house player at seat 2.</summary>
-        static Phone AtTheTable(string tableId = "101")
-        {
-            var phone = new Phone();
-            phone.SignIn();
-            App.objMainUserViewModel.objAsyncSocketClient.SendCommand.Execute("JOINTABLE\t" + tableId + "\t\n");
-            phone.Until(() => phone.Page is MisaZa.Views.GameTables.GameTable && phone.Find<Label>("Seat1").IsVisible);
-            return phone;
-        }
+        /// <summary>Mumbai opened from the cash games' lobby; the player sits at seat 1, a house player at seat 2.</summary>
+        static Phone AtTheTable() => GameTableTests.AtTable(GameTableTests.Mumbai);
 
         /// <summary>Folds the player's hand (the menu opens outside the turn) and taps a Game Options opener.</summary>
         static void FromTheMenu(Phone phone, string tableId, string opener)
@@ -373,20 +350,32 @@ namespace MisaZa.Tests
                 FromTheMenu(phone, "101", "ImgExitTable");
                 Assert.IsType<TableExitPopup>(Top);
                 Run(phone, "tap ImgExit");
-                phone.Until(() => phone.Page is MisaZa.Views.Lobby.MainTabPage && Sent(phone, "EXITTABLE\t101"));
+                phone.Until(() => phone.Page is MisaZa.Views.Lobby.NewGameLobby && Sent(phone, "EXITTABLE\t101"));
                 Assert.DoesNotContain(Me, phone.Server.Data.tables[0].seated);
                 phone.Until(() => App.objMainUserViewModel.PlayerChip == 24990);
             }
         }
 
         [Fact]
-        public void Table_TourneyInfoOpener_AtATournamentTable()
+        public void Table_TourneyInfoOpener_ShowsTheTournamentAsItPlays_Closes()
         {
-            using (var phone = AtTheTable("T1"))
+            using (var phone = GameTableTests.AtTable(GameTableTests.OmahaHunt))
             {
-                FromTheMenu(phone, "T1", "ImgTourneyInfo");
-                Assert.IsType<TourneyInfo>(Top);
-                phone.Until(() => Screen.Render().Contains("Tournament ID :  | 900"));
+                // The rebuy offered on sitting down and the add-on after the first hand are declined.
+                phone.Run("tap ImgCancel");
+                GameTableTests.Fold(phone, "T3");
+                phone.Until(() => phone.Find<Label>("lblTourneyPopupHeader").Text == "Add on");
+                phone.Run("tap ImgCancel");
+                phone.Run("tap IconslideUpSettings");
+                phone.Run("tap ImgTourneyInfo");
+                phone.Until(() => (phone.Find<ListView>("TourneyInfoList")?.ItemsSource as System.Collections.IList)?.Count == 12);
+                var screen = Run(phone, "show");
+                // Stacks: player1 3400 at the table, player2's 2600 held there, the house players' 3000 each less or plus the pot of 100.
+                foreach (var row in new[] { "Tournament ID :  | 502", "Type :  | OMAHA", "Limit :  | Pot Limit", "My Position :  | 1", "Current Level :  | 50/100",
+                                            "Next Level :  | 100/200", "Places Paid :  | 1", "Prize Pool :  | 20000", "Highest Stack :  | 3400", "Average Stack :  | 3000" })
+                    Assert.Contains(row, screen);
+                Run(phone, "tap ImgClosePopup");
+                Assert.Null(Top);
             }
         }
 
@@ -397,7 +386,11 @@ namespace MisaZa.Tests
             {
                 FromTheMenu(phone, "101", "ImgHandHistory");
                 phone.Until(() => Top is PlayerHandHistory && phone.Find<Label>("lblHandNumber")?.Text == "Hand Id : 7002");
-                phone.Until(() => Rows(phone.Find<ListView>("LastHandDetailsListView")).Contains("Ravi | <ActionWIN> | 20"));
+                // Folded before the flop: one street, the big blind's uncalled 10 back to Ravi, a pot of 20.
+                phone.Until(() => Rows(phone.Find<ListView>("LastHandDetailsListView")).Contains("Ravi | <ActionWIN> | 20 | 2.01K"));
+                var rows = Rows(phone.Find<ListView>("LastHandDetailsListView"));
+                Assert.Contains("Ravi | <ActionRETURN> | -10 | 1.99K", rows);
+                Assert.DoesNotContain("Flop", rows.Replace("Pre-Flop", ""));
             }
         }
 
@@ -410,6 +403,7 @@ namespace MisaZa.Tests
                 Assert.IsType<SelectHandForVisualizer>(Top);
                 Run(phone, "tap btnSearch");
                 phone.Until(() => ((ViewHandListViewModel)Top.BindingContext).HandList.Any(h => h.HandId == 7002));
+                Assert.Equal(20, ((ViewHandListViewModel)Top.BindingContext).HandList.Single(h => h.HandId == 7002).V_TotalPotAmount);
             }
         }
 
