@@ -4,7 +4,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
-using System.Threading.Tasks;
+using System.Threading;
 
 using GameServerStandIn;
 using Xamarin.Forms;
@@ -13,13 +13,36 @@ namespace DeviceStandIn
 {
     public static class Program
     {
-        /// <summary>Runs the main-thread queue until it has been idle a while.</summary>
-        public static void Settle(int idleMilliseconds = 150, int maxMilliseconds = 3000)
+        /// <summary>
+        /// Runs the main-thread queue until the app has settled: the queue and the thread pool (what the app does on
+        /// other threads, or after a short delay) idle a while.
+        /// </summary>
+        public static void Settle(int idleMilliseconds = 200, int maxMilliseconds = 5000)
         {
             var end = DateTime.UtcNow.AddMilliseconds(maxMilliseconds);
             var idleSince = DateTime.UtcNow;
             while (DateTime.UtcNow < end && (DateTime.UtcNow - idleSince).TotalMilliseconds < idleMilliseconds)
-                if (Forms.RunPending(10) > 0) idleSince = DateTime.UtcNow;
+                if (Forms.RunPending(10) > 0 || PoolBusy()) idleSince = DateTime.UtcNow;
+        }
+
+        static int idleBusy;
+        static DateTime idleBusySeen;
+
+        /// <summary>
+        /// Whether work waits for the thread pool or runs on it, besides the threads that wait for good (a test
+        /// runner's): as many as the fewest seen busy within ten seconds.
+        /// </summary>
+        static bool PoolBusy()
+        {
+            ThreadPool.GetMaxThreads(out int max, out _);
+            ThreadPool.GetAvailableThreads(out int available, out _);
+            int busy = max - available;
+            if (busy <= idleBusy || DateTime.UtcNow - idleBusySeen > TimeSpan.FromSeconds(10))
+            {
+                idleBusy = busy;
+                idleBusySeen = DateTime.UtcNow;
+            }
+            return ThreadPool.PendingWorkItemCount > 0 || busy > idleBusy;
         }
 
         public static void Main(string[] args)
@@ -37,13 +60,15 @@ namespace DeviceStandIn
                 Settle();
                 Console.Write(Screen.Render());
 
+                Screen.Server = server;
                 var input = new BlockingCollection<string>();
-                Task.Run(() =>
+                // A thread of its own: waiting for a line keeps no pool thread busy.
+                new Thread(() =>
                 {
                     string line;
                     while ((line = Console.ReadLine()) != null) input.Add(line);
                     input.CompleteAdding();
-                });
+                }) { IsBackground = true }.Start();
                 while (!Forms.QuitRequested)
                 {
                     Forms.RunPending();

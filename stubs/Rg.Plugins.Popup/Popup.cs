@@ -62,6 +62,9 @@ namespace Rg.Plugins.Popup.Pages
         }
 
         protected virtual bool OnBackgroundClicked() => CloseWhenBackgroundIsClicked;
+
+        /// <summary>The back key closes the popup unless a page overrides this to keep itself open.</summary>
+        protected override bool OnBackButtonPressed() => false;
     }
 }
 

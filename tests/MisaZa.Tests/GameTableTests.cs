@@ -422,7 +422,8 @@ namespace MisaZa.Tests
                 phone.SignIn();
                 Join(phone, "101");
                 phone.Server.DropConnection("player1@misaza.test");
-                phone.Until(() => Shown(phone, "objCloseGameTableView"));
+                // The table's notice is reached once the app has connected again and the no-connection popup is gone.
+                phone.Until(() => Shown(phone, "objCloseGameTableView") && Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count == 0);
                 phone.Run("tap ImgExit");
                 phone.Until(() => phone.Page is MainTabPage);
                 Assert.False(ModCommon.IsGameTableOpen);

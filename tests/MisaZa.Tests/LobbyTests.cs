@@ -316,12 +316,7 @@ namespace MisaZa.Tests
                 phone.Until(() => Rows(phone) == 1 && Item(phone, 0).Tournamentid == "503");
                 Assert.False(phone.Find<Label>("lblActiveTable").IsVisible);
 
-                // The finger lands on the close box of the card.
-                var list = phone.Find<FlowListView>("ActiveTableList");
-                var card = (View)list.FlowColumnTemplate.CreateContent();
-                card.BindingContext = Item(phone, 0);
-                var close = ((Grid)card).Children.OfType<BoxView>().Single(b => b.GestureRecognizers.Count > 0);
-                ((TapGestureRecognizer)close.GestureRecognizers[0]).SendTapped(close);
+                phone.Run("tap OnCloseTable 0");
                 phone.Until(() => Rows(phone) == 0 && phone.Find<Label>("lblActiveTable").IsVisible);
             }
         }

@@ -254,7 +254,7 @@ namespace MisaZa.Tests
                 OpenOther(commands);
                 phone.Until(() => Screen.Render().Contains("\"33.3 %\""));
                 Assert.Contains("Label - \"player2\"", Run(phone, "show"));
-                Run(phone, "tap Tick1");
+                Run(phone, "tap FirstTap");
                 Run(phone, "type ColorNote " + new string('x', 40));
                 Assert.Equal(30, phone.Find<Entry>("ColorNote").Text.Length);
                 Run(phone, "tap chkMutePlayer");
@@ -420,7 +420,7 @@ namespace MisaZa.Tests
             {
                 Run(phone, "tap Seat2");
                 Assert.IsType<ShowOtherProfileData>(Top);
-                Run(phone, "tap Tick1");
+                Run(phone, "tap FirstTap");
                 Run(phone, "tap ImgClosePopup");
                 Assert.Equal(Color.FromHex("#ff84ff"), phone.Find<Label>("Seat2").TextColor);
                 Run(phone, "tap Seat2");

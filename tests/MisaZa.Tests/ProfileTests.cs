@@ -48,7 +48,8 @@ namespace MisaZa.Tests
                     typeof(GameSettingPopupPage), typeof(LanguagePopup), typeof(SwitchAccountPopup), typeof(ChatSettingPopup), typeof(BindMailBox) };
                 for (int row = 0; row < 9; row++)
                 {
-                    phone.Run("tap SettingsMenu " + row);
+                    // A quick double tap: the second lands before the popup is up.
+                    Assert.Null(DeviceStandIn.Screen.Run("tap SettingsMenu " + row));
                     phone.Run("tap SettingsMenu " + row);
                     Assert.Equal(2, PopupNavigation.Instance.PopupStack.Count);
                     Assert.IsType(opened[row], Top);
@@ -70,13 +71,7 @@ namespace MisaZa.Tests
                 Assert.Contains("Bet | <RadioBtn2>", Rows("SoundList"));
                 phone.Run("tap SoundList 0");
                 phone.Run("tap SoundList 6");
-                // The preview icon of the "Bet" row, touched as the list shows it.
-                var list = phone.Find<ListView>("SoundList");
-                var bet = list.ItemsSource.Cast<object>().ElementAt(6);
-                var cell = (ViewCell)list.ItemTemplate.CreateContent();
-                cell.View.BindingContext = bet;
-                var preview = ((Grid)cell.View).Children.Single(v => v.GestureRecognizers.Count > 0);
-                ((TapGestureRecognizer)preview.GestureRecognizers[0]).SendTapped(preview);
+                phone.Run("tap OnSoundClick 6");
                 Assert.Equal("BET.mp3@1", CrossSimpleAudioPlayer.Played.Last());
                 phone.Run("tap lblSaveButton");
                 Assert.True(SettingsImplementationChanges.IsTurnEnd);
@@ -168,12 +163,10 @@ namespace MisaZa.Tests
                 phone.Run("tap PlayerColorItemList 4");
                 Assert.Equal(Color.FromHex("#E91E63"), phone.Find<RoundedBox>("PlayerChatPicker").BackgroundColor);
                 phone.Run("tap WinningTextPicker");
-                var winning = phone.Find<Views.Menu.WinningTextColorPicker>("ColorPickerSlide3");
-                var winningList = (DLToolkit.Forms.Controls.FlowListView)winning.Content.LogicalChildren.OfType<DLToolkit.Forms.Controls.FlowListView>().Single();
-                winningList.FlowPerformTap(winningList, winningList.FlowItemsSource[5]);
+                phone.Run("tap ColorItemList 5");
                 Assert.Equal(Color.FromHex("#FF5722"), phone.Find<RoundedBox>("WinningTextPicker").BackgroundColor);
                 phone.Run("tap FontSizePicker");
-                phone.Run("tap Chk_Small");
+                phone.Run("tap OnItemSmallClick");
                 phone.Run("tap lblDisableEmo");
                 Assert.Equal(1, phone.Find<Image>("Check").Opacity);
                 phone.Run("tap lblSaveButton");
@@ -281,18 +274,19 @@ namespace MisaZa.Tests
                 Assert.IsType<Career>(phone.Page);
                 phone.Until(() => Rows("SessionList").Contains("S5001"));
                 Assert.Equal("03/12/2026 | S5007 | 18 | -120.00\n01/12/2026 | S5001 | 42 | 350.50", Rows("SessionList"));
-                string[] choices = { "RB_TexasImageLB", "RB_OmahaImageLB", "RB_TRIT", "RB_ORIT", "RB_O5Card", "RB_ORIT5Card", "RB_SNGGTImage", "RB_MTTGTImage" };
+                string[] choices = { "OnCashGameTexasClick", "OnCashGameOmahaClick", "OnCashGameTexasRITClick", "OnCashGameOmahaRITClick", "OnCashGameOmaha5CardClick",
+                    "OnCashGameOmahaRIT5CardClick", "OnGlobalSNGClick", "OnGlobalMTTClick" };
                 string[] keys = { "CashGameTexas", "CashGameOmaha", "CashGameTexasRTI", "CashGameOmahaRTI", "CashGameOmaha5Card", "CashGameOmahaRIT5Card", "GlobalSNG", "GlobalMTT" };
                 var raised = new System.Collections.Generic.List<string>();
                 phone.Find<Views.Menu.CareerMainMenu>("CareerMenu").ClubItemClicked += raised.Add;
                 foreach (var choice in choices)
                 {
-                    if (choice == "RB_SNGGTImage") phone.Run("tap UpGT");
+                    if (choice == "OnGlobalSNGClick") phone.Run("tap UpGT");
                     phone.Run("tap " + choice);
                 }
                 Assert.Equal(keys, raised);
                 phone.Until(() => Rows("SessionList").Contains("-50.00") == false && phone.Find<Label>("lblNoSessions").IsVisible);
-                phone.Run("tap RB_SNGGTImage");
+                phone.Run("tap OnGlobalSNGClick");
                 phone.Until(() => Rows("SessionList") == "07/12/2026 | T7003 | 61 | -50.00");
                 Assert.Equal(Color.FromHex("#F44336"), new ReportChipsColorConverter().Convert(-50.0, typeof(Color), null, null));
                 phone.Run("back");
