@@ -315,18 +315,9 @@ namespace MisaZa.Tests
                 phone.Run("tap lblWatcherTab");
                 phone.Until(() => Rows(phone) == 1 && Item(phone, 0).Tournamentid == "503");
                 Assert.False(phone.Find<Label>("lblActiveTable").IsVisible);
-                TapCloseBox(phone, Item(phone, 0));
+                phone.Run("tap OnCloseTable 0");
                 phone.Until(() => Rows(phone) == 0 && phone.Find<Label>("lblActiveTable").IsVisible);
             }
-        }
-
-        /// <summary>The finger lands on the close box of the item's card (the list makes no cards here, so one is made from its template).</summary>
-        static void TapCloseBox(Phone phone, GameLobbyViewModel.ActiveTableTabModel item)
-        {
-            var card = (View)phone.Find<FlowListView>("ActiveTableList").FlowColumnTemplate.CreateContent();
-            card.BindingContext = item;
-            var close = ((Grid)card).Children.OfType<BoxView>().Single(b => b.GestureRecognizers.Count > 0);
-            ((TapGestureRecognizer)close.GestureRecognizers[0]).SendTapped(close);
         }
 
         /// <summary>Player1, with no table open, ticks both running tournaments in the popup and joins them.</summary>
@@ -369,8 +360,8 @@ namespace MisaZa.Tests
                 phone.Run("back");
                 phone.Run("tap lblActiveTables");
                 phone.Until(() => Rows(phone) == 2);
-                var card = Enumerable.Range(0, 2).Select(i => Item(phone, i)).Single(t => t.tableid == open);
-                TapCloseBox(phone, card);
+                int row = Enumerable.Range(0, 2).Single(i => Item(phone, i).tableid == open);
+                phone.Run("tap OnCloseTable " + row);
                 phone.Until(() => MultiGameTable.Current.OpenTableIds.Count == 0);
                 Assert.Contains("player1@misaza.test>EXITTABLE\t" + open, phone.Server.Received);
             }
