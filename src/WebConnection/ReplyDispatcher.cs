@@ -93,7 +93,9 @@ namespace MisaZa.WebConnection
                     case "JOINTABLE":
                         if (f[1] == "OK")
                         {
-                            ModCommon.ImplemultiTable.NotifyMultiGameTableControl(new { tableid = f[2], IsTable = true, Tournamentid = "" });
+                            // A table open already only hears its seat (its page asked for it); another one is shown.
+                            if (!MisaZa.Views.GameTables.MultiGameTable.Current.OpenTableIds.Contains(f[2]))
+                                ModCommon.ImplemultiTable.NotifyMultiGameTableControl(new { tableid = f[2], IsTable = true, Tournamentid = "" });
                             if (!ModCommon.IsGameTableOpen)
                                 MessagingCenter.Send<App, bool>(App.CurrentApp, "ShowTableGameTable", true);
                             MessagingCenter.Send<App, string[]>(App.CurrentApp, "GameTableReply", f);
