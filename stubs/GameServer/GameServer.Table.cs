@@ -29,13 +29,6 @@ namespace GameServerStandIn
             lock (sessions) return sessions.Find(s => s.Player?.email == email);
         }
 
-        /// <summary>Closes a player's connection, as a network loss would.</summary>
-        public void DropConnection(string email)
-        {
-            var session = SessionOf(email);
-            session?.Writer.BaseStream.Close();
-        }
-
         [Command("JOINTABLE")]
         string JoinTable(Session s, string[] f)
         {

@@ -272,7 +272,9 @@ namespace MisaZa.Tests
         {
             using (var phone = OpenCashier())
             {
-                Account(phone, "player1@misaza.test").walletId = "0x2222222222222222222222222222222222222222";
+                phone.Run("tap lblDepositTab");
+                phone.Run("type EntryWalletAddress 0x2222222222222222222222222222222222222222");
+                phone.Run("tap btnProceed");
                 phone.Run("tap lblWithdrawTab");
                 phone.Run("type txtEnterAmount 6000");
                 phone.Run("tap lblSelectBank");

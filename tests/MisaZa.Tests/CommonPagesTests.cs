@@ -128,7 +128,7 @@ namespace MisaZa.Tests
             using (var phone = new Phone())
             {
                 phone.SignIn();
-                phone.Server.DropConnections();
+                phone.Run("drop");
                 phone.Until(() => TopPopup?.Content is NoInternetView);
                 Assert.Equal("No connection. Reconnecting...", phone.Find<Label>("lblNoInternet").Text);
                 phone.Until(() => PopupNavigation.Instance.PopupStack.Count == 0);

@@ -444,7 +444,7 @@ namespace MisaZa.Tests
         {
             using (var phone = AtTable(Mumbai))
             {
-                phone.Server.DropConnection("player1@misaza.test");
+                phone.Run("drop");
                 // The table's notice is reached once the app has connected again and the no-connection popup is gone.
                 phone.Until(() => Shown(phone, "objCloseGameTableView") && Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count == 0);
                 phone.Run("tap ImgExit");

@@ -32,7 +32,7 @@ namespace MisaZa.Tests
             var data = Path.Combine(Path.GetTempPath(), "misaza-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = null;
-            Server = GameServer.Start();
+            Server = Screen.Server = GameServer.Start();
             Environment.SetEnvironmentVariable("MISAZA_SOCKET", Server.SocketAddress);
             Environment.SetEnvironmentVariable("MISAZA_BASE_URL", Server.BaseUrl);
             if (languageChosen)
