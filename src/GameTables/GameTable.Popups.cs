@@ -128,7 +128,6 @@ namespace MisaZa.Views.GameTables
                         SettingsImplementationChanges.ObjPlayerNote.TryGetValue(SeatPlayers[i][2], out var note);
                         SetSeatColor(i, note?.PlayerColorCode ?? "");
                     }
-                    IsMyHandRunning = false;
                     break;
                 case "HANDSTART":
                     IsMyHandRunning = SeatPlayers.ContainsKey(mySeat) && double.Parse(SeatPlayers[mySeat][1], CultureInfo.InvariantCulture) > 0;
@@ -136,6 +135,9 @@ namespace MisaZa.Views.GameTables
                 case "ACTION":
                     if (f[2] == mySeat.ToString() && f[3] == "FOLD")
                         IsMyHandRunning = false;
+                    break;
+                case "HANDEND":
+                    IsMyHandRunning = false;
                     break;
             }
         }

@@ -113,6 +113,7 @@ namespace MisaZa.WebConnection
                     case "ACTION":
                     case "TURN":
                     case "ROUNDEND":
+                    case "HANDEND":
                     case "TABLEACTION":
                     case "TOURNEYOFFER":
                     case "REBUY":

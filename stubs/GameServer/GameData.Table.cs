@@ -41,6 +41,8 @@ namespace GameServerStandIn
         public double currentBet;
         public double lastRaise;
         public int toAct = -1;
+        /// <summary>What the table has been sent since the hand began, but the seats: a seated player who opens the table again gets it.</summary>
+        public List<string> lines = new List<string>();
         /// <summary>The hand as the hand history keeps it; appended to GameData.hands when it ends.</summary>
         public PlayedHand record;
     }

@@ -19,6 +19,7 @@ namespace GameServerStandIn
         /// <summary>Sends a line to the signed-in players seated at the table.</summary>
         void TableSend(CashTable t, string line)
         {
+            if (!line.StartsWith("SEATS")) t.hand?.lines.Add(line);
             lock (sessions)
                 foreach (var s in sessions)
                     if (s.Player != null && t.seated.Contains(s.Player.email)) s.Send(line);
@@ -140,6 +141,13 @@ namespace GameServerStandIn
             s.Send(TableInfo(t));
             if (t.stacks != null) s.Send(Seats(t));
             if (seat >= 0 && t.hand == null && !t.nextHandScheduled) PlayHands(t);
+            else if (seat >= 0 && t.hand?.toAct >= 0 && t.hand.hole[seat] != null)
+            {
+                // The hand he was dealt in, as it stands: what the table was sent, his cards and his turn.
+                t.hand.lines.ForEach(s.Send);
+                s.Send(HoleCards(t, seat));
+                if (t.hand.toAct == seat) Prompt(t);
+            }
             return null;
         }
 
@@ -213,8 +221,7 @@ namespace GameServerStandIn
             TableSend(t, "HANDSTART\t" + t.tableId + "\t" + t.handCount + "\t" + (t.dealer + 1));
             foreach (int i in playing)
             {
-                var s = SessionOf(t.seated[i]);
-                s?.Send("HOLECARDS\t" + t.tableId + "\t" + CardText(h.hole[i][0]) + " " + CardText(h.hole[i][1]));
+                SessionOf(t.seated[i])?.Send(HoleCards(t, i));
             }
             h.record = NewHandRecord(t, playing, sb, bb);
             PutIn(t, sb, Math.Min(t.smallBlind, t.stacks[sb]), "SB");
@@ -224,6 +231,9 @@ namespace GameServerStandIn
             h.toAct = NextToAct(t, bb);
             if (h.toAct < 0) EndRound(t);
         }
+
+        static string HoleCards(CashTable t, int seat) =>
+            "HOLECARDS\t" + t.tableId + "\t" + CardText(t.hand.hole[seat][0]) + " " + CardText(t.hand.hole[seat][1]);
 
         static int Deal(TableHand h)
         {

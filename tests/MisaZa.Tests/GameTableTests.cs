@@ -278,6 +278,20 @@ namespace MisaZa.Tests
             }
         }
 
+        [Fact]
+        public void RebuyInTheHand_Back_StillAsksToLeaveInTheMiddleOfAHand()
+        {
+            using (var phone = AtTable(OmahaHunt))
+            {
+                phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
+                phone.Run("tap ImgRebuy1");
+                phone.Until(() => App.objMainUserViewModel.PlayerChip == 20000);
+                Turn(phone);
+                phone.Run("back");
+                Assert.Equal("You are in the middle of a hand.\n Are you sure want to leave the table.", phone.Find<Label>("TableExitMessage").Text);
+            }
+        }
+
         [Theory]
         [InlineData("ImgRebuy1", "REBUYBREAK1", 20000)]
         [InlineData("ImgRebuy2", "REBUYBREAK2", 15000)]

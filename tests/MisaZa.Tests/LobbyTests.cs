@@ -3,8 +3,10 @@ using System.Linq;
 using DeviceStandIn;
 using DLToolkit.Forms.Controls;
 using MisaZa.UtilityClasses;
+using MisaZa.ViewModels.GameTables;
 using MisaZa.ViewModels.Lobby;
 using MisaZa.Views.GameTables;
+using MisaZa.Views.GameTables.SubViews;
 using MisaZa.Views.GlobalTournaments;
 using MisaZa.Views.Lobby;
 using Rg.Plugins.Popup.Services;
@@ -348,20 +350,39 @@ namespace MisaZa.Tests
             }
         }
 
+        /// <summary>Exits the table shown of the two, goes to the active tables and gives the row of the one still open.</summary>
+        static int LeaveTheShownTable(Phone phone, out string open)
+        {
+            phone.Until(() => MultiGameTable.Current.OpenTableIds.Count == 2 && phone.Page is GameTable);
+            phone.Run("back");
+            phone.Run("tap ImgExit");
+            string id = open = MultiGameTable.Current.OpenTableIds.Single();
+            phone.Run("back");
+            phone.Run("tap lblActiveTables");
+            phone.Until(() => Rows(phone) == 2);
+            return Enumerable.Range(0, 2).Single(i => Item(phone, i).tableid == id);
+        }
+
+        [Fact]
+        public void TableLeftForAnother_OpenedAgain_ShowsTheHandAsItStands_AndPlaysOn()
+        {
+            using (var phone = JoinBothRunningTourneys())
+            {
+                GameTableTests.Open(phone, ("lblActiveTables", LeaveTheShownTable(phone, out _)));
+                var table = (GameTablesViewModel)phone.Page.BindingContext;
+                phone.Until(() => phone.Find<VisualElement>("PlayerActionButton").IsVisible);
+                Assert.Contains(Enumerable.Range(1, 10), i => phone.Find<CSTPlayerChip>("PlayerChip" + i).PlayerChipValue == table.BigBlind);
+                phone.Run("tap btnCall");
+                phone.Until(() => phone.Find<CSTPlayerChip>("MainPot").PlayerChipValue > 0 && phone.Find<VisualElement>("PlayerActionButton").IsVisible);
+            }
+        }
+
         [Fact]
         public void CloseBox_ClosesTheOpenTableOfItsCard_AndLeavesItOnTheServer()
         {
             using (var phone = JoinBothRunningTourneys())
             {
-                phone.Until(() => MultiGameTable.Current.OpenTableIds.Count == 2 && phone.Page is GameTable);
-                phone.Run("back");
-                phone.Run("tap ImgExit");
-                string open = MultiGameTable.Current.OpenTableIds.Single();
-                phone.Run("back");
-                phone.Run("tap lblActiveTables");
-                phone.Until(() => Rows(phone) == 2);
-                int row = Enumerable.Range(0, 2).Single(i => Item(phone, i).tableid == open);
-                phone.Run("tap OnCloseTable " + row);
+                phone.Run("tap OnCloseTable " + LeaveTheShownTable(phone, out string open));
                 phone.Until(() => MultiGameTable.Current.OpenTableIds.Count == 0);
                 Assert.Contains("player1@misaza.test>EXITTABLE\t" + open, phone.Server.Received);
             }

@@ -146,8 +146,9 @@ namespace MisaZa.Tests
                 Assert.Contains("\"01 Dec 2026 20:17\"", screen);
                 var stages = Rows(details);
                 Assert.Contains("Pre-Flop", stages);
-                Assert.Contains("Flop | <facecards1_card_3h> | <facecards1_card_3s> | <facecards1_card_jd> | <> | <> | 80", stages);
-                Assert.Contains("player2 | <ActionWIN> | 80", stages);
+                Assert.Contains("Flop | <facecards1_card_3h> | <facecards1_card_3s> | <facecards1_card_jd> | <> | <> | 40", stages);
+                Assert.Contains("player2 | <ActionRETURN> | -40", stages);
+                Assert.Contains("player2 | <ActionWIN> | 40", stages);
                 Run(phone, "tap OnClickHandHistoryImage");
                 Assert.Contains("Hands ID: 5001", Run(phone, "show"));
                 Run(phone, "tap HandHistoryListview 1");
