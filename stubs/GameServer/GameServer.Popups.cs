@@ -165,7 +165,7 @@ namespace GameServerStandIn
         string Emoji(Session session, string[] f)
         {
             if (session.Player == null || f.Length < 4) return null;
-            var table = Data.tables.FirstOrDefault(t => t.tableId == f[1]);
+            var table = FindTable(f[1]);
             int from = table == null ? -1 : table.seated.IndexOf(session.Player.email);
             if (from < 0) return null;
             string line = string.Join("\t", "EMOJI", f[1], (from + 1).ToString(CultureInfo.InvariantCulture), f[2], f[3], f.Length > 4 ? f[4] : "");
