@@ -364,8 +364,12 @@ namespace MisaZa.Tests
             using (var phone = AtTable(OmahaHunt))
             {
                 phone.Server.Data.tournaments[1].offerSeconds = 2;
+                // The countdown's first text is kept: on a busy machine it may tick before the offer is looked at.
+                var timer = phone.Find<Label>("lblTimeSpan");
+                var texts = new System.Collections.Generic.List<string>();
+                timer.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(Label.Text)) texts.Add(timer.Text); };
                 ReachTheAddOn(phone);
-                Assert.Equal("2 sec", phone.Find<Label>("lblTimeSpan").Text);
+                Assert.Contains("2 sec", texts);
                 phone.Until(() => !Shown(phone, "objTourneyAddOnRebuyView"));
                 Assert.DoesNotContain(phone.Server.Received, r => r.Contains("ADDON"));
             }

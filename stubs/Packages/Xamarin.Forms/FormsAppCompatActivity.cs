@@ -29,6 +29,9 @@ namespace Xamarin.Forms.Platform.Android
         public void LoadApplication(Application application)
         {
             showing = this;
+            // The screen of an app shown before goes away: its pages disappear, as the phone's renderers tell them.
+            shown?.SendDisappearing();
+            foreach (var overlay in Overlays.ToArray()) overlay.SendDisappearing();
             Overlays.Clear();
             CurrentApplication = application;
             shown = null;
