@@ -82,10 +82,6 @@ namespace MisaZa.WebConnection
                         // The open game table hears of it too.
                         MessagingCenter.Send<App, string[]>(App.CurrentApp, "GameTableReply", f);
                         break;
-                    case "EXITTABLE":
-                        // EXITTABLE, OK|FAIL, tableId: the table closes on OK.
-                        MessagingCenter.Send(App.CurrentApp, "ExitTable", f);
-                        break;
                     case "EMOJI":
                         // EMOJI, tableId, fromSeat, toSeat, key: the table shows the emoji at the seats.
                         MessagingCenter.Send(App.CurrentApp, "ShowEmoji", f);

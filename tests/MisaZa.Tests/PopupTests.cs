@@ -99,8 +99,6 @@ namespace MisaZa.Tests
         {
             using (var phone = SignedInAtTable())
             {
-                var exited = new List<string[]>();
-                MessagingCenter.Subscribe<App, string[]>(this, "ExitTable", (a, f) => exited.Add(f));
                 var popup = new TableExitPopup { IsInGame = true };
                 popup.PopupCommand += c => { if (c[0] == "EXITTABLE") Send("EXITTABLE\t101"); };
                 Open(popup);
@@ -116,10 +114,7 @@ namespace MisaZa.Tests
                 Open(popup);
                 Run(phone, "tap ImgExit");
                 Assert.Null(Top);
-                phone.Until(() => exited.Count == 1);
-                Assert.Equal(new[] { "EXITTABLE", "OK", "101" }, exited[0]);
-                Assert.Equal("", phone.Server.Data.tables[0].seated[2]);
-                MessagingCenter.Unsubscribe<App, string[]>(this, "ExitTable");
+                phone.Until(() => phone.Server.Data.tables[0].seated[2] == "");
             }
         }
 
