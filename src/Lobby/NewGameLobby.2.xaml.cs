@@ -116,17 +116,17 @@ namespace MisaZa.Views.Lobby
                 }
                 else if (table.IsPassword)
                 {
-                    var panel = new PasswordProtectedPanel(table.Password);
-                    panel.ProtectedTableCommand += (ok) =>
+                    var panel = new PasswordProtectedPanel();
+                    panel.ProtectedTableCommand += (ok, password) =>
                     {
                         if (ok)
-                            SendJoinTable(table);
+                            SendJoinTable(table, password);
                     };
                     await PopupNavigation.Instance.PushAsync(panel);
                 }
                 else
                 {
-                    SendJoinTable(table);
+                    SendJoinTable(table, "");
                 }
                 IsTapped = false;
             }
@@ -138,11 +138,12 @@ namespace MisaZa.Views.Lobby
         }
 
         /// <summary>
-        /// Asks the server for a seat at the table; its answer opens the table or tells why not.
+        /// Asks the server for a seat at the table with the password the player typed (empty for an open table); its
+        /// answer opens the table or tells why not.
         /// </summary>
-        private void SendJoinTable(CashTableData table)
+        private void SendJoinTable(CashTableData table, string password)
         {
-            App.objMainUserViewModel.objAsyncSocketClient.SendCommand.Execute("JOINTABLE\t" + table.TableID + "\t" + (table.Password ?? "") + "\n");
+            App.objMainUserViewModel.objAsyncSocketClient.SendCommand.Execute("JOINTABLE\t" + table.TableID + "\t" + password + "\n");
             MessagingCenter.Send(App.CurrentApp, "ActiveTableListAndCount");
         }
 

@@ -11,12 +11,10 @@ namespace MisaZa.Views.Lobby
     public partial class PasswordProtectedPanel : Rg.Plugins.Popup.Pages.PopupPage
     {
         public event ProtectedTableCommandDelegate ProtectedTableCommand;
-        private string _Password;
         private GameLobbyViewModel vm = new GameLobbyViewModel();
 
-        public PasswordProtectedPanel(dynamic ObjLobbyData)
+        public PasswordProtectedPanel()
         {
-            _Password = ObjLobbyData;
             this.BindingContext = vm;
             InitializeComponent();
         }
@@ -27,7 +25,7 @@ namespace MisaZa.Views.Lobby
         {
             try
             {
-                ProtectedTableCommand?.Invoke(false);
+                ProtectedTableCommand?.Invoke(false, null);
 
                 if (PopupNavigation.Instance.PopupStack.Count > 0) PopupNavigation.Instance.PopAsync();
             }
@@ -55,9 +53,9 @@ namespace MisaZa.Views.Lobby
                     EyeOff.Opacity = 1;
                     Password.IsPassword = false;
                 }
-                if (_Password != null)
+                if (Password.Text != null)
                 {
-                    Password.CursorPosition = _Password.Length + 1;
+                    Password.CursorPosition = Password.Text.Length;
                 }
             }
             catch (Exception ex)
@@ -75,7 +73,7 @@ namespace MisaZa.Views.Lobby
             {
                 if (PopupNavigation.Instance.PopupStack.Count > 0) await PopupNavigation.Instance.PopAsync();
 
-                ProtectedTableCommand?.Invoke(false);
+                ProtectedTableCommand?.Invoke(false, null);
             }
             catch (Exception ex)
             {
@@ -87,11 +85,12 @@ namespace MisaZa.Views.Lobby
         {
             try
             {
-                if (vm.Password == _Password)
+                // The server checks the password the player typed when the table is joined.
+                if (!string.IsNullOrEmpty(vm.Password))
                 {
                     if (PopupNavigation.Instance.PopupStack.Count > 0) await PopupNavigation.Instance.PopAsync();
 
-                    ProtectedTableCommand?.Invoke(true);
+                    ProtectedTableCommand?.Invoke(true, vm.Password);
                 }
                 else
                 {

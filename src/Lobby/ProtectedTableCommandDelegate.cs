@@ -1,7 +1,8 @@
 namespace MisaZa.Views.Lobby
 {
     /// <summary>
-    /// Tells whether the password of a protected table was given right (true) or the popup was closed (false).
+    /// Tells whether a password for a protected table was given (true, with the password typed, for the server to check)
+    /// or the popup was closed (false).
     /// </summary>
-    public delegate void ProtectedTableCommandDelegate(bool IsValid);
+    public delegate void ProtectedTableCommandDelegate(bool IsValid, string Password);
 }

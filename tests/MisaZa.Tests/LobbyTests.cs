@@ -102,7 +102,7 @@ namespace MisaZa.Tests
         }
 
         [Fact]
-        public void GameLobby_PasswordTable_RefusesEmptyAndWrongThenJoinsWithTheRightOne()
+        public void GameLobby_PasswordTable_RefusesEmpty_TheServerRefusesWrong_ThenJoinsWithTheRightOne()
         {
             using (var phone = GameLobby())
             {
@@ -111,11 +111,14 @@ namespace MisaZa.Tests
                 CustomToast.ShortMessage("");
                 phone.Run("tap ImgOK");
                 Assert.Equal("Invalid Password !!!", Toast());
-                CustomToast.ShortMessage("");
+                Assert.DoesNotContain(phone.Server.Received, l => l.Contains("JOINTABLE"));
                 phone.Run("type Password deuce");
                 phone.Run("tap ImgOK");
-                Assert.Equal("Invalid Password !!!", Toast());
-                Assert.DoesNotContain(phone.Server.Received, l => l.Contains("JOINTABLE"));
+                phone.Until(() => Toast() == "Wrong password.");
+                Assert.True(Sent(phone, "JOINTABLE\t102\tdeuce"));
+                Assert.DoesNotContain("player1@misaza.test", phone.Server.Data.tables.Find(t => t.tableId == "102").seated);
+                phone.Run("tap TableList1 1");
+                phone.Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is PasswordProtectedPanel);
                 phone.Run("type Password ace");
                 phone.Run("tap ImgOK");
                 phone.Until(() => Sent(phone, "JOINTABLE\t102\tace"));
