@@ -71,7 +71,7 @@ namespace MisaZa.Views.CommanPages
         /// Disables the button first so repeated taps do not open the link and log out more than
         /// once.
         /// </summary>
-        private void OnBtnUpdatePopup(VisualElement sender, TouchEffect.EventArgs.TouchCompletedEventArgs args)
+        private async void OnBtnUpdatePopup(VisualElement sender, TouchEffect.EventArgs.TouchCompletedEventArgs args)
         {
             try
             {
@@ -86,10 +86,9 @@ namespace MisaZa.Views.CommanPages
                     
                     try
                     {
-                        // SendLogout is not awaited here, so the close below can run before the
-                        // logout request finishes; failures are only traced so the app still
-                        // closes.
-                        App.objMainUserViewModel.SendLogout();
+                        // Logout is awaited before the socket is closed below; failures are only
+                        // traced so the app still closes.
+                        await App.objMainUserViewModel.SendLogout();
                         ModCommon.UnsubscribeMessage();
                     }
                     catch (Exception ex)
