@@ -204,12 +204,16 @@ namespace MisaZa.Views.Lobby
                 // view model.
                 MessagingCenter.Send<App, string>((App)Application.Current, "CloseTableFromActiveList", TableID);
 
-                // The list is re-enabled here, but IsBusy is never reset in this method, so the
-                // busy indicator stays on until something else clears it.
                 ActiveTableList.IsEnabled = true;
+                vm.IsBusy = false;
                 vm.RemoveWatcherTourney(NObjData);
             }
-            catch (System.Exception ex) { ModCommon.TraceLog("Error ActiveTab-OnCloseTable " + ex.Message.ToString()); }
+            catch (System.Exception ex)
+            {
+                ActiveTableList.IsEnabled = true;
+                vm.IsBusy = false;
+                ModCommon.TraceLog("Error ActiveTab-OnCloseTable " + ex.Message.ToString());
+            }
         }
 
         /// <summary>
@@ -271,15 +275,13 @@ namespace MisaZa.Views.Lobby
             {
                 if (e.Item == null)
                     return;
-                // TableData is overwritten on every tap, even while an earlier tap is still
-                // opening; OnTableTap reads this field when it runs, not the item tapped first.
-                TableData = e.Item;
-
                 // IsTapped is the guard against double taps: only the first tap opens a game until
-                // OnTableTap or an error clears the flag, and OnAppearing resets it.
+                // OnTableTap or an error clears the flag, and OnAppearing resets it. TableData is
+                // kept from that first tap, as OnTableTap reads it when it runs.
                 if (!IsTapped)
                 {
                     IsTapped = true;
+                    TableData = e.Item;
                     await ModCommon.ShowGamePageLoading();
                     // This call is not awaited; the work is queued on the main thread and IsTapped
                     // is cleared from inside that queued work.
