@@ -175,7 +175,7 @@ namespace MisaZa.Views.GlobalTournaments
             }
             catch (Exception exception)
             {
-                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit", exception.Message, exception.StackTrace));
+                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit {0} {1}", exception.Message, exception.StackTrace));
 
             }
 

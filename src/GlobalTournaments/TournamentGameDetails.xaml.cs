@@ -89,7 +89,7 @@ namespace MisaZa.Views.GlobalTournaments
                 };
                 Grid.SetRow(playerLabel, 0);
                 Grid.SetColumn(playerLabel, 2);
-                Grid.SetColumnSpan(playerLabel, 2);
+                Grid.SetColumnSpan(playerLabel, 1);
                 playerLabel.SetBinding(Label.TextProperty, new Binding("Players"));
                 // Colour is bound to the chip count rather than to the name, so the converter
                 // decides the colour from chips.
