@@ -114,10 +114,9 @@ namespace MisaZa.Views.Profile
         //On tap event for confirm language settings
         public async void OnConfirm(object sender, EventArgs args)
         {
-            // Tapping the image or label runs this with a 100 ms delay; ContinueWith then calls
-            // OnSaveClick off the UI thread, so the MainPage swap and culture change happen from a
-            // pool thread.
-            await Task.Delay(TimeSpan.FromMilliseconds(100)).ContinueWith((m) => OnSaveClick()).ConfigureAwait(false);
+            // Tapping the image or label runs this with a 100 ms delay; ContinueWith then hands
+            // OnSaveClick to the UI thread, as the MainPage swap must happen there.
+            await Task.Delay(TimeSpan.FromMilliseconds(100)).ContinueWith((m) => Device.BeginInvokeOnMainThread(OnSaveClick)).ConfigureAwait(false);
         }
 
         //Tap completed event for Confirm button

@@ -31,6 +31,19 @@ namespace MisaZa.Tests
         }
 
         [Fact]
+        public void FirstStart_Confirm_ShowsTheLoginFromTheMainThread()
+        {
+            using (var phone = new Phone(languageChosen: false))
+            {
+                bool? onMainThread = null;
+                App.Current.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(App.MainPage)) onMainThread = !Device.IsInvokeRequired; };
+                phone.Run("tap lblConfirm");
+                phone.Until(() => phone.Page is LoginPage);
+                Assert.True(onMainThread);
+            }
+        }
+
+        [Fact]
         public void LaterStart_OpensOnLogin()
         {
             using (var phone = new Phone())
