@@ -18,6 +18,9 @@ namespace MisaZa.Views.Cashier
 {
     public partial class CashierHomePage : ContentPage
     {
+        /// <summary>How many gas price timers the WITHDRAW branch has started; only the last one keeps polling.</summary>
+        int GasPriceTimerCount;
+
         /// <summary>
         /// Entry point for every tab switch. It is async void, so callers cannot await it and any
         /// exception is only logged. Each branch disables the page first and re-enables it only as
@@ -76,12 +79,14 @@ namespace MisaZa.Views.Cashier
                     vm.IsEnabledWithdrawtextbox = true;
                     vm.ISGetContinousGasPrise = true;
                     await vm.GetGasValuePrice();
-                    // Polls the gas price every 65 seconds for as long as the flag stays true.
-                    // Returning false unregisters the timer. The first value is fetched and
-                    // awaited just above, so the tab never waits 65 seconds for a price.
+                    // Polls the gas price every 65 seconds for as long as the flag stays true and
+                    // no later WITHDRAW has started a timer of its own. Returning false unregisters
+                    // the timer. The first value is fetched and awaited just above, so the tab never
+                    // waits 65 seconds for a price.
+                    int gasPriceTimer = ++GasPriceTimerCount;
                     Device.StartTimer(TimeSpan.FromSeconds(65), () =>
                     {
-                        if (vm.ISGetContinousGasPrise)
+                        if (vm.ISGetContinousGasPrise && gasPriceTimer == GasPriceTimerCount)
                         {
                             // Not awaited inside the timer callback; the callback must return a
                             // bool right away to decide whether it repeats.
