@@ -396,7 +396,7 @@ namespace MisaZa.Views.Cashier
                         ConsoleLogger.Log("e.Error == null");
                     }
                 }
-                catch (Exception ex) { }
+                catch (Exception ex) { ModCommon.TraceLog("Error Cashier-GetDeghTransaferHistoryByPlayer " + ex.Message); }
             };
             // The signature is computed over the exact sendData string that is appended to the
             // query below. The two must stay identical, and the header must be added before the

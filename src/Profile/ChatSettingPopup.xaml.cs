@@ -51,6 +51,7 @@ namespace MisaZa.Views.Profile
             }
             catch (Exception ex)
             {
+                ModCommon.TraceLog("Error ChatSettingPopup-ChatSettingPopup " + ex.Message);
             }
         }
 

@@ -38,7 +38,7 @@ namespace MisaZa.Views.Profile
             }
             catch (Exception ex)
             {
-               
+                ModCommon.TraceLog("Error FeedbackRecordList-GetFeedBackList " + ex.Message);
             }
         }
 
