@@ -262,6 +262,8 @@ namespace MisaZa.Views.Profile {
 				MessagingCenter.Send<App>((App)Application.Current, "ChangeTableTheme");
 			} catch (Exception ex) {
 				UtilityClasses.ModCommon.TraceLog ("Error Theme-SaveThemeSetting " + ex.Message.ToString());
+				// Passed on, so the caller shows no success toast and keeps the popup open.
+				throw;
 			}
 		}
 
