@@ -19,27 +19,17 @@ namespace MisaZa.Tests
             using (var phone = new Phone(languageChosen: false))
             {
                 Assert.IsType<LanguagePageIOS>(phone.Page);
+                bool? onMainThread = null;
+                App.Current.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(App.MainPage)) onMainThread = !Device.IsInvokeRequired; };
                 phone.Run("tap HindiBtn");
                 phone.Run("tap lblConfirm");
                 phone.Until(() => phone.Page is LoginPage);
+                Assert.True(onMainThread);
                 Assert.Equal("hi", SettingsImplementationChanges.Lang);
                 Assert.Equal("NO", SettingsImplementationChanges.ShowLangPopup);
                 Assert.Equal("hi", CultureInfo.DefaultThreadCurrentUICulture.Name);
                 phone.Run("tap lblSignIn");
                 Assert.Equal("साइन इन / कृपया अपना ई-मेल दर्ज करें।", phone.Find<Label>("lblLoginHeader").Text + " / " + phone.Find<Label>("lblLoginMessage").Text);
-            }
-        }
-
-        [Fact]
-        public void FirstStart_Confirm_ShowsTheLoginFromTheMainThread()
-        {
-            using (var phone = new Phone(languageChosen: false))
-            {
-                bool? onMainThread = null;
-                App.Current.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(App.MainPage)) onMainThread = !Device.IsInvokeRequired; };
-                phone.Run("tap lblConfirm");
-                phone.Until(() => phone.Page is LoginPage);
-                Assert.True(onMainThread);
             }
         }
 
