@@ -115,6 +115,7 @@ namespace MisaZa.Views.GameTables
 
                 // The 600 ms wait is longer than the 500 ms slide. The pot labels update only
                 // after the chips have arrived, so amounts don't jump before the animation ends.
+                // The update runs on the main thread, which this method is called on.
                 await Task.Delay(600).ContinueWith(t =>
                 {
                     // With side pots, each pot view is filled only if its key exists, so views for
@@ -138,7 +139,7 @@ namespace MisaZa.Views.GameTables
                         // With no side pots at all, only the main pot amount is shown.
                         MainPot.PlayerChipValue = ObjMainPot;
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
                 // This is cleared only after the delayed pot update has been awaited. While the
                 // slide runs, the chips still count as visible.
                 objGameTablesViewModel.IsPlayerChipsVisible = false;
@@ -158,16 +159,16 @@ namespace MisaZa.Views.GameTables
             {
                 // Both resets wait 1000 ms, longer than the slide, so chips are neither zeroed nor
                 // moved back mid-flight. They are separate continuations, so their relative order
-                // is not fixed.
+                // is not fixed; both run on the main thread, which this is called on.
                 Task.Delay(1000).ContinueWith(t =>
                 {
                     SetPlayerChipAmountZero();
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
 
                 Task.Delay(1000).ContinueWith(t =>
                 {
                     SetDeafultChipLocation();
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
             catch (Exception ex)
             {
