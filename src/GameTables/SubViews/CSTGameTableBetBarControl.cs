@@ -1606,10 +1606,8 @@ namespace MisaZa.Views.GameTables.SubViews
                 {
                     case "down1":
                         KeyPadValues.Add("1");
-                        // If the joined buffer does not parse (for example "1..2"), float.Parse
-                        // throws and the empty catch below swallows it. The key stays in the
-                        // buffer, so every later digit fails the same way until backspace removes
-                        // the bad character.
+                        // If the joined buffer does not parse, float.Parse throws and the empty
+                        // catch below swallows it. The key stays in the buffer.
                         betbar.LowerValue = float.Parse(String.Join("", KeyPadValues));
                         ValidateAmountAndSendToRaise(betbar.LowerValue);
                         break;
@@ -1659,7 +1657,8 @@ namespace MisaZa.Views.GameTables.SubViews
                         ValidateAmountAndSendToRaise(betbar.LowerValue);
                         break;
                     case "pointdown":
-                        KeyPadValues.Add(".");
+                        // A number takes one point, so a second tap of the point key adds none.
+                        if (!KeyPadValues.Contains(".")) KeyPadValues.Add(".");
                         betbar.LowerValue = float.Parse(String.Join("", KeyPadValues));
                         ValidateAmountAndSendToRaise(betbar.LowerValue);
                         break;
