@@ -375,6 +375,21 @@ namespace MisaZa.Tests
             }
         }
 
+        [Fact]
+        public void AddOn_OfferedOverAnOpenRebuy_CountsItsSecondsOnce()
+        {
+            using (var phone = AtTable(OmahaHunt))
+            {
+                phone.Until(() => Shown(phone, "objTourneyAddOnRebuyView"));
+                phone.Server.Data.tournaments[1].offerSeconds = 6;
+                Fold(phone, "T3");
+                phone.Until(() => phone.Find<Label>("lblTourneyPopupHeader").Text == "Add on");
+                var shown = System.Diagnostics.Stopwatch.StartNew();
+                phone.Until(() => !Shown(phone, "objTourneyAddOnRebuyView"));
+                Assert.True(shown.Elapsed.TotalSeconds > 4.5, "closed after " + shown.Elapsed);
+            }
+        }
+
         /// <summary>Folds the first two hands at Night Turbo's table and waits for the ICM deal.</summary>
         static void ReachTheDeal(Phone phone)
         {
@@ -400,6 +415,22 @@ namespace MisaZa.Tests
                 Assert.Contains("won " + mine.PlayerPayout + " which has been deposited", message);
                 phone.Run("tap ImgOk");
                 Assert.False(Shown(phone, "objTournamentWinnerView"));
+            }
+        }
+
+        [Fact]
+        public void IcmDeal_AHyphenInAName_StaysInTheName()
+        {
+            using (var phone = new Phone())
+            {
+                phone.Server.Data.housePlayers[0] = "Jean-Luc";
+                phone.SignIn();
+                Open(phone, NightTurbo);
+                ReachTheDeal(phone);
+                var rows = phone.Find<ListView>("TourneyDealPlayerList").ItemsSource.Cast<DealDataClass>().ToList();
+                Assert.Equal(new[] { "Jean-Luc", "player1@misaza.test", "Anita" }, rows.Select(r => r.PlayerName));
+                Assert.Equal(new[] { "4333", "3000", "2666" }, rows.Select(r => r.PlayerPayout));
+                Assert.Equal("#FFFF00", rows[1].PlayerColor);
             }
         }
 

@@ -101,6 +101,7 @@ namespace MisaZa.Views.GameTables.SubViews
                             this.lblDeactivateRebuyMsg.IsVisible = false;
                             ImgRebuy1.IsEnabled = true;
                             ImgRebuy2.IsEnabled = true;
+                            ImgRebuy2.Opacity = 1;
                             // Without IsTwiseRebuy, the 2X button stays visible but is disabled
                             // and dimmed.
                             if(ObjTourneyRebuyData.IsTwiseRebuy == false)
@@ -143,9 +144,10 @@ namespace MisaZa.Views.GameTables.SubViews
                         string sint = ts.ToString(@"hh\:mm\:ss");
                         tint = TimeSpan.ParseExact(sint, @"hh\:mm\:ss", CultureInfo.InvariantCulture);
                         _timer.Interval = 1000;
-                        // Elapsed is subscribed again on every load. The timer is only replaced
-                        // after ClosePopup sets it to null, so a second load without a close
-                        // leaves UpdateTime attached twice.
+                        // The timer is only replaced after ClosePopup sets it to null, so a second
+                        // load without a close finds UpdateTime attached already; it is detached
+                        // first so that it stays attached once.
+                        _timer.Elapsed -= UpdateTime;
                         _timer.Elapsed += UpdateTime;
                         _timer.Start();
                     }
@@ -183,34 +185,39 @@ namespace MisaZa.Views.GameTables.SubViews
         #endregion
 
         //Events
+        /// <summary>
+        /// Counts a second down on each timer tick. Elapsed fires on a pool thread, so the count and
+        /// the bound TimerCount are updated on the main thread.
+        /// </summary>
         void UpdateTime(Object sender, EventArgs e)
         {
-            try
+            Device.BeginInvokeOnMainThread(() =>
             {
-                tint = tint.Subtract(TimeSpan.FromSeconds(1));
-                if (ObjTourneyRebuyData.HeaderText == "Rebuy")
+                try
                 {
-                    // The "ss" format shows only the seconds part, so a Rebuy time over 59 seconds
-                    // displays as its remainder. For example, 75 seconds shows as "15 sec".
-                    TimerCount = (tint.ToString("ss")) + " sec";
+                    tint = tint.Subtract(TimeSpan.FromSeconds(1));
+                    if (ObjTourneyRebuyData.HeaderText == "Rebuy")
+                    {
+                        // A Rebuy shows the whole count in seconds, so 75 seconds shows as "75 sec".
+                        TimerCount = tint.TotalSeconds.ToString("00") + " sec";
+                    }
+                    else
+                    {
+                        TimerCount = (tint.ToString("mm\\:ss")) + " sec";
+                    }
+
+                    // The whole count is checked, so a countdown of an hour or more runs to its end
+                    // and one that starts at zero closes on its first tick.
+                    if (tint <= TimeSpan.Zero)
+                    {
+                        ClosePopup();
+                    }
                 }
-                else
+                catch (Exception ex)
                 {
-                    TimerCount = (tint.ToString("mm\\:ss")) + " sec";
+                    ModCommon.TraceLog("Error TourneyAddOnRebuyView-UpdateTime " + ex.Message.ToString());
                 }
-                
-                // Only minutes and seconds are checked, so a countdown of one hour or more reaches
-                // zero here once per hour before it ends. For example, 3600 seconds hits 0:00 at
-                // the start of the hour.
-                if (tint.Minutes == 0 && tint.Seconds == 0)
-                {
-                    ClosePopup();
-                }
-            }
-            catch (Exception ex)
-            {
-                ModCommon.TraceLog("Error TourneyAddOnRebuyView-UpdateTime " + ex.Message.ToString());
-            }
+            });
         }
 
     

@@ -60,10 +60,12 @@ namespace MisaZa.Views.GameTables.SubViews
                         {
                             for (int i = 0; i < DataList.Length; i++)
                             {
-                                // Each entry is split on both ']' and '-', so a '-' inside a name
-                                // or payout shifts the fields. Fewer than three parts throws,
-                                // which stops the remaining entries from loading.
-                                string[] DataSplit = DataList[i].Split(']', '-');
+                                // Each entry reads "rank]name-payout": the rank ends at the first
+                                // ']' and the payout follows the last '-', so a '-' inside a name
+                                // stays in the name. An entry without both throws, which stops the
+                                // remaining entries from loading.
+                                int Bracket = DataList[i].IndexOf(']'), Dash = DataList[i].LastIndexOf('-');
+                                string[] DataSplit = { DataList[i].Substring(0, Bracket), DataList[i].Substring(Bracket + 1, Dash - Bracket - 1), DataList[i].Substring(Dash + 1) };
                                 // Highlights the row whose name field equals the signed-in user's
                                 // email.
                                 var PlayerNameColor = DataSplit[1].Trim() == App.objMainUserViewModel.UserEmail ? "#FFFF00" : "#FFFFFF";
@@ -99,8 +101,9 @@ namespace MisaZa.Views.GameTables.SubViews
                     // 00:00:18.
                     tint = TimeSpan.ParseExact(result, "hh\\:mm\\:ss", System.Globalization.CultureInfo.InvariantCulture);
                     DealPopupOpenTimer.Interval = 1000;//1 sec
-                    // Adds a handler on every load without removing the old one, so a second load
-                    // on a live timer subtracts two seconds per tick.
+                    // A second load on a live timer finds the handler attached already, so it is
+                    // detached first and stays attached once.
+                    DealPopupOpenTimer.Elapsed -= UpdateTime;
                     DealPopupOpenTimer.Elapsed += UpdateTime;
                     DealPopupOpenTimer.Start();
                 }
@@ -111,25 +114,33 @@ namespace MisaZa.Views.GameTables.SubViews
             });
         }
 
+        /// <summary>
+        /// Counts a second down on each timer tick. Elapsed fires on a pool thread, so the count and
+        /// the bound TimerCount are updated on the main thread.
+        /// </summary>
         private void UpdateTime(object sender,EventArgs e)
         {
-            try
-            {
-                //assigning decremnted value to tint  
-                tint = tint.Subtract(TimeSpan.FromSeconds(1));
+            Device.BeginInvokeOnMainThread(() => {
+                try
+                {
+                    //assigning decremnted value to tint  
+                    tint = tint.Subtract(TimeSpan.FromSeconds(1));
 
-                //setting it to label here  
-                TimerCount = tint.ToString(@"mm\:ss") + " sec";
+                    //setting it to label here  
+                    TimerCount = tint.ToString(@"mm\:ss") + " sec";
 
-                if (tint.Minutes == 0 && tint.Seconds == 0)
-                {                 
-                    ClosePopup();
+                    // The whole count is checked, so a countdown of an hour or more runs to its end
+                    // and one that starts at zero closes on its first tick.
+                    if (tint <= TimeSpan.Zero)
+                    {                 
+                        ClosePopup();
+                    }
                 }
-            }
-            catch (Exception e1)
-            {
-                ModCommon.TraceLog("Error LoadTourneyDealInfo-UpdateTime " + e1.Message.ToString());
-            }
+                catch (Exception e1)
+                {
+                    ModCommon.TraceLog("Error LoadTourneyDealInfo-UpdateTime " + e1.Message.ToString());
+                }
+            });
         }
 
 
