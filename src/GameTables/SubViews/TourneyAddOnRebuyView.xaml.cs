@@ -191,33 +191,31 @@ namespace MisaZa.Views.GameTables.SubViews
         /// </summary>
         void UpdateTime(Object sender, EventArgs e)
         {
-            Device.BeginInvokeOnMainThread(() =>
+            if (Device.IsInvokeRequired) { Device.BeginInvokeOnMainThread(() => UpdateTime(sender, e)); return; }
+            try
             {
-                try
+                tint = tint.Subtract(TimeSpan.FromSeconds(1));
+                if (ObjTourneyRebuyData.HeaderText == "Rebuy")
                 {
-                    tint = tint.Subtract(TimeSpan.FromSeconds(1));
-                    if (ObjTourneyRebuyData.HeaderText == "Rebuy")
-                    {
-                        // A Rebuy shows the whole count in seconds, so 75 seconds shows as "75 sec".
-                        TimerCount = tint.TotalSeconds.ToString("00") + " sec";
-                    }
-                    else
-                    {
-                        TimerCount = (tint.ToString("mm\\:ss")) + " sec";
-                    }
-
-                    // The whole count is checked, so a countdown of an hour or more runs to its end
-                    // and one that starts at zero closes on its first tick.
-                    if (tint <= TimeSpan.Zero)
-                    {
-                        ClosePopup();
-                    }
+                    // A Rebuy shows the whole count in seconds, so 75 seconds shows as "75 sec".
+                    TimerCount = tint.TotalSeconds.ToString("00") + " sec";
                 }
-                catch (Exception ex)
+                else
                 {
-                    ModCommon.TraceLog("Error TourneyAddOnRebuyView-UpdateTime " + ex.Message.ToString());
+                    TimerCount = (tint.ToString("mm\\:ss")) + " sec";
                 }
-            });
+                
+                // The whole count is checked, so a countdown of an hour or more runs to its end
+                // and one that starts at zero closes on its first tick.
+                if (tint <= TimeSpan.Zero)
+                {
+                    ClosePopup();
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error TourneyAddOnRebuyView-UpdateTime " + ex.Message.ToString());
+            }
         }
 
     

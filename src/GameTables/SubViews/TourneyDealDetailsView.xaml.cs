@@ -120,27 +120,26 @@ namespace MisaZa.Views.GameTables.SubViews
         /// </summary>
         private void UpdateTime(object sender,EventArgs e)
         {
-            Device.BeginInvokeOnMainThread(() => {
-                try
-                {
-                    //assigning decremnted value to tint  
-                    tint = tint.Subtract(TimeSpan.FromSeconds(1));
+            if (Device.IsInvokeRequired) { Device.BeginInvokeOnMainThread(() => UpdateTime(sender, e)); return; }
+            try
+            {
+                //assigning decremnted value to tint  
+                tint = tint.Subtract(TimeSpan.FromSeconds(1));
 
-                    //setting it to label here  
-                    TimerCount = tint.ToString(@"mm\:ss") + " sec";
+                //setting it to label here  
+                TimerCount = tint.ToString(@"mm\:ss") + " sec";
 
-                    // The whole count is checked, so a countdown of an hour or more runs to its end
-                    // and one that starts at zero closes on its first tick.
-                    if (tint <= TimeSpan.Zero)
-                    {                 
-                        ClosePopup();
-                    }
+                // The whole count is checked, so a countdown of an hour or more runs to its end
+                // and one that starts at zero closes on its first tick.
+                if (tint <= TimeSpan.Zero)
+                {                 
+                    ClosePopup();
                 }
-                catch (Exception e1)
-                {
-                    ModCommon.TraceLog("Error LoadTourneyDealInfo-UpdateTime " + e1.Message.ToString());
-                }
-            });
+            }
+            catch (Exception e1)
+            {
+                ModCommon.TraceLog("Error LoadTourneyDealInfo-UpdateTime " + e1.Message.ToString());
+            }
         }
 
 
