@@ -172,6 +172,22 @@ namespace MisaZa.Tests
             }
         }
 
+        [Fact]
+        public void HandHistory_AHandThatCannotBeLoaded_KeepsTheListShown()
+        {
+            using (var phone = SignedInAtTable())
+            {
+                OpenHistory(phone, "101", 0);
+                phone.Until(() => phone.Find<Label>("lblHandNumber").Text == "Hand Id : 5002");
+                Run(phone, "tap OnClickHandHistoryImage");
+                phone.Server.Dispose(); // the server can no longer be reached
+                Run(phone, "tap HandHistoryListview 1");
+                phone.Until(() => !phone.Find<VisualElement>("PageLoader").IsVisible);
+                Assert.True(phone.Find<Grid>("HandHistoryListGrid").IsVisible);
+                Assert.False(phone.Find<Grid>("LastHandDetails").IsVisible);
+            }
+        }
+
         static int CalendarRow(Phone phone, DateTime date) =>
             ((List<DateTime>)phone.Find<ListView>("CalendarCtrl").ItemsSource).IndexOf(date.Date);
 

@@ -171,8 +171,9 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 { HandData = await GetHandData(CurrentHandNo); }
                 else
                 { HandData = await GetTourneyHandData(CurrentHandNo); }
-                // When ObjGamestatus is null, the details list keeps its old items.
-                if (HandData.ObjGamestatus != null)
+                // HandData or its ObjGamestatus is null when the request failed; the view then
+                // stays as it was.
+                if (HandData?.ObjGamestatus != null)
                 {
                     LastHandDetailsListView.ItemsSource = HandData.ObjGamestatus.ToList();
 
@@ -180,13 +181,15 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                     // result keeps the previous hand's header while the details view still opens.
                     if (HandData.ObjGamestatus.Count > 0)
                     {
-                        // The start time comes from the first row whose ActionValues is exactly
-                        // the empty string. Rows with null ActionValues do not match.
-                        List<string> LastHand = this.HandData.ObjGamestatus.Where(x => x.ActionValues == "").Select(x => x.TransDate).ToList();
+                        // The start time comes from the first row whose ActionValues is empty or
+                        // null.
+                        List<string> LastHand = this.HandData.ObjGamestatus.Where(x => string.IsNullOrEmpty(x.ActionValues)).Select(x => x.TransDate).ToList();
                         vm.HHCurentHandNo = CurrentHandNo.ToString();
                         vm.HHCurentHandStartDate = LastHand[0].ToString();
                     }
                 }
+                else
+                { ShowLoder(false); return; }
                 // These four flags show the details view. They must match the pairs set in
                 // OnClickReturn and OnClickHandHistory.
                 LastHandDetails.IsVisible = true;
@@ -277,7 +280,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         #region IDisposable Support
         ~PlayerHandHistory()
         {
-            Dispose();
+            Dispose(false);
         }
 
         public void Dispose()
