@@ -60,7 +60,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                     vm.NoteColorCode = "";
                     vm.PlayerCodeColor = Xamarin.Forms.Color.Transparent;
                     vm.TagText = "";
-                    vm.IsPlayerMute = false;
+                    vm.IsPlayerMute = chkMutePlayer.IsChecked = false;
                 }
             }
             catch (Exception ex)
