@@ -490,7 +490,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 
         ~ShowOtherProfileData()
         {
-            Dispose();
+            Dispose(false);
         }
 
         /// <summary>  

@@ -162,7 +162,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, false);
         ~ShowOwnProfileData()
         {
-            Dispose();
+            Dispose(false);
         }
         public void Dispose()
         {

@@ -39,12 +39,11 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             // Instantiate a SafeHandle instance.
             SafeHandle handle = new Microsoft.Win32.SafeHandles.SafeFileHandle(IntPtr.Zero, false);
             /// <summary>
-            /// The finalizer calls Dispose(), which runs the disposing branch and suppresses
-            /// further finalization.
+            /// The finalizer calls Dispose(false), which leaves the managed handle alone.
             /// </summary>
             ~TourneyInfo()
             {
-                Dispose();
+                Dispose(false);
             }
             public void Dispose()
             {
@@ -96,6 +95,9 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 GetTourneyData TourneyData = await GetTourneyInfoData();
                 if (TourneyData != null)
                 {
+                    // Cleared again after the reply, so a load that overlapped this one leaves no
+                    // row twice.
+                    TourneyDatalist.Clear();
                     // Row order here sets the display order in TourneyInfoList.
                     TourneyDatalist.Add(new TourneyListClass() { HeaderName = "Tournament ID : ", Value = TourneyId });
                     TourneyDatalist.Add(new TourneyListClass() { HeaderName = "Type : ", Value = TourneyData.Gametype });
@@ -122,7 +124,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 
         private async Task<GetTourneyData> GetTourneyInfoData()
         {
-            GetTourneyData ObjTourneyInfo = new GetTourneyData();
+            GetTourneyData ObjTourneyInfo = null;
             try
             {
                 TourneyLobbyFilter objLobbyFilter = new TourneyLobbyFilter
@@ -131,8 +133,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 };
 
                 string data = await WebServiceCall.GetDataFromAPI("GetTourneyInfoData", objLobbyFilter);
-                // A failed call or bad JSON is logged and the empty GetTourneyData made above is
-                // returned instead, so the caller's null check only catches a JSON "null" reply.
+                // A failed call or bad JSON gives null, which the caller's null check turns away.
                 ObjTourneyInfo = JsonConvert.DeserializeObject<GetTourneyData>(data);
             }
             catch (Exception ex)
