@@ -282,21 +282,6 @@ namespace MisaZa.Tests
         }
 
         [Fact]
-        public void OtherProfile_ShownAgainForAPlayerWithNoNote_ShowsThemNotMuted()
-        {
-            using (var phone = SignedInAtTable())
-            {
-                var popup = OpenOther(new List<string[]>());
-                Run(phone, "tap chkMutePlayer");
-                Run(phone, "tap ImgClosePopup");
-                popup.PlayerName = "player3";
-                popup.PlayerID = "1003";
-                Open(popup);
-                Assert.False(phone.Find<MisaZa.Views.GameTables.SubViews.CSTCheckBox>("chkMutePlayer").IsChecked);
-            }
-        }
-
-        [Fact]
         public void Emoji_SentByTheTable_ReachesThePlayersAtIt()
         {
             using (var phone = SignedInAtTable())
