@@ -285,8 +285,8 @@ namespace MisaZa.Views.Cashier
             try
             {
                 // Disables the entry and the button so the same cash-out cannot be sent twice
-                // while the request runs. They are re-enabled only after GetCashoutETH returns
-                // normally; the catch path clears only the loader flag.
+                // while the request runs. They are re-enabled after GetCashoutETH returns, and on
+                // an error too, so the player can try again.
                 vm.IsShowLoadrPage = true;
                 vm.IsEnabledWithdrawtextbox = false;
                 BtnWithdrawMoney.IsEnabled = false;
@@ -297,6 +297,8 @@ namespace MisaZa.Views.Cashier
             catch (Exception ex)
             {
                 vm.IsShowLoadrPage = false;
+                vm.IsEnabledWithdrawtextbox = true;
+                BtnWithdrawMoney.IsEnabled = true;
                 ModCommon.TraceLog("Error Cashier-OnWithdrawMoney " + ex.Message.ToString());
             }
         }

@@ -240,7 +240,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             }
             catch (Exception ex)
             {
-
+                ModCommon.TraceLog("Error ShowOtherProfileData-GetProfileData " + ex.Message);
             }
         }
 

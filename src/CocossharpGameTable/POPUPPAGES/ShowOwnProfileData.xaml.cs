@@ -45,7 +45,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             }
         }
         /// <summary>
-        /// async void: the caller does not wait, and any exception from the fetch is swallowed
+        /// async void: the caller does not wait, and any exception from the fetch is logged
         /// here, leaving ObjProfileData unchanged.
         /// </summary>
         public async void GetProfileData()
@@ -54,7 +54,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             {
                 ObjProfileData = await vm.GetProfileDataOnTable(App.objMainUserViewModel.UserId);
             }
-            catch (Exception E) { }
+            catch (Exception E) { ModCommon.TraceLog("Error ShowOwnProfileData-GetProfileData " + E.Message); }
         }
         protected override void OnAppearing()
         {
