@@ -93,7 +93,7 @@ namespace Rg.Plugins.Popup.Services
                 stack.Add(page);
                 Xamarin.Forms.Platform.Android.FormsAppCompatActivity.Overlays.Add(page);
                 page.Parent = Application.Current;
-                page.Layout(new Rectangle(0, 0, 360, 640));
+                page.Layout(new Rectangle(Point.Zero, Xamarin.Forms.Platform.Android.FormsAppCompatActivity.ScreenSize));
                 page.SendAppearing();
             });
 

@@ -92,7 +92,7 @@ namespace Xamarin.Forms
         sealed class PhoneDeviceInfo : DeviceInfo
         {
             public override Size PixelScreenSize => new Size(1080, 1920);
-            public override Size ScaledScreenSize => new Size(360, 640);
+            public override Size ScaledScreenSize => FormsAppCompatActivity.ScreenSize;
             public override double ScalingFactor => 3;
         }
 
