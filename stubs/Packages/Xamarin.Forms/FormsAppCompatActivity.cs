@@ -70,7 +70,7 @@ namespace Xamarin.Forms.Platform.Android
             old?.SendDisappearing();
             if (top == null) return;
             top.SendAppearing();
-            (CurrentApplication.MainPage).Layout(new Rectangle(0, 0, ScreenSize.Width, ScreenSize.Height));
+            CurrentApplication.MainPage.Layout(new Rectangle(0, 0, ScreenSize.Width, ScreenSize.Height));
             top.Layout(new Rectangle(0, 0, ScreenSize.Width, ScreenSize.Height));
         }
     }
