@@ -79,16 +79,16 @@ namespace GameServerStandIn
         [Http("api/GetHandDetailsData")]
         string GetHandDetailsData(HttpListenerRequest r, string body)
         {
-            var f = JObject.Parse(body);
-            var hand = Data.hands.FirstOrDefault(h => h.handId == (int)f["HandId"] && h.gameId == (int)f["GameId"] && h.tournamentId == 0);
+            var request = JObject.Parse(body);
+            var hand = Data.hands.FirstOrDefault(h => h.handId == (int)request["HandId"] && h.gameId == (int)request["GameId"] && h.tournamentId == 0);
             return JsonConvert.SerializeObject(HandDetails(hand));
         }
 
         [Http("api/GetTourneyHandDetailsData")]
         string GetTourneyHandDetailsData(HttpListenerRequest r, string body)
         {
-            var f = JObject.Parse(body);
-            var hand = Data.hands.FirstOrDefault(h => h.handId == (int)f["HandId"] && h.tournamentId != 0 && h.tournamentId == (int)f["TournamentId"]);
+            var request = JObject.Parse(body);
+            var hand = Data.hands.FirstOrDefault(h => h.handId == (int)request["HandId"] && h.tournamentId != 0 && h.tournamentId == (int)request["TournamentId"]);
             return JsonConvert.SerializeObject(HandDetails(hand));
         }
 
@@ -96,15 +96,15 @@ namespace GameServerStandIn
         [Http("api/GetHandListData")]
         string GetHandListData(HttpListenerRequest r, string body)
         {
-            var f = JObject.Parse(body);
-            string userId = (string)f["UserId"], tableId = (string)f["TableId"], result = (string)f["Result"] ?? "ALL";
+            var request = JObject.Parse(body);
+            string userId = (string)request["UserId"], tableId = (string)request["TableId"], result = (string)request["Result"] ?? "ALL";
             var hands = Data.hands.Where(h => h.players.Any(p => p.userId == userId));
             if (!string.IsNullOrEmpty(tableId))
-                hands = hands.Where(h => h.tableId == tableId && h.tournamentId == ((int?)f["TournamentId"] ?? 0));
+                hands = hands.Where(h => h.tableId == tableId && h.tournamentId == ((int?)request["TournamentId"] ?? 0));
             else
             {
-                DateTime from = DateTime.Parse((string)f["StartDate"], CultureInfo.InvariantCulture), to = DateTime.Parse((string)f["EndDate"], CultureInfo.InvariantCulture).AddDays(1);
-                int gameId = (int?)f["GameId"] ?? 0;
+                DateTime from = DateTime.Parse((string)request["StartDate"], CultureInfo.InvariantCulture), to = DateTime.Parse((string)request["EndDate"], CultureInfo.InvariantCulture).AddDays(1);
+                int gameId = (int?)request["GameId"] ?? 0;
                 hands = hands.Where(h => { var d = DateTime.Parse(h.startDate, CultureInfo.InvariantCulture); return d >= from && d < to && (gameId == 0 || h.gameId == gameId); });
             }
             var list = hands.OrderByDescending(h => DateTime.Parse(h.startDate, CultureInfo.InvariantCulture)).Select(h =>
