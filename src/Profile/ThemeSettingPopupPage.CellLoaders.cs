@@ -5,7 +5,7 @@ namespace MisaZa.Views.Profile
     public partial class ThemeSettingPopupPage
     {
         /// <summary>Loads the cell of one table design.</summary>
-        sealed class dk
+        sealed class TableCellLoader
         {
             internal ThemeSettingPopupPage root;
             internal object[] parentValues;
@@ -14,7 +14,7 @@ namespace MisaZa.Views.Profile
         }
 
         /// <summary>Loads the cell of one face-card deck.</summary>
-        sealed class dl
+        sealed class FaceCardCellLoader
         {
             internal ThemeSettingPopupPage root;
             internal object[] parentValues;
@@ -23,7 +23,7 @@ namespace MisaZa.Views.Profile
         }
 
         /// <summary>Loads the cell of one card back.</summary>
-        sealed class dm
+        sealed class BackCardCellLoader
         {
             internal ThemeSettingPopupPage root;
             internal object[] parentValues;

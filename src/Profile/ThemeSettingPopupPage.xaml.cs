@@ -217,7 +217,7 @@ namespace MisaZa.Views.Profile
             Grid.SetColumnSpan(TableItemList, 2);
             TableItemList.FlowItemTapped += ItemTapped;
             var tableTemplate = new DataTemplate();
-            var tableTemplateLoader = new dk { root = this };
+            var tableTemplateLoader = new TableCellLoader { root = this };
             tableTemplateLoader.parentValues = new object[] { tableTemplate, TableItemList, contentGrid, contentScroll, popupGrid, mainGrid, mainLayout, rootScroll, this };
             ((IDataTemplate)tableTemplate).LoadTemplate = tableTemplateLoader.LoadDataTemplate;
             TableItemList.FlowColumnTemplate = tableTemplate;
@@ -276,7 +276,7 @@ namespace MisaZa.Views.Profile
             Grid.SetColumnSpan(FaceCardItemList, 2);
             FaceCardItemList.FlowItemTapped += FaceCardTapped;
             var faceCardTemplate = new DataTemplate();
-            var faceCardTemplateLoader = new dl { root = this };
+            var faceCardTemplateLoader = new FaceCardCellLoader { root = this };
             faceCardTemplateLoader.parentValues = new object[] { faceCardTemplate, FaceCardItemList, contentGrid, contentScroll, popupGrid, mainGrid, mainLayout, rootScroll, this };
             ((IDataTemplate)faceCardTemplate).LoadTemplate = faceCardTemplateLoader.LoadDataTemplate;
             FaceCardItemList.FlowColumnTemplate = faceCardTemplate;
@@ -335,7 +335,7 @@ namespace MisaZa.Views.Profile
             Grid.SetColumnSpan(BackCardItemList, 2);
             BackCardItemList.FlowItemTapped += BackCardTapped;
             var backCardTemplate = new DataTemplate();
-            var backCardTemplateLoader = new dm { root = this };
+            var backCardTemplateLoader = new BackCardCellLoader { root = this };
             backCardTemplateLoader.parentValues = new object[] { backCardTemplate, BackCardItemList, contentGrid, contentScroll, popupGrid, mainGrid, mainLayout, rootScroll, this };
             ((IDataTemplate)backCardTemplate).LoadTemplate = backCardTemplateLoader.LoadDataTemplate;
             BackCardItemList.FlowColumnTemplate = backCardTemplate;
