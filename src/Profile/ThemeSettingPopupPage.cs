@@ -174,8 +174,8 @@ namespace MisaZa.Views.Profile {
 				// Clear every back card's highlight before setting the tapped one, so at most one
 				// item in the list has ImageOpacity2 of 1. This assumes ObjTemp is one of the
 				// items in vm.BackCardList.
-				foreach (var AllSoundType in vm.BackCardList) {
-					AllSoundType.ImageOpacity2 = 0;
+				foreach (var backCard in vm.BackCardList) {
+					backCard.ImageOpacity2 = 0;
 				}
 				ObjTemp.ImageOpacity2 = 1;
 				// The choice lives only in the view model until SaveThemeSetting copies it to the
@@ -192,8 +192,8 @@ namespace MisaZa.Views.Profile {
 		/// <param name="ObjTemp"></param>
 		private void FaceItemTapped(dynamic ObjTemp) {
 			try {
-				foreach (var AllSoundType in vm.CardList) {
-					AllSoundType.ImageOpacity2 = 0;
+				foreach (var faceCard in vm.CardList) {
+					faceCard.ImageOpacity2 = 0;
 				}
 				ObjTemp.ImageOpacity2 = 1;
 				vm.SelectedFaceCard = ObjTemp.CardName;
@@ -209,8 +209,8 @@ namespace MisaZa.Views.Profile {
 		/// <param name="ObjTemp"></param>
 		private void TableItemTapped(dynamic ObjTemp) {
 			try {
-				foreach (var AllSoundType in vm.TableList) {
-					AllSoundType.ImageOpacity2 = 0;
+				foreach (var table in vm.TableList) {
+					table.ImageOpacity2 = 0;
 				}
 				ObjTemp.ImageOpacity2 = 1;
 				vm.SelectedTable = ObjTemp.TableName;
