@@ -87,7 +87,7 @@ namespace MisaZa.Views.Profile
                 if (e.Item == null)
                     return;
 
-                BankListItemTapped(e.Item);
+                SoundListItemTapped(e.Item);
             }
             catch (Exception ex)
             {
@@ -98,7 +98,7 @@ namespace MisaZa.Views.Profile
         /// Flips a row between its two radio images. A row with ImageOpacity2 == 1 is the state the
         /// save handler collects by SoundID.
         /// </summary>
-        public async void BankListItemTapped(dynamic ObjTemp)
+        public async void SoundListItemTapped(dynamic ObjTemp)
         {
             try
             {
