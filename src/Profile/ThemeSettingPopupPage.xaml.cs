@@ -401,7 +401,7 @@ namespace MisaZa.Views.Profile
         /// </summary>
         private static string GetTranslatedText(string key)
         {
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
     }
 }
