@@ -249,7 +249,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             Grid.SetRow(LastHandDetailsListView, 1);
             Grid.SetColumn(LastHandDetailsListView, 0);
             Grid.SetColumnSpan(LastHandDetailsListView, 2);
-            LastHandDetailsListView.ItemTemplate = new DataTemplate(new rf { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
+            LastHandDetailsListView.ItemTemplate = new DataTemplate(new StageRowTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
             LastHandDetails.Children.Add(LastHandDetailsListView);
             panelGrid.Children.Add(LastHandDetails);
 

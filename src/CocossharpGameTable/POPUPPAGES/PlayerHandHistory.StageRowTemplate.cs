@@ -11,7 +11,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES {
     using Xamarin.Forms.Xaml;
 
     public partial class PlayerHandHistory : global::Rg.Plugins.Popup.Pages.PopupPage, global::System.IDisposable {
-    private sealed partial class rf {
+    private sealed partial class StageRowTemplate {
         /// <summary>
         /// Builds one history row: row 0 holds the stage label, up to five card images, the
         /// strength note and the amount, and row 1 holds the nested list of the row's own entries.
@@ -37,7 +37,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES {
                 repeater.SetBinding (global::MisaZa.CustomControls.RepeaterView.ItemsSourceProperty, new Binding ("GHH"));
                 repeater.SetValue (global::MisaZa.CustomControls.RepeaterView.NoOfColumnsProperty, "1");
                 repeater.IsVisible = true;
-                var itemLoader = new rg ();
+                var itemLoader = new ActionRowTemplate ();
                 var itemTemplate = new DataTemplate (itemLoader.LoadDataTemplate);
                 // Prepends this level's template, repeater, grid and cell to the inherited scope
                 // so the nested loader's resource lookups search the innermost elements first; the

@@ -16,7 +16,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 		private global::MisaZa.Views.CommanPages.LoadingPage PageLoader;
 		private global::RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView closeArea;
 
-		private sealed partial class rf
+		private sealed partial class StageRowTemplate
 		{
 			internal PlayerHandHistory root;
 			internal object[] parentValues;
@@ -25,7 +25,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 		/// <summary>
 		/// Loader of one player action row inside a stage row: the page's action template.
 		/// </summary>
-		private sealed class rg
+		private sealed class ActionRowTemplate
 		{
 			internal PlayerHandHistory root;
 			internal object[] parentValues;

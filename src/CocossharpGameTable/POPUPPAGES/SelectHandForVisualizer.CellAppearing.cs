@@ -4,7 +4,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 {
     public partial class SelectHandForVisualizer
     {
-        private sealed partial class ro
+        private sealed partial class WinnerRowTemplate
         {
             internal SelectHandForVisualizer root;
         }

@@ -5,7 +5,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 
     public partial class SelectHandForVisualizer : global::Rg.Plugins.Popup.Pages.PopupPage
     {
-        private sealed partial class ro
+        private sealed partial class WinnerRowTemplate
         {
             /// <summary>
             /// Builds one hand-list row. The star widths 20/25/20/42 sum to 107, so the cards
