@@ -183,9 +183,9 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                     {
                         // The start time comes from the first row whose ActionValues is empty or
                         // null.
-                        List<string> LastHand = this.HandData.ObjGamestatus.Where(x => string.IsNullOrEmpty(x.ActionValues)).Select(x => x.TransDate).ToList();
+                        List<string> HandStartDates = this.HandData.ObjGamestatus.Where(x => string.IsNullOrEmpty(x.ActionValues)).Select(x => x.TransDate).ToList();
                         vm.HHCurentHandNo = CurrentHandNo.ToString();
-                        vm.HHCurentHandStartDate = LastHand[0].ToString();
+                        vm.HHCurentHandStartDate = HandStartDates[0].ToString();
                     }
                 }
                 else

@@ -176,17 +176,17 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             lblFromDate.SetValue(Grid.ColumnProperty, 1);
             lblFromDate.SetValue(Grid.ColumnSpanProperty, 2);
             FilterGridpopupGrid.Children.Add(lblFromDate);
-            Label lblTodate = new Label
+            Label lblTo = new Label
             {
                 Text = "To",
                 TextColor = Color.White,
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
             };
-            lblTodate.SetValue(Grid.RowProperty, 0);
-            lblTodate.SetValue(Grid.ColumnProperty, 0);
-            lblTodate.SetValue(Grid.ColumnSpanProperty, 6);
-            FilterGridpopupGrid.Children.Add(lblTodate);
+            lblTo.SetValue(Grid.RowProperty, 0);
+            lblTo.SetValue(Grid.ColumnProperty, 0);
+            lblTo.SetValue(Grid.ColumnSpanProperty, 6);
+            FilterGridpopupGrid.Children.Add(lblTo);
             Image EndDateImageView = new Image
             {
                 Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("VisualizerDateBg.png"),
@@ -249,9 +249,9 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 HorizontalOptions = LayoutOptions.Center,
             };
             onGameTypeListImageView.SetBinding(VisualElement.IsEnabledProperty, "EnableVisualizerFilters");
-            TapGestureRecognizer onOpenPokerTableList = new TapGestureRecognizer();
-            onOpenPokerTableList.Tapped += OnShowGameTypeList;
-            onGameTypeListImageView.GestureRecognizers.Add(onOpenPokerTableList);
+            TapGestureRecognizer onOpenGameTypeList = new TapGestureRecognizer();
+            onOpenGameTypeList.Tapped += OnShowGameTypeList;
+            onGameTypeListImageView.GestureRecognizers.Add(onOpenGameTypeList);
             onGameTypeListImageView.SetValue(Grid.RowProperty, 1);
             onGameTypeListImageView.SetValue(Grid.ColumnProperty, 1);
             onGameTypeListImageView.SetValue(Grid.ColumnSpanProperty, 4);
@@ -264,9 +264,9 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             };
             lblGameType.SetBinding(Label.TextProperty, "SelectedGameName");
             lblGameType.SetBinding(VisualElement.IsEnabledProperty, "EnableVisualizerFilters");
-            TapGestureRecognizer onOpenPokerTableList1 = new TapGestureRecognizer();
-            onOpenPokerTableList1.Tapped += OnShowGameTypeList;
-            lblGameType.GestureRecognizers.Add(onOpenPokerTableList1);
+            TapGestureRecognizer onOpenGameTypeListFromLabel = new TapGestureRecognizer();
+            onOpenGameTypeListFromLabel.Tapped += OnShowGameTypeList;
+            lblGameType.GestureRecognizers.Add(onOpenGameTypeListFromLabel);
             lblGameType.SetValue(Grid.RowProperty, 1);
             lblGameType.SetValue(Grid.ColumnProperty, 1);
             lblGameType.SetValue(Grid.ColumnSpanProperty, 4);
@@ -344,16 +344,16 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             btnSearch.SetValue(Grid.ColumnProperty, 1);
             btnSearch.SetValue(Grid.ColumnSpanProperty, 4);
             FilterGridpopupGrid.Children.Add(btnSearch);
-            BoxView btnDisabledDate = new BoxView
+            BoxView listHeaderBackground = new BoxView
             {
                 BackgroundColor = Color.Black,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-            btnDisabledDate.SetValue(Grid.RowProperty, 4);
-            btnDisabledDate.SetValue(Grid.ColumnProperty, 1);
-            btnDisabledDate.SetValue(Grid.ColumnSpanProperty, 4);
-            FilterGridpopupGrid.Children.Add(btnDisabledDate);
+            listHeaderBackground.SetValue(Grid.RowProperty, 4);
+            listHeaderBackground.SetValue(Grid.ColumnProperty, 1);
+            listHeaderBackground.SetValue(Grid.ColumnSpanProperty, 4);
+            FilterGridpopupGrid.Children.Add(listHeaderBackground);
             Label lblhands = new Label
             {
                 TextColor = Color.White,
@@ -709,11 +709,11 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         void OnShowCalendar(object sender, EventArgs e)
         {
             // 1 loads the start date into the calendar; 2 loads the end date.
-            GetGameTypeDetails(1);
+            ShowCalendarForDate(1);
         }
         void OnShowCalendarForEndDate(object sender, EventArgs e)
         {
-            GetGameTypeDetails(2);
+            ShowCalendarForDate(2);
         }
         void OnShowGameTypeList(object sender, EventArgs e)
         {
@@ -728,7 +728,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             ObjViewHandListViewModel.SelectedGameType = e as GameDetails;
 
         }
-        void GetGameTypeDetails(int Datetype)
+        void ShowCalendarForDate(int Datetype)
         {
             switch (Datetype)
             {

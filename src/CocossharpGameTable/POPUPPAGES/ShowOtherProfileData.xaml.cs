@@ -204,14 +204,14 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             }
         }
 
-        private void CSTCheckBox_OnCheckedChanged(string arg1, bool arg2)
+        private void CSTCheckBox_OnCheckedChanged(string checkId, bool isChecked)
         {
             try
             {
                 // Only the "MutePlayer" box affects this popup. Any other name is ignored.
-                if (arg1 == "MutePlayer")
+                if (checkId == "MutePlayer")
                 {
-                    vm.IsPlayerMute = arg2;
+                    vm.IsPlayerMute = isChecked;
                 }
             }
             catch (Exception ex)
@@ -248,14 +248,14 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         {
             try
             {
-                dynamic obj = e.Item;
+                dynamic item = e.Item;
                 // The EMOJI command is [kind, objEmoji as text, tapped item's Key, ""]. The fourth
                 // slot is always empty here.
                 PopupCommand?.Invoke(new string[]
 { 
                     "EMOJI", 
                     Convert.ToString(objEmoji), 
-                    Convert.ToString(obj.Key), 
+                    Convert.ToString(item.Key), 
                     "" 
 });
 

@@ -93,13 +93,13 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             {
                 // Each item must expose Key; it is sent as the third element of the command, after
                 // objEmoji.
-                dynamic name = e.Item;
-                var obj = PopupCommand;
-                if (obj != null)
+                dynamic item = e.Item;
+                var popupCommand = PopupCommand;
+                if (popupCommand != null)
                 {
                     // Command layout is EMOJI, objEmoji, item key, ISOWNEMOJI; receivers depend on
                     // this order.
-                    obj(new string[] { "EMOJI", Convert.ToString(objEmoji), Convert.ToString(name.Key), "ISOWNEMOJI" });
+                    popupCommand(new string[] { "EMOJI", Convert.ToString(objEmoji), Convert.ToString(item.Key), "ISOWNEMOJI" });
                 }
                 PopupClose?.Invoke();
                 // PopAsync is only called when a popup is on the stack, so it is skipped when the
