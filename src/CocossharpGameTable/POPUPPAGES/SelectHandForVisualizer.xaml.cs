@@ -154,11 +154,11 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             Image startDateImageView = new Image
             {
                 Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("VisualizerDateBg.png"),
-                HeightRequest = (double)33,
-                WidthRequest = (double)127,
+                HeightRequest = 33,
+                WidthRequest = 127,
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.StartAndExpand,
-                Margin = (Thickness)new Thickness(3, 0, -3, 0)
+                Margin = new Thickness(3, 0, -3, 0)
             };
             startDateImageView.SetValue(Grid.RowProperty, 0);
             startDateImageView.SetValue(Grid.ColumnProperty, 1);
@@ -169,7 +169,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 TextColor = Color.White,
                 HorizontalTextAlignment = (Xamarin.Forms.TextAlignment)new Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Start"),
                 VerticalTextAlignment = (Xamarin.Forms.TextAlignment)new Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"),
-                Margin = (Thickness)new Thickness(15, 0, 0, 0)
+                Margin = new Thickness(15, 0, 0, 0)
             };
             lblFromDate.SetBinding(Label.TextProperty, "V_StartDate");
             lblFromDate.SetValue(Grid.RowProperty, 0);
@@ -190,11 +190,11 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             Image EndDateImageView = new Image
             {
                 Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("VisualizerDateBg.png"),
-                HeightRequest = (double)33,
-                WidthRequest = (double)127,
+                HeightRequest = 33,
+                WidthRequest = 127,
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.EndAndExpand,
-                Margin = (Thickness)new Thickness(-3, 0, 3, 0)
+                Margin = new Thickness(-3, 0, 3, 0)
             };
             EndDateImageView.SetValue(Grid.RowProperty, 0);
             EndDateImageView.SetValue(Grid.ColumnProperty, 3);
@@ -243,8 +243,8 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             Image onGameTypeListImageView = new Image
             {
                 Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("VisualizerCmbBg.png"),
-                WidthRequest = (double)420,
-                HeightRequest = (double)50,
+                WidthRequest = 420,
+                HeightRequest = 50,
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
             };
@@ -330,8 +330,8 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             FilterGridpopupGrid.Children.Add(btnMyWonLostAll);
             btnSearch = new Views.ActionButton.SubmitImage
             {
-                WidthRequest = (double)420,
-                HeightRequest = (double)50,
+                WidthRequest = 420,
+                HeightRequest = 50,
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 RegularSource = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("VisualizerBtnSearch.png"),

@@ -120,7 +120,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 
                     ListConvertToJson();
 
-                    vm.PlayerCodeColor = (Color)Color.FromHex(vm.NoteColorCode);
+                    vm.PlayerCodeColor = Color.FromHex(vm.NoteColorCode);
                     vm.TagText = vm.TagText;
                 }
                 else
