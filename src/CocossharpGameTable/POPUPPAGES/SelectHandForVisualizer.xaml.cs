@@ -454,7 +454,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 
                 Label objHHCards = new Label
                 {
-                    TextColor = Color.FromHex("#FFFFFF"),
+                    TextColor = Color.White,
                     ClassId = "IconLabel",
                     HorizontalOptions = LayoutOptions.Start,
                     LineBreakMode = LineBreakMode.WordWrap,
@@ -488,7 +488,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 
                 Label objHHTotalPotAmt = new Label
                 {
-                    TextColor = Color.FromHex("#FFFFFF"),
+                    TextColor = Color.White,
                     ClassId = "IconLabel",
                     HorizontalOptions = LayoutOptions.Center,
                     HorizontalTextAlignment = Xamarin.Forms.TextAlignment.Center,
