@@ -154,11 +154,11 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             Image startDateImageView = new Image
             {
                 Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("VisualizerDateBg.png"),
-                HeightRequest = (double)33,
-                WidthRequest = (double)127,
+                HeightRequest = 33,
+                WidthRequest = 127,
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.StartAndExpand,
-                Margin = (Thickness)new Thickness(3, 0, -3, 0)
+                Margin = new Thickness(3, 0, -3, 0)
             };
             startDateImageView.SetValue(Grid.RowProperty, 0);
             startDateImageView.SetValue(Grid.ColumnProperty, 1);
@@ -169,32 +169,32 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
                 TextColor = Color.White,
                 HorizontalTextAlignment = (Xamarin.Forms.TextAlignment)new Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Start"),
                 VerticalTextAlignment = (Xamarin.Forms.TextAlignment)new Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"),
-                Margin = (Thickness)new Thickness(15, 0, 0, 0)
+                Margin = new Thickness(15, 0, 0, 0)
             };
             lblFromDate.SetBinding(Label.TextProperty, "V_StartDate");
             lblFromDate.SetValue(Grid.RowProperty, 0);
             lblFromDate.SetValue(Grid.ColumnProperty, 1);
             lblFromDate.SetValue(Grid.ColumnSpanProperty, 2);
             FilterGridpopupGrid.Children.Add(lblFromDate);
-            Label lblTodate = new Label
+            Label lblTo = new Label
             {
                 Text = "To",
                 TextColor = Color.White,
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
             };
-            lblTodate.SetValue(Grid.RowProperty, 0);
-            lblTodate.SetValue(Grid.ColumnProperty, 0);
-            lblTodate.SetValue(Grid.ColumnSpanProperty, 6);
-            FilterGridpopupGrid.Children.Add(lblTodate);
+            lblTo.SetValue(Grid.RowProperty, 0);
+            lblTo.SetValue(Grid.ColumnProperty, 0);
+            lblTo.SetValue(Grid.ColumnSpanProperty, 6);
+            FilterGridpopupGrid.Children.Add(lblTo);
             Image EndDateImageView = new Image
             {
                 Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("VisualizerDateBg.png"),
-                HeightRequest = (double)33,
-                WidthRequest = (double)127,
+                HeightRequest = 33,
+                WidthRequest = 127,
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.EndAndExpand,
-                Margin = (Thickness)new Thickness(-3, 0, 3, 0)
+                Margin = new Thickness(-3, 0, 3, 0)
             };
             EndDateImageView.SetValue(Grid.RowProperty, 0);
             EndDateImageView.SetValue(Grid.ColumnProperty, 3);
@@ -243,15 +243,15 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             Image onGameTypeListImageView = new Image
             {
                 Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("VisualizerCmbBg.png"),
-                WidthRequest = (double)420,
-                HeightRequest = (double)50,
+                WidthRequest = 420,
+                HeightRequest = 50,
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
             };
             onGameTypeListImageView.SetBinding(VisualElement.IsEnabledProperty, "EnableVisualizerFilters");
-            TapGestureRecognizer onOpenPokerTableList = new TapGestureRecognizer();
-            onOpenPokerTableList.Tapped += OnShowGameTypeList;
-            onGameTypeListImageView.GestureRecognizers.Add(onOpenPokerTableList);
+            TapGestureRecognizer onOpenGameTypeList = new TapGestureRecognizer();
+            onOpenGameTypeList.Tapped += OnShowGameTypeList;
+            onGameTypeListImageView.GestureRecognizers.Add(onOpenGameTypeList);
             onGameTypeListImageView.SetValue(Grid.RowProperty, 1);
             onGameTypeListImageView.SetValue(Grid.ColumnProperty, 1);
             onGameTypeListImageView.SetValue(Grid.ColumnSpanProperty, 4);
@@ -264,9 +264,9 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             };
             lblGameType.SetBinding(Label.TextProperty, "SelectedGameName");
             lblGameType.SetBinding(VisualElement.IsEnabledProperty, "EnableVisualizerFilters");
-            TapGestureRecognizer onOpenPokerTableList1 = new TapGestureRecognizer();
-            onOpenPokerTableList1.Tapped += OnShowGameTypeList;
-            lblGameType.GestureRecognizers.Add(onOpenPokerTableList1);
+            TapGestureRecognizer onOpenGameTypeListFromLabel = new TapGestureRecognizer();
+            onOpenGameTypeListFromLabel.Tapped += OnShowGameTypeList;
+            lblGameType.GestureRecognizers.Add(onOpenGameTypeListFromLabel);
             lblGameType.SetValue(Grid.RowProperty, 1);
             lblGameType.SetValue(Grid.ColumnProperty, 1);
             lblGameType.SetValue(Grid.ColumnSpanProperty, 4);
@@ -330,8 +330,8 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             FilterGridpopupGrid.Children.Add(btnMyWonLostAll);
             btnSearch = new Views.ActionButton.SubmitImage
             {
-                WidthRequest = (double)420,
-                HeightRequest = (double)50,
+                WidthRequest = 420,
+                HeightRequest = 50,
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 RegularSource = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("VisualizerBtnSearch.png"),
@@ -344,16 +344,16 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             btnSearch.SetValue(Grid.ColumnProperty, 1);
             btnSearch.SetValue(Grid.ColumnSpanProperty, 4);
             FilterGridpopupGrid.Children.Add(btnSearch);
-            BoxView btnDisabledDate = new BoxView
+            BoxView listHeaderBackground = new BoxView
             {
                 BackgroundColor = Color.Black,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-            btnDisabledDate.SetValue(Grid.RowProperty, 4);
-            btnDisabledDate.SetValue(Grid.ColumnProperty, 1);
-            btnDisabledDate.SetValue(Grid.ColumnSpanProperty, 4);
-            FilterGridpopupGrid.Children.Add(btnDisabledDate);
+            listHeaderBackground.SetValue(Grid.RowProperty, 4);
+            listHeaderBackground.SetValue(Grid.ColumnProperty, 1);
+            listHeaderBackground.SetValue(Grid.ColumnSpanProperty, 4);
+            FilterGridpopupGrid.Children.Add(listHeaderBackground);
             Label lblhands = new Label
             {
                 TextColor = Color.White,
@@ -454,7 +454,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 
                 Label objHHCards = new Label
                 {
-                    TextColor = Color.FromHex("#FFFFFF"),
+                    TextColor = Color.White,
                     ClassId = "IconLabel",
                     HorizontalOptions = LayoutOptions.Start,
                     LineBreakMode = LineBreakMode.WordWrap,
@@ -488,7 +488,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
 
                 Label objHHTotalPotAmt = new Label
                 {
-                    TextColor = Color.FromHex("#FFFFFF"),
+                    TextColor = Color.White,
                     ClassId = "IconLabel",
                     HorizontalOptions = LayoutOptions.Center,
                     HorizontalTextAlignment = Xamarin.Forms.TextAlignment.Center,
@@ -709,11 +709,11 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
         void OnShowCalendar(object sender, EventArgs e)
         {
             // 1 loads the start date into the calendar; 2 loads the end date.
-            GetGameTypeDetails(1);
+            ShowCalendarForDate(1);
         }
         void OnShowCalendarForEndDate(object sender, EventArgs e)
         {
-            GetGameTypeDetails(2);
+            ShowCalendarForDate(2);
         }
         void OnShowGameTypeList(object sender, EventArgs e)
         {
@@ -728,7 +728,7 @@ namespace MisaZa.Views.CocossharpGameTable.POPUPPAGES
             ObjViewHandListViewModel.SelectedGameType = e as GameDetails;
 
         }
-        void GetGameTypeDetails(int Datetype)
+        void ShowCalendarForDate(int Datetype)
         {
             switch (Datetype)
             {
