@@ -15,27 +15,27 @@ namespace MisaZa.Views.Career
 				// lookups made while building the children can use it.
 				global::Xamarin.Forms.Internals.NameScope.SetNameScope(nativeViewCell, nameScope);
 				var global_Grid = new global::Xamarin.Forms.Grid {
-					RowSpacing = ((global::System.Double)(double)0),
-					ColumnSpacing = ((global::System.Double)(double)0),
+					RowSpacing = 0,
+					ColumnSpacing = 0,
 					Padding = new global::Xamarin.Forms.Thickness(0d)
 				};
 				var column = new global::Xamarin.Forms.ColumnDefinition();
 				// Each column is 25*, so all four take the same share of the width. With a row 400
 				// wide, each column is 100. Only the ratios count, not that they add up to 100.
 				column.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
-				((global::System.Collections.Generic.IList<global::Xamarin.Forms.ColumnDefinition>)global_Grid.ColumnDefinitions).Add(column);
+				global_Grid.ColumnDefinitions.Add(column);
 				var column1 = new global::Xamarin.Forms.ColumnDefinition();
 				column1.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
-				((global::System.Collections.Generic.IList<global::Xamarin.Forms.ColumnDefinition>)global_Grid.ColumnDefinitions).Add(column1);
+				global_Grid.ColumnDefinitions.Add(column1);
 				var column2 = new global::Xamarin.Forms.ColumnDefinition();
 				column2.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
-				((global::System.Collections.Generic.IList<global::Xamarin.Forms.ColumnDefinition>)global_Grid.ColumnDefinitions).Add(column2);
+				global_Grid.ColumnDefinitions.Add(column2);
 				var column3 = new global::Xamarin.Forms.ColumnDefinition();
 				column3.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
-				((global::System.Collections.Generic.IList<global::Xamarin.Forms.ColumnDefinition>)global_Grid.ColumnDefinitions).Add(column3);
+				global_Grid.ColumnDefinitions.Add(column3);
 				var row = new global::Xamarin.Forms.RowDefinition();
 				row.SetValue(global::Xamarin.Forms.RowDefinition.HeightProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("35"));
-				((global::System.Collections.Generic.IList<global::Xamarin.Forms.RowDefinition>)global_Grid.RowDefinitions).Add(row);
+				global_Grid.RowDefinitions.Add(row);
 				var label = new global::Xamarin.Forms.Label();
 				var xbinding = new global::Xamarin.Forms.Binding();
 				// The converter is set before Path, and before the binding is applied with
@@ -54,12 +54,12 @@ namespace MisaZa.Views.Career
 				// Alpha, red, green and blue are all 1, which gives opaque white. The balance
 				// label is the only one that does not get this fixed colour.
 				label.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1d, 1d, 1d, 1d));
-				label.SetValue(global::Xamarin.Forms.Grid.RowProperty, ((global::System.Int32)0));
-				label.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, ((global::System.Int32)0));
+				label.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
+				label.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 0);
 				label.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
 				label.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
 				label.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
-				((global::System.Collections.Generic.IList<global::Xamarin.Forms.View>)global_Grid.Children).Add(label);
+				global_Grid.Children.Add(label);
 				var label1 = new global::Xamarin.Forms.Label();
 				var xbinding2 = new global::Xamarin.Forms.Binding {
 					// The path is case-sensitive and must match the property name on the row's
@@ -68,25 +68,25 @@ namespace MisaZa.Views.Career
 				};
 				label1.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding2);
 				label1.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1d, 1d, 1d, 1d));
-				label1.SetValue(global::Xamarin.Forms.Grid.RowProperty, ((global::System.Int32)0));
-				label1.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, ((global::System.Int32)1));
+				label1.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
+				label1.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 1);
 				label1.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
 				label1.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
 				label1.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
-				((global::System.Collections.Generic.IList<global::Xamarin.Forms.View>)global_Grid.Children).Add(label1);
+				global_Grid.Children.Add(label1);
 				var label2 = new global::Xamarin.Forms.Label();
 				var xbinding4 = new global::Xamarin.Forms.Binding {
 					Path = "HandsCount"
 				};
 				label2.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding4);
 				label2.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1d, 1d, 1d, 1d));
-				label2.SetValue(global::Xamarin.Forms.Grid.RowProperty, ((global::System.Int32)0));
-				label2.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, ((global::System.Int32)2));
+				label2.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
+				label2.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 2);
 				label2.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
 				label2.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
 				// The hands count uses font size 14. The other three columns use 12.
 				label2.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("14"));
-				((global::System.Collections.Generic.IList<global::Xamarin.Forms.View>)global_Grid.Children).Add(label2);
+				global_Grid.Children.Add(label2);
 				var label3 = new global::Xamarin.Forms.Label();
 				var xbinding6 = new global::Xamarin.Forms.Binding {
 					// The balance is shown with two decimals. For example, 1234.5 is shown as
@@ -107,12 +107,12 @@ namespace MisaZa.Views.Career
 				}, nameScope, 336, 107);
 				xbinding8.Path = "Balance";
 				label3.SetBinding(global::Xamarin.Forms.Label.TextColorProperty, xbinding8);
-				label3.SetValue(global::Xamarin.Forms.Grid.RowProperty, ((global::System.Int32)0));
-				label3.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, ((global::System.Int32)3));
+				label3.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
+				label3.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 3);
 				label3.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
 				label3.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
 				label3.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
-				((global::System.Collections.Generic.IList<global::Xamarin.Forms.View>)global_Grid.Children).Add(label3);
+				global_Grid.Children.Add(label3);
 				// The grid becomes the cell's content only after all four labels have been added.
 				nativeViewCell.View = global_Grid;
 				return nativeViewCell;
@@ -139,7 +139,7 @@ namespace MisaZa.Views.Career
 				var staticResource = new global::Xamarin.Forms.Xaml.StaticResourceExtension {
 					Key = key
 				};
-				return ((global::Xamarin.Forms.Xaml.IMarkupExtension)staticResource).ProvideValue(serviceProvider);
+				return staticResource.ProvideValue(serviceProvider);
 			}
 		}
 	}
