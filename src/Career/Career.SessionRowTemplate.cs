@@ -53,7 +53,7 @@ namespace MisaZa.Views.Career
 				label.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding);
 				// Alpha, red, green and blue are all 1, which gives opaque white. The balance
 				// label is the only one that does not get this fixed colour.
-				label.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1d, 1d, 1d, 1d));
+				label.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
 				label.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
 				label.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 0);
 				label.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
@@ -67,7 +67,7 @@ namespace MisaZa.Views.Career
 					Path = "Sessionid"
 				};
 				label1.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding2);
-				label1.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1d, 1d, 1d, 1d));
+				label1.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
 				label1.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
 				label1.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 1);
 				label1.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
@@ -79,7 +79,7 @@ namespace MisaZa.Views.Career
 					Path = "HandsCount"
 				};
 				label2.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding4);
-				label2.SetValue(global::Xamarin.Forms.Label.TextColorProperty, new global::Xamarin.Forms.Color(1d, 1d, 1d, 1d));
+				label2.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
 				label2.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
 				label2.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 2);
 				label2.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
