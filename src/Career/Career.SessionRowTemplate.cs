@@ -14,107 +14,107 @@ namespace MisaZa.Views.Career
 				// The name scope is attached to the cell before any child is created, so resource
 				// lookups made while building the children can use it.
 				global::Xamarin.Forms.Internals.NameScope.SetNameScope(nativeViewCell, nameScope);
-				var global_Grid = new global::Xamarin.Forms.Grid {
+				var grid = new global::Xamarin.Forms.Grid {
 					RowSpacing = 0,
 					ColumnSpacing = 0,
 					Padding = new global::Xamarin.Forms.Thickness(0d)
 				};
-				var column = new global::Xamarin.Forms.ColumnDefinition();
+				var dateColumn = new global::Xamarin.Forms.ColumnDefinition();
 				// Each column is 25*, so all four take the same share of the width. With a row 400
 				// wide, each column is 100. Only the ratios count, not that they add up to 100.
-				column.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
-				global_Grid.ColumnDefinitions.Add(column);
-				var column1 = new global::Xamarin.Forms.ColumnDefinition();
-				column1.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
-				global_Grid.ColumnDefinitions.Add(column1);
-				var column2 = new global::Xamarin.Forms.ColumnDefinition();
-				column2.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
-				global_Grid.ColumnDefinitions.Add(column2);
-				var column3 = new global::Xamarin.Forms.ColumnDefinition();
-				column3.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
-				global_Grid.ColumnDefinitions.Add(column3);
+				dateColumn.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
+				grid.ColumnDefinitions.Add(dateColumn);
+				var sessionColumn = new global::Xamarin.Forms.ColumnDefinition();
+				sessionColumn.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
+				grid.ColumnDefinitions.Add(sessionColumn);
+				var handsColumn = new global::Xamarin.Forms.ColumnDefinition();
+				handsColumn.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
+				grid.ColumnDefinitions.Add(handsColumn);
+				var balanceColumn = new global::Xamarin.Forms.ColumnDefinition();
+				balanceColumn.SetValue(global::Xamarin.Forms.ColumnDefinition.WidthProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("25*"));
+				grid.ColumnDefinitions.Add(balanceColumn);
 				var row = new global::Xamarin.Forms.RowDefinition();
 				row.SetValue(global::Xamarin.Forms.RowDefinition.HeightProperty, new global::Xamarin.Forms.GridLengthTypeConverter().ConvertFromInvariantString("35"));
-				global_Grid.RowDefinitions.Add(row);
-				var label = new global::Xamarin.Forms.Label();
-				var xbinding = new global::Xamarin.Forms.Binding();
+				grid.RowDefinitions.Add(row);
+				var dateLabel = new global::Xamarin.Forms.Label();
+				var dateBinding = new global::Xamarin.Forms.Binding();
 				// The converter is set before Path, and before the binding is applied with
 				// SetBinding. That way the binding is complete when it is attached to the label.
-				xbinding.Converter = (global::Xamarin.Forms.IValueConverter)ProvideStaticResource("ReportDateAndTime", new object[] {
-					xbinding,
-					label,
-					global_Grid,
+				dateBinding.Converter = (global::Xamarin.Forms.IValueConverter)ProvideStaticResource("ReportDateAndTime", new object[] {
+					dateBinding,
+					dateLabel,
+					grid,
 					nativeViewCell
 				}, nameScope, 330, 56);
 				// The converter receives "Date" as its parameter. What it does with that value is
 				// decided by the ReportDateAndTime resource.
-				xbinding.ConverterParameter = "Date";
-				xbinding.Path = "StartDate";
-				label.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding);
+				dateBinding.ConverterParameter = "Date";
+				dateBinding.Path = "StartDate";
+				dateLabel.SetBinding(global::Xamarin.Forms.Label.TextProperty, dateBinding);
 				// Alpha, red, green and blue are all 1, which gives opaque white. The balance
 				// label is the only one that does not get this fixed colour.
-				label.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
-				label.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
-				label.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 0);
-				label.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-				label.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-				label.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
-				global_Grid.Children.Add(label);
-				var label1 = new global::Xamarin.Forms.Label();
-				var xbinding2 = new global::Xamarin.Forms.Binding {
+				dateLabel.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
+				dateLabel.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
+				dateLabel.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 0);
+				dateLabel.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				dateLabel.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				dateLabel.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
+				grid.Children.Add(dateLabel);
+				var sessionLabel = new global::Xamarin.Forms.Label();
+				var sessionBinding = new global::Xamarin.Forms.Binding {
 					// The path is case-sensitive and must match the property name on the row's
 					// binding context. If it does not match, the label stays empty.
 					Path = "Sessionid"
 				};
-				label1.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding2);
-				label1.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
-				label1.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
-				label1.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 1);
-				label1.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-				label1.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-				label1.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
-				global_Grid.Children.Add(label1);
-				var label2 = new global::Xamarin.Forms.Label();
-				var xbinding4 = new global::Xamarin.Forms.Binding {
+				sessionLabel.SetBinding(global::Xamarin.Forms.Label.TextProperty, sessionBinding);
+				sessionLabel.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
+				sessionLabel.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
+				sessionLabel.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 1);
+				sessionLabel.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				sessionLabel.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				sessionLabel.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
+				grid.Children.Add(sessionLabel);
+				var handsLabel = new global::Xamarin.Forms.Label();
+				var handsBinding = new global::Xamarin.Forms.Binding {
 					Path = "HandsCount"
 				};
-				label2.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding4);
-				label2.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
-				label2.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
-				label2.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 2);
-				label2.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-				label2.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				handsLabel.SetBinding(global::Xamarin.Forms.Label.TextProperty, handsBinding);
+				handsLabel.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
+				handsLabel.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
+				handsLabel.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 2);
+				handsLabel.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				handsLabel.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
 				// The hands count uses font size 14. The other three columns use 12.
-				label2.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("14"));
-				global_Grid.Children.Add(label2);
-				var label3 = new global::Xamarin.Forms.Label();
-				var xbinding6 = new global::Xamarin.Forms.Binding {
+				handsLabel.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("14"));
+				grid.Children.Add(handsLabel);
+				var balanceLabel = new global::Xamarin.Forms.Label();
+				var balanceBinding = new global::Xamarin.Forms.Binding {
 					// The balance is shown with two decimals. For example, 1234.5 is shown as
 					// "1234.50" and -3 as "-3.00". The decimal separator follows the current
 					// culture.
 					StringFormat = "{0:0.00}",
 					Path = "Balance"
 				};
-				label3.SetBinding(global::Xamarin.Forms.Label.TextProperty, xbinding6);
+				balanceLabel.SetBinding(global::Xamarin.Forms.Label.TextProperty, balanceBinding);
 				// A second binding to the same Balance property drives the text colour. Text and
 				// colour are set by separate bindings, so they update independently.
-				var xbinding8 = new global::Xamarin.Forms.Binding();
-				xbinding8.Converter = (global::Xamarin.Forms.IValueConverter)ProvideStaticResource("ReportChipsColor", new object[] {
-					xbinding8,
-					label3,
-					global_Grid,
+				var balanceColorBinding = new global::Xamarin.Forms.Binding();
+				balanceColorBinding.Converter = (global::Xamarin.Forms.IValueConverter)ProvideStaticResource("ReportChipsColor", new object[] {
+					balanceColorBinding,
+					balanceLabel,
+					grid,
 					nativeViewCell
 				}, nameScope, 336, 107);
-				xbinding8.Path = "Balance";
-				label3.SetBinding(global::Xamarin.Forms.Label.TextColorProperty, xbinding8);
-				label3.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
-				label3.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 3);
-				label3.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-				label3.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-				label3.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
-				global_Grid.Children.Add(label3);
+				balanceColorBinding.Path = "Balance";
+				balanceLabel.SetBinding(global::Xamarin.Forms.Label.TextColorProperty, balanceColorBinding);
+				balanceLabel.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
+				balanceLabel.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 3);
+				balanceLabel.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				balanceLabel.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				balanceLabel.SetValue(global::Xamarin.Forms.Label.FontSizeProperty, new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
+				grid.Children.Add(balanceLabel);
 				// The grid becomes the cell's content only after all four labels have been added.
-				nativeViewCell.View = global_Grid;
+				nativeViewCell.View = grid;
 				return nativeViewCell;
 			}
 
