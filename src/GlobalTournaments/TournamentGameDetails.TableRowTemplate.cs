@@ -14,7 +14,7 @@ namespace MisaZa.Views.GlobalTournaments
 {
     public partial class TournamentGameDetails : ContentPage
     {
-        private sealed partial class iz
+        private sealed partial class TableItemTemplate
         {
             internal object LoadDataTemplate()
             {

@@ -13,7 +13,7 @@ namespace MisaZa.Views.GlobalTournaments
         public TournamentGameDetails()
         {
             InitializeComponent();
-            TableList.ItemTemplate = new DataTemplate(new iz().LoadDataTemplate);
+            TableList.ItemTemplate = new DataTemplate(new TableItemTemplate().LoadDataTemplate);
             PlayerList.ItemTemplate = new DataTemplate(new PlayerItemTemplate(this).LoadDataTemplate);
         }
 
