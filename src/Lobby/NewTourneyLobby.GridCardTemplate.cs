@@ -17,7 +17,7 @@ namespace MisaZa.Views.Lobby
             // Row 0 is a 2-unit spacer and columns 0 and 3 are 3-unit gutters, so content sits in
             // rows 1 to 6 and columns 1 to 2; with RowSpacing 4 the card is 204 tall
             // (2+75+30+25+25+22+25 plus 6 gaps of 4).
-            Grid msg = new Grid
+            Grid cardGrid = new Grid
             {
                 RowDefinitions =
                     {
@@ -58,7 +58,7 @@ namespace MisaZa.Views.Lobby
             Grid.SetRowSpan(background, 6);
             Grid.SetColumn(background, 1);
             Grid.SetColumnSpan(background, 2);
-            msg.Children.Add(background);
+            cardGrid.Children.Add(background);
 
             // Aspect.Fill stretches the picture to the 75-unit header row, so a source with
             // another ratio is distorted rather than cropped.
@@ -76,7 +76,7 @@ namespace MisaZa.Views.Lobby
             // If neither resource dictionary has the key, FindConverter returns null and the raw
             // HeaderImageURL value is bound without conversion.
             headerImage.SetBinding(Image.SourceProperty, new Binding("HeaderImageURL", converter: FindConverter("SetTourneyHeaderImage")));
-            msg.Children.Add(headerImage);
+            cardGrid.Children.Add(headerImage);
 
             Label nameLabel = new Label                         //Tourny Name Label
             {
@@ -90,7 +90,7 @@ namespace MisaZa.Views.Lobby
             Grid.SetColumnSpan(nameLabel, 2);
             nameLabel.SetBinding(Label.TextColorProperty, new Binding("ColorCode", converter: FindConverter("TourneyNameColor")));
             nameLabel.SetBinding(Label.TextProperty, new Binding("TourName"));
-            msg.Children.Add(nameLabel);
+            cardGrid.Children.Add(nameLabel);
 
             // The negative right margin pulls the icon's layout slot in so the 28-unit left margin
             // on the neighbouring label lines up beside it.
@@ -108,7 +108,7 @@ namespace MisaZa.Views.Lobby
             // The clock and the start time share the IsSTT converter so both appear or hide
             // together; the badge row binds IsSTT directly instead.
             clockImage.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsSTT", converter: FindConverter("StartTimeVisibility")));
-            msg.Children.Add(clockImage);
+            cardGrid.Children.Add(clockImage);
 
             // Spans both columns because a formatted date and time can be wider than half the
             // card.
@@ -127,7 +127,7 @@ namespace MisaZa.Views.Lobby
             // without the resource the raw value is shown.
             startTimeLabel.SetBinding(Label.TextProperty, new Binding("StartAndTime", converter: FindConverter("UTCTimeConverter")));
             startTimeLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsSTT", converter: FindConverter("StartTimeVisibility")));
-            msg.Children.Add(startTimeLabel);
+            cardGrid.Children.Add(startTimeLabel);
 
             Image playerImage = new Image                          //Player Image
             {
@@ -140,7 +140,7 @@ namespace MisaZa.Views.Lobby
             };
             Grid.SetRow(playerImage, 4);
             Grid.SetColumn(playerImage, 1);
-            msg.Children.Add(playerImage);
+            cardGrid.Children.Add(playerImage);
 
             Label playerCountLabel = new Label                          //Player Count
             {
@@ -153,7 +153,7 @@ namespace MisaZa.Views.Lobby
             Grid.SetRow(playerCountLabel, 4);
             Grid.SetColumn(playerCountLabel, 1);
             playerCountLabel.SetBinding(Label.TextProperty, new Binding("Players"));
-            msg.Children.Add(playerCountLabel);
+            cardGrid.Children.Add(playerCountLabel);
 
             // Only one column is assigned and no span is set, so the badges share half the card's
             // width; adding badges can push later ones past the column edge.
@@ -225,7 +225,7 @@ namespace MisaZa.Views.Lobby
 
             // The stack is added after all badges are in it; children added later still lay out,
             // so the order here only fixes their left-to-right sequence.
-            msg.Children.Add(stTourType);
+            cardGrid.Children.Add(stTourType);
 
             Label statusLabel = new Label                    //Label for status open or fully register or late   
             {
@@ -239,9 +239,9 @@ namespace MisaZa.Views.Lobby
             Grid.SetColumn(statusLabel, 1);
             Grid.SetColumnSpan(statusLabel, 2);
             statusLabel.SetBinding(Label.TextProperty, new Binding("Status"));
-            msg.Children.Add(statusLabel);
+            cardGrid.Children.Add(statusLabel);
 
-            return msg;
+            return cardGrid;
         }
 
         /// <summary>
