@@ -25,7 +25,7 @@ namespace MisaZa.Views.GlobalTournaments
             // and BountyDesc.
             InitializeComponent();
             CloseWhenBackgroundIsClicked = false;
-            HasKeyboardOffset = (false);
+            HasKeyboardOffset = false;
 
             CloseWhenBackgroundIsClicked = false;
             // This replaces the centered animation set in InitializeComponent, so the popup slides
