@@ -373,7 +373,7 @@ namespace MisaZa.Views.GameTables
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.End,
                 TranslationY = Math.Round(App.DisplayScaleY * -37, 1),
-                Margin = Device.RuntimePlatform == "Android" ? new Thickness(2, 0, 0, 2) : new Thickness(-10, 0, 0, 0),
+                Margin = Device.RuntimePlatform == Device.Android ? new Thickness(2, 0, 0, 2) : new Thickness(-10, 0, 0, 0),
             };
             // The bet bar reports its changes as a name and a float value.
             BetBar.OnBetbarValueChange += (string arg1, float arg2) =>
