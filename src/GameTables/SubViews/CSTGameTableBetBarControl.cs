@@ -1567,11 +1567,6 @@ namespace MisaZa.Views.GameTables.SubViews
             {
                 var slider = (CSTRangeSliderCommon)sender;
                 AnimationCLS.ifBetBarThumbScrolled = true;
-                var s = betbar.StepValue;
-                var l = betbar.LowerValue;
-                var uj = betbar.UpperValue;
-                var mj = betbar.MaximumValue;
-                var n = betbar.MinimumValue;
                 // Forwards the slider's own value, so listeners see each position change as it
                 // happens.
                 OnBetbarValueChange.Invoke(action, slider.LowerValue);
