@@ -153,7 +153,7 @@ namespace MisaZa.Views.GameTables
         /// The (double, bool) signature matches the finished callback of an Animate call, so this
         /// can be passed there directly.
         /// </summary>
-        private void OnCompleteCollectAllChipsToPot(double v1, bool v2)
+        private void OnCompleteCollectAllChipsToPot(double finalValue, bool cancelled)
         {
             try
             {

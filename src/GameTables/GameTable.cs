@@ -322,13 +322,13 @@ namespace MisaZa.Views.GameTables
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.End
             };
-            PlayerBETActionButton.OnButtonClickEvent += (string obj1, double obj2) =>
+            PlayerBETActionButton.OnButtonClickEvent += (string ActionType, double ActionValue) =>
             {
-                OnButtonClickEventNew(obj1, obj2);
+                OnButtonClickEventNew(ActionType, ActionValue);
             };
-            PlayerBETActionButton.OnPotButtonClickEvent += (string obj1, double obj2) =>
+            PlayerBETActionButton.OnPotButtonClickEvent += (string ActionType, double ActionValue) =>
             {
-                OnPotBetButtonClick(obj1, obj2);
+                OnPotBetButtonClick(ActionType, ActionValue);
             };
             Grid.SetRow(PlayerBETActionButton, 1);
             Grid.SetColumn(PlayerBETActionButton, 0);
@@ -347,13 +347,13 @@ namespace MisaZa.Views.GameTables
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.End
             };
-            PlayerRAISEActionButton.OnButtonClickEventNew += (string obj1, double obj2) =>
+            PlayerRAISEActionButton.OnButtonClickEventNew += (string ActionType, double ActionValue) =>
             {
-                OnButtonClickEventNew(obj1, obj2);
+                OnButtonClickEventNew(ActionType, ActionValue);
             };
-            PlayerRAISEActionButton.OnRaiseButtonClickEvent += (string obj1, double obj2) =>
+            PlayerRAISEActionButton.OnRaiseButtonClickEvent += (string ActionType, double ActionValue) =>
             {
-                OnRaiseButtonClick(obj1, obj2);
+                OnRaiseButtonClick(ActionType, ActionValue);
             };
 
             Grid.SetRow(PlayerRAISEActionButton, 1);
@@ -376,9 +376,9 @@ namespace MisaZa.Views.GameTables
                 Margin = Device.RuntimePlatform == Device.Android ? new Thickness(2, 0, 0, 2) : new Thickness(-10, 0, 0, 0),
             };
             // The bet bar reports its changes as a name and a float value.
-            BetBar.OnBetbarValueChange += (string arg1, float arg2) =>
+            BetBar.OnBetbarValueChange += (string Action, float Value) =>
             {
-                BetBar_OnBetbarValueChange(arg1, arg2);
+                BetBar_OnBetbarValueChange(Action, Value);
             };
             Grid.SetRow(BetBar, 0);
             Grid.SetRowSpan(BetBar, 2);
@@ -393,9 +393,9 @@ namespace MisaZa.Views.GameTables
             };
             // This panel goes through OnButtonClickEvent, not the OnButtonClickEventNew used by
             // the bet and raise panels.
-            PlayerActionButton.OnButtonClickEvent += (string obj1, double obj2) =>
+            PlayerActionButton.OnButtonClickEvent += (string ActionType, double ActionValue) =>
             {
-                OnButtonClickEvent(obj1, obj2);
+                OnButtonClickEvent(ActionType, ActionValue);
             };
 
 
@@ -421,9 +421,9 @@ namespace MisaZa.Views.GameTables
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Center
             };
-            ActionControl.OnButtonClickEvent += (string obj1, double obj2) =>
+            ActionControl.OnButtonClickEvent += (string ActionType, double ActionValue) =>
             {
-                ActionControl_OnButtonClickEvent(obj1, obj2);
+                ActionControl_OnButtonClickEvent(ActionType, ActionValue);
             };
             Grid.SetRow(ActionControl, 1);
             Grid.SetColumn(ActionControl, 0);

@@ -487,7 +487,7 @@ namespace MisaZa.Views.GameTables.SubViews
             };
             // The top row always goes to the slider maximum. Rows 2 to 5 compute their amount from
             // ButtonType.
-            btnPre1.OnButtonClickClicked += (obj1, obj2) => CalculateBetAmountForAllIn(obj1, obj2);
+            btnPre1.OnButtonClickClicked += (ButtonType, ButtonValue) => CalculateBetAmountForAllIn(ButtonType, ButtonValue);
             Grid.SetRow(btnPre1, 0);
             Grid.SetColumn(btnPre1, 0);
             GrdPreFlopButtons.Children.Add(btnPre1);
@@ -500,7 +500,7 @@ namespace MisaZa.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Fill,
             };
-            btnPre2.OnButtonClickClicked += (obj1, obj2) => CalculateBetAmount(obj1, obj2);
+            btnPre2.OnButtonClickClicked += (ButtonType, ButtonValue) => CalculateBetAmount(ButtonType, ButtonValue);
             Grid.SetRow(btnPre2, 1);
             Grid.SetColumn(btnPre2, 0);
             GrdPreFlopButtons.Children.Add(btnPre2);
@@ -513,7 +513,7 @@ namespace MisaZa.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Fill,
             };
-            btnPre3.OnButtonClickClicked += (obj1, obj2) => CalculateBetAmount(obj1, obj2);
+            btnPre3.OnButtonClickClicked += (ButtonType, ButtonValue) => CalculateBetAmount(ButtonType, ButtonValue);
             Grid.SetRow(btnPre3, 2);
             Grid.SetColumn(btnPre3, 0);
             GrdPreFlopButtons.Children.Add(btnPre3);
@@ -525,7 +525,7 @@ namespace MisaZa.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Fill,
             };
-            btnPre4.OnButtonClickClicked += (obj1, obj2) => CalculateBetAmount(obj1, obj2);
+            btnPre4.OnButtonClickClicked += (ButtonType, ButtonValue) => CalculateBetAmount(ButtonType, ButtonValue);
             Grid.SetRow(btnPre4, 3);
             Grid.SetColumn(btnPre4, 0);
             GrdPreFlopButtons.Children.Add(btnPre4);
@@ -539,7 +539,7 @@ namespace MisaZa.Views.GameTables.SubViews
                 ButtonText = "All In",
                 ButtonType = "AllIn"
             };
-            btnPre5.OnButtonClickClicked += (obj1, obj2) => CalculateBetAmount(obj1, obj2);
+            btnPre5.OnButtonClickClicked += (ButtonType, ButtonValue) => CalculateBetAmount(ButtonType, ButtonValue);
             Grid.SetRow(btnPre5, 4);
             Grid.SetColumn(btnPre5, 0);
             GrdPreFlopButtons.Children.Add(btnPre5);
@@ -572,7 +572,7 @@ namespace MisaZa.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
             };
-            btnPost1.OnButtonClickClicked += (obj1, obj2) => CalculateBetAmountForAllIn(obj1, obj2);
+            btnPost1.OnButtonClickClicked += (ButtonType, ButtonValue) => CalculateBetAmountForAllIn(ButtonType, ButtonValue);
             Grid.SetRow(btnPost1, 0);
             Grid.SetColumn(btnPost1, 0);
             GrdPostFlopButtons.Children.Add(btnPost1);
@@ -585,7 +585,7 @@ namespace MisaZa.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
             };
-            btnPost2.OnButtonClickClicked += (obj1, obj2) => CalculateBetAmount(obj1, obj2);
+            btnPost2.OnButtonClickClicked += (ButtonType, ButtonValue) => CalculateBetAmount(ButtonType, ButtonValue);
             Grid.SetRow(btnPost2, 1);
             Grid.SetColumn(btnPost2, 0);
             GrdPostFlopButtons.Children.Add(btnPost2);
@@ -598,7 +598,7 @@ namespace MisaZa.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
             };
-            btnPost3.OnButtonClickClicked += (obj1, obj2) => CalculateBetAmount(obj1, obj2);
+            btnPost3.OnButtonClickClicked += (ButtonType, ButtonValue) => CalculateBetAmount(ButtonType, ButtonValue);
             Grid.SetRow(btnPost3, 2);
             Grid.SetColumn(btnPost3, 0);
             GrdPostFlopButtons.Children.Add(btnPost3);
@@ -610,7 +610,7 @@ namespace MisaZa.Views.GameTables.SubViews
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
             };
-            btnPost4.OnButtonClickClicked += (obj1, obj2) => CalculateBetAmount(obj1, obj2);
+            btnPost4.OnButtonClickClicked += (ButtonType, ButtonValue) => CalculateBetAmount(ButtonType, ButtonValue);
             Grid.SetRow(btnPost4, 3);
             Grid.SetColumn(btnPost4, 0);
             GrdPostFlopButtons.Children.Add(btnPost4);
@@ -624,7 +624,7 @@ namespace MisaZa.Views.GameTables.SubViews
                 ButtonText = "All In",
                 ButtonType = "AllIn"
             };
-            btnPost5.OnButtonClickClicked += (obj1, obj2) => CalculateBetAmount(obj1, obj2);
+            btnPost5.OnButtonClickClicked += (ButtonType, ButtonValue) => CalculateBetAmount(ButtonType, ButtonValue);
             Grid.SetRow(btnPost5, 4);
             Grid.SetColumn(btnPost5, 0);
             GrdPostFlopButtons.Children.Add(btnPost5);
