@@ -36,7 +36,7 @@ namespace MisaZa.Views.GameTables.SubViews
         public Models.TournamentRebuyAddOnData ObjTourneyRebuyData = new Models.TournamentRebuyAddOnData();
         public bool IsclickAdRbtn = false;
         System.Timers.Timer _timer = new System.Timers.Timer();
-        TimeSpan tint;
+        TimeSpan remainingTime;
         #endregion
 
         // pop up events
@@ -141,8 +141,8 @@ namespace MisaZa.Views.GameTables.SubViews
                         // Round-tripping through an "hh:mm:ss" string keeps only the time-of-day
                         // part, so a TotalTime of 24 hours or more loses its whole days. For
                         // example, 90000 seconds becomes 01:00:00.
-                        string sint = ts.ToString(@"hh\:mm\:ss");
-                        tint = TimeSpan.ParseExact(sint, @"hh\:mm\:ss", CultureInfo.InvariantCulture);
+                        string timeText = ts.ToString(@"hh\:mm\:ss");
+                        remainingTime = TimeSpan.ParseExact(timeText, @"hh\:mm\:ss", CultureInfo.InvariantCulture);
                         _timer.Interval = 1000;
                         // The timer is only replaced after ClosePopup sets it to null, so a second
                         // load without a close finds UpdateTime attached already; it is detached
@@ -194,20 +194,20 @@ namespace MisaZa.Views.GameTables.SubViews
             if (Device.IsInvokeRequired) { Device.BeginInvokeOnMainThread(() => UpdateTime(sender, e)); return; }
             try
             {
-                tint = tint.Subtract(TimeSpan.FromSeconds(1));
+                remainingTime = remainingTime.Subtract(TimeSpan.FromSeconds(1));
                 if (ObjTourneyRebuyData.HeaderText == "Rebuy")
                 {
                     // A Rebuy shows the whole count in seconds, so 75 seconds shows as "75 sec".
-                    TimerCount = tint.TotalSeconds.ToString("00") + " sec";
+                    TimerCount = remainingTime.TotalSeconds.ToString("00") + " sec";
                 }
                 else
                 {
-                    TimerCount = (tint.ToString("mm\\:ss")) + " sec";
+                    TimerCount = (remainingTime.ToString("mm\\:ss")) + " sec";
                 }
                 
                 // The whole count is checked, so a countdown of an hour or more runs to its end
                 // and one that starts at zero closes on its first tick.
-                if (tint <= TimeSpan.Zero)
+                if (remainingTime <= TimeSpan.Zero)
                 {
                     ClosePopup();
                 }

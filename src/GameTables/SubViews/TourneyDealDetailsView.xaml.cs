@@ -43,7 +43,7 @@ namespace MisaZa.Views.GameTables.SubViews
             InitializeComponent();
         }
 
-        TimeSpan tint;
+        TimeSpan remainingTime;
 
         public void LoadTourneyDealInfo(string DealData, int PopupTime, int ElapsedTime)
         {
@@ -97,9 +97,9 @@ namespace MisaZa.Views.GameTables.SubViews
                     string result = ts.ToString(@"hh\:mm\:ss");
                     // Round-trips through "hh:mm:ss" text, so a negative count (ElapsedTime past
                     // PopupTime) or 24 hours or more makes ParseExact throw; the catch logs it and
-                    // the timer never starts. Example: PopupTime 30, ElapsedTime 12 gives tint
+                    // the timer never starts. Example: PopupTime 30, ElapsedTime 12 gives remainingTime
                     // 00:00:18.
-                    tint = TimeSpan.ParseExact(result, "hh\\:mm\\:ss", System.Globalization.CultureInfo.InvariantCulture);
+                    remainingTime = TimeSpan.ParseExact(result, "hh\\:mm\\:ss", System.Globalization.CultureInfo.InvariantCulture);
                     DealPopupOpenTimer.Interval = 1000;//1 sec
                     // A second load on a live timer finds the handler attached already, so it is
                     // detached first and stays attached once.
@@ -123,15 +123,15 @@ namespace MisaZa.Views.GameTables.SubViews
             if (Device.IsInvokeRequired) { Device.BeginInvokeOnMainThread(() => UpdateTime(sender, e)); return; }
             try
             {
-                //assigning decremnted value to tint  
-                tint = tint.Subtract(TimeSpan.FromSeconds(1));
+                //assigning decremnted value to remainingTime  
+                remainingTime = remainingTime.Subtract(TimeSpan.FromSeconds(1));
 
                 //setting it to label here  
-                TimerCount = tint.ToString(@"mm\:ss") + " sec";
+                TimerCount = remainingTime.ToString(@"mm\:ss") + " sec";
 
                 // The whole count is checked, so a countdown of an hour or more runs to its end
                 // and one that starts at zero closes on its first tick.
-                if (tint <= TimeSpan.Zero)
+                if (remainingTime <= TimeSpan.Zero)
                 {                 
                     ClosePopup();
                 }
