@@ -11,7 +11,7 @@ namespace MisaZa.Views.Cashier
     {
         
 
-        private sealed partial class uj
+        private sealed partial class HistoryRowTemplate
         {
             internal object[] parentValues;
             /// <summary>
@@ -143,7 +143,7 @@ namespace MisaZa.Views.Cashier
             }
         }
 
-        private sealed partial class uk
+        private sealed partial class TemplateScope
         {
             internal object[] parentValues;
             internal CashierHomePage root;

@@ -38,7 +38,7 @@ namespace MisaZa.Views.Cashier
                     IsViewModelBound = true;
                     BindingContext = vm;
                     vm.ShowWithdrawConfirm += OnShowWithdrawConfirmPopup;
-                    HistoryListCollectionView.ItemTemplate = new DataTemplate(() => new uj().LoadDataTemplate());
+                    HistoryListCollectionView.ItemTemplate = new DataTemplate(() => new HistoryRowTemplate().LoadDataTemplate());
                 }
                 await vm.GetCashierInfo();
             }
