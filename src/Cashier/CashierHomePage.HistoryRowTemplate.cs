@@ -25,28 +25,28 @@ namespace MisaZa.Views.Cashier
 
                     Path = "TYPE"
                 };
-                Label lb1 = new Label();
-                lb1.SetBinding(Label.TextProperty, TYPE);
+                Label lblType = new Label();
+                lblType.SetBinding(Label.TextProperty, TYPE);
                
-                lb1.FontSize = 11;
+                lblType.FontSize = 11;
                 // Red, green, blue and alpha all at 1 give opaque white.
-                lb1.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
-                lb1.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                lb1.VerticalOptions = LayoutOptions.CenterAndExpand;
+                lblType.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
+                lblType.HorizontalOptions = LayoutOptions.CenterAndExpand;
+                lblType.VerticalOptions = LayoutOptions.CenterAndExpand;
                 // "0.00" always shows two decimals and rounds, so 12.5 shows "12.50" and 3.456
                 // shows "3.46".
-                Binding MADE_BY = new Binding
+                Binding AMOUNT = new Binding
                 {
                     StringFormat = "{0:0.00}",
                     Path = "Amount"
                 };
-                Label lb2 = new Label();
-                lb2.SetBinding(Label.TextProperty, MADE_BY);
-                lb2.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
+                Label lblAmount = new Label();
+                lblAmount.SetBinding(Label.TextProperty, AMOUNT);
+                lblAmount.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
               
-                lb2.FontSize = 11;
-                lb2.HorizontalOptions = LayoutOptions.StartAndExpand;
-                lb2.VerticalOptions = LayoutOptions.CenterAndExpand;
+                lblAmount.FontSize = 11;
+                lblAmount.HorizontalOptions = LayoutOptions.StartAndExpand;
+                lblAmount.VerticalOptions = LayoutOptions.CenterAndExpand;
 
                 // A null converter from a failed lookup leaves the raw DATE value unconverted. The
                 // colon is escaped because it sits inside a custom format; hh is 12-hour and tt
@@ -57,29 +57,29 @@ namespace MisaZa.Views.Cashier
                     StringFormat = "{0:MMM dd, yyyy - hh\\:mm tt}",
                     Path = "DATE"
                 };
-                Label lb3 = new Label();
-                lb3.SetBinding(Label.TextProperty, MADE_ON);
-                lb3.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
-                lb3.FontSize = 10;
-                lb3.VerticalOptions = LayoutOptions.CenterAndExpand;
+                Label lblDate = new Label();
+                lblDate.SetBinding(Label.TextProperty, MADE_ON);
+                lblDate.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
+                lblDate.FontSize = 10;
+                lblDate.VerticalOptions = LayoutOptions.CenterAndExpand;
 
                 Binding Ref = new Binding
                 {
                    
                     Path = "REFERENCE"
                 };
-                Label lb4 = new Label();
+                Label lblReference = new Label();
 
-                lb4.SetBinding(Label.TextProperty, Ref);
+                lblReference.SetBinding(Label.TextProperty, Ref);
 
-                lb4.HorizontalOptions = LayoutOptions.StartAndExpand;
+                lblReference.HorizontalOptions = LayoutOptions.StartAndExpand;
 
-                lb4.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
+                lblReference.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
              
-                lb4.FontSize = 10;
+                lblReference.FontSize = 10;
                 // Longer references are cut at three lines.
-                lb4.MaxLines = 3;
-                lb4.VerticalOptions = LayoutOptions.CenterAndExpand;
+                lblReference.MaxLines = 3;
+                lblReference.VerticalOptions = LayoutOptions.CenterAndExpand;
 
                   
   
@@ -94,15 +94,15 @@ namespace MisaZa.Views.Cashier
                     Margin = new Thickness(2),
                 };
 
-                // With no column set, lb1 stays in column 0.
-                child.Children.Add((View)lb1);
-                Grid.SetColumn(lb2, 1);
-                Grid.SetRow(lb2, 0);
-                child.Children.Add((View)lb2);
-                Grid.SetColumn(lb3, 2);
-                child.Children.Add((View)lb3);
-                Grid.SetColumn(lb4, 3);
-                child.Children.Add((View)lb4);
+                // With no column set, lblType stays in column 0.
+                child.Children.Add((View)lblType);
+                Grid.SetColumn(lblAmount, 1);
+                Grid.SetRow(lblAmount, 0);
+                child.Children.Add((View)lblAmount);
+                Grid.SetColumn(lblDate, 2);
+                child.Children.Add((View)lblDate);
+                Grid.SetColumn(lblReference, 3);
+                child.Children.Add((View)lblReference);
 
                 Xamarin.Forms.BoxView line = new Xamarin.Forms.BoxView
                 {
