@@ -29,8 +29,7 @@ namespace MisaZa.Views.Cashier
                 lblType.SetBinding(Label.TextProperty, TYPE);
                
                 lblType.FontSize = 11;
-                // Red, green, blue and alpha all at 1 give opaque white.
-                lblType.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
+                lblType.TextColor = Xamarin.Forms.Color.White;
                 lblType.HorizontalOptions = LayoutOptions.CenterAndExpand;
                 lblType.VerticalOptions = LayoutOptions.CenterAndExpand;
                 // "0.00" always shows two decimals and rounds, so 12.5 shows "12.50" and 3.456
@@ -42,7 +41,7 @@ namespace MisaZa.Views.Cashier
                 };
                 Label lblAmount = new Label();
                 lblAmount.SetBinding(Label.TextProperty, AMOUNT);
-                lblAmount.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
+                lblAmount.TextColor = Xamarin.Forms.Color.White;
               
                 lblAmount.FontSize = 11;
                 lblAmount.HorizontalOptions = LayoutOptions.StartAndExpand;
@@ -59,7 +58,7 @@ namespace MisaZa.Views.Cashier
                 };
                 Label lblDate = new Label();
                 lblDate.SetBinding(Label.TextProperty, MADE_ON);
-                lblDate.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
+                lblDate.TextColor = Xamarin.Forms.Color.White;
                 lblDate.FontSize = 10;
                 lblDate.VerticalOptions = LayoutOptions.CenterAndExpand;
 
@@ -74,7 +73,7 @@ namespace MisaZa.Views.Cashier
 
                 lblReference.HorizontalOptions = LayoutOptions.StartAndExpand;
 
-                lblReference.TextColor = new Xamarin.Forms.Color(1, 1, 1, 1);
+                lblReference.TextColor = Xamarin.Forms.Color.White;
              
                 lblReference.FontSize = 10;
                 // Longer references are cut at three lines.
