@@ -94,14 +94,14 @@ namespace MisaZa.Views.Cashier
                 };
 
                 // With no column set, lblType stays in column 0.
-                child.Children.Add((View)lblType);
+                child.Children.Add(lblType);
                 Grid.SetColumn(lblAmount, 1);
                 Grid.SetRow(lblAmount, 0);
-                child.Children.Add((View)lblAmount);
+                child.Children.Add(lblAmount);
                 Grid.SetColumn(lblDate, 2);
-                child.Children.Add((View)lblDate);
+                child.Children.Add(lblDate);
                 Grid.SetColumn(lblReference, 3);
-                child.Children.Add((View)lblReference);
+                child.Children.Add(lblReference);
 
                 Xamarin.Forms.BoxView line = new Xamarin.Forms.BoxView
                 {
@@ -115,9 +115,9 @@ namespace MisaZa.Views.Cashier
                 // so it draws above the labels.
                 Grid.SetColumnSpan(line, 4);
 
-                child.Children.Add((View)line);
+                child.Children.Add(line);
 
-                return (object)child;
+                return child;
             }
 
             /// <summary>
