@@ -132,7 +132,7 @@ namespace MisaZa.Views.Cashier
         /// <summary>
         /// Reload play chips and refresh credit info
         /// </summary>
-        private async void OnTapSelectBank()
+        private async void ReloadChips()
         {
             try
             {
@@ -160,7 +160,7 @@ namespace MisaZa.Views.Cashier
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog("Error Cashier-OnTapSelectBank " + ex.Message.ToString());
+                ModCommon.TraceLog("Error Cashier-ReloadChips " + ex.Message.ToString());
             }
         }
 

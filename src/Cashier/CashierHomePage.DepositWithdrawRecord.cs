@@ -85,29 +85,29 @@ namespace MisaZa.Views.Cashier
                 date.VerticalOptions = LayoutOptions.Center;
                 date.HorizontalOptions = LayoutOptions.Center;
 
-                Label time = new Label
-                {
-                    FontSize = 12,
-                };
-                Grid.SetRow(time, 0);
-                Grid.SetColumn(time, 2);
-                time.TextColor = Color.White;
-                // The value is formatted with two decimals. For example, 5 shows as "5.00" and
-                // 3.456 as "3.46".
-                time.SetBinding(Label.TextProperty, new Binding("Amount", stringFormat: "{0:0.00}"));
-                time.VerticalOptions = LayoutOptions.Center;
-                time.HorizontalOptions = LayoutOptions.CenterAndExpand;
-
                 Label amount = new Label
                 {
                     FontSize = 12,
                 };
                 Grid.SetRow(amount, 0);
-                Grid.SetColumn(amount, 3);
+                Grid.SetColumn(amount, 2);
                 amount.TextColor = Color.White;
-                amount.SetBinding(Label.TextProperty, new Binding("TYPE"));
+                // The value is formatted with two decimals. For example, 5 shows as "5.00" and
+                // 3.456 as "3.46".
+                amount.SetBinding(Label.TextProperty, new Binding("Amount", stringFormat: "{0:0.00}"));
                 amount.VerticalOptions = LayoutOptions.Center;
-                amount.HorizontalOptions = LayoutOptions.StartAndExpand;        
+                amount.HorizontalOptions = LayoutOptions.CenterAndExpand;
+
+                Label type = new Label
+                {
+                    FontSize = 12,
+                };
+                Grid.SetRow(type, 0);
+                Grid.SetColumn(type, 3);
+                type.TextColor = Color.White;
+                type.SetBinding(Label.TextProperty, new Binding("TYPE"));
+                type.VerticalOptions = LayoutOptions.Center;
+                type.HorizontalOptions = LayoutOptions.StartAndExpand;        
 
                 Label reference = new Label
                 {
@@ -124,8 +124,8 @@ namespace MisaZa.Views.Cashier
                 // drawn on top of it.
                 Maingrid.Children.Add(dateBg);
                 Maingrid.Children.Add(date);
-                Maingrid.Children.Add(time);
                 Maingrid.Children.Add(amount);
+                Maingrid.Children.Add(type);
                 Maingrid.Children.Add(reference);
 
                 return new ViewCell { View = Maingrid };

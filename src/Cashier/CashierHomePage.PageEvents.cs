@@ -194,7 +194,7 @@ namespace MisaZa.Views.Cashier
 
         void OnReloadChipsTapped(object sender, EventArgs e)
         {
-            OnTapSelectBank();
+            ReloadChips();
         }
 
         async void OnKYCTapped(object sender, EventArgs e)

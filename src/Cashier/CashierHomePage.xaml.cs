@@ -414,8 +414,8 @@ namespace MisaZa.Views.Cashier
                                 {
                                     // The size check runs only on Android. The iOS branch keeps
                                     // the image with no size check and a fixed name.
-                                    var Img = File.ReadAllBytes(imageFile).Length;
-                                    if (GetFileSize(Img))
+                                    var ImgLength = File.ReadAllBytes(imageFile).Length;
+                                    if (GetFileSize(ImgLength))
                                     {
                                         vm.BankDocImg = ImageSource.FromFile(imageFile);
                                         // The file name is the last '/' segment of the cropped
