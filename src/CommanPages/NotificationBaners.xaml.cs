@@ -33,8 +33,8 @@ namespace MisaZa.Views.CommanPages
         {
             try
             {
-                UrlWebViewSource s = new UrlWebViewSource();
-                s.Url = ModCommon.BaseURL + "/app/AppNotification.asp";  
+                UrlWebViewSource liveSource = new UrlWebViewSource();
+                liveSource.Url = ModCommon.BaseURL + "/app/AppNotification.asp";  
 
                 HtmlWebViewSource source = new HtmlWebViewSource();
 	            source.Html = "<html><body bgcolor=\"#040615\"></body></html>";
@@ -43,7 +43,7 @@ namespace MisaZa.Views.CommanPages
 	            // the popup does not open on an empty white browser; the one-second wait delays
 	            // only this method, not the constructor.
 	            await Task.Delay(1000);
-	            WV_AppNotifications.Source = s;
+	            WV_AppNotifications.Source = liveSource;
             }
             catch (Exception)
             {

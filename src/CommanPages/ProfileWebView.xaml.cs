@@ -57,10 +57,10 @@ namespace MisaZa.Views.CommanPages
                                     App.objMainUserViewModel.SkinID.ToString() + "|" + 0.ToString() + "|" +
                                     ModCommon.GetRandomString();
 
-                    string strDecrypt = objencrypt.Encrypt(strsid);
+                    string strEncrypted = objencrypt.Encrypt(strsid);
                     
                     liveSource.Url = ModCommon.BaseURL + "/myaccount/setSession2.asp?sid=" +
-                                     strDecrypt;
+                                     strEncrypted;
                     Browser.Source = htmlSource;
                     await Task.Delay(1000);
                     Browser.Source = liveSource;
