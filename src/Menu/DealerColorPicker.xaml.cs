@@ -66,7 +66,6 @@ namespace MisaZa.Views.Menu
                 // stored and no event is raised.
                 if (Sound.Count > 0)
                 {
-                    var DealercolorValue = Sound[0];
                     vm.SelectedDealerColor = backcolor[0];
                     DealerColorCommand?.Invoke(vm.SelectedDealerColor);
                 }
