@@ -126,8 +126,8 @@ namespace MisaZa.Views.Career
 			/// reported against that place.
 			/// </summary>
 			private object ProvideStaticResource(string key, object[] targets, global::Xamarin.Forms.Internals.INameScope nameScope, int line, int position) {
-				// Sized to hold both arrays. With four targets and two parent values, the array
-				// has six slots, and parent values start at index 4.
+				// Sized to hold both arrays. With four targets and three parent values, the array
+				// has seven slots, and parent values start at index 4.
 				var values = new object[targets.Length + parentValues.Length];
 				global::System.Array.Copy(targets, 0, values, 0, targets.Length);
 				global::System.Array.Copy(parentValues, 0, values, targets.Length, parentValues.Length);

@@ -125,7 +125,7 @@ namespace MisaZa.Views.Profile
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog("Error Cashier-BankListItemTapped " + ex.Message.ToString());
+                ModCommon.TraceLog("Error SoundSettings-SoundListItemTapped " + ex.Message.ToString());
             }
         }
         /// <summary>
